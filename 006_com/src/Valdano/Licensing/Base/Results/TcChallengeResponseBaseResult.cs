@@ -1,0 +1,39 @@
+using System;
+
+namespace Valdano.Licensing.Base.Results
+{
+    /// <summary>
+    /// Extension of TcChallengeResponseBaseResult due to calculations
+    /// </summary>
+    public class TcChallengeResponseBaseResult : TcBaseResult
+    {
+        /// <summary>
+        /// response of challenge or activation code
+        /// </summary>
+        private Byte[] razhhahctn;
+
+        /// <inheritdoc cref="TcChallengeResponseBaseResult()"/>
+        public TcChallengeResponseBaseResult() : base() { }
+
+        /// <inheritdoc cref="TcBaseResult.TcBaseResult(bool,string,uint)"/>
+        public TcChallengeResponseBaseResult(Boolean status, System.String errorMessage, UInt32 errorCode) : base(status, errorMessage, errorCode) { }
+
+        /// <summary>
+        /// response of challenge or activation code
+        /// </summary>
+        public Byte[] Response
+        {
+            get
+            {
+                return this.razhhahctn;
+            }
+
+            // Only code in this assembly can set Response, and it is null until then. The array is
+            // kept by reference, so later changes to it show through.
+            internal set
+            {
+                this.razhhahctn = value;
+            }
+        }
+    }
+}

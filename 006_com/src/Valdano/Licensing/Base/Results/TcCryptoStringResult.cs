@@ -1,0 +1,25 @@
+using System;
+
+namespace Valdano.Licensing.Base.Results
+{
+    /// <summary>
+    /// Adds a string next to the inherited Response bytes; only this class can set DataString.
+    /// </summary>
+    public class TcCryptoStringResult : TcChallengeResponseBaseResult
+    {
+        private String fysxnkhlam;
+
+        public string DataString
+        {
+            get
+            {
+                return this.fysxnkhlam;
+            }
+
+            private set
+            {
+                this.fysxnkhlam = value;
+            }
+        }
+    }
+}
