@@ -1,3 +1,6 @@
+using Valdano.Licensing.Base.Resources;
+using Valdano.Licensing.Base.Results;
+
 namespace Valdano.Licensing.Cryptography
 {
     /// <summary>
@@ -16,6 +19,28 @@ namespace Valdano.Licensing.Cryptography
         #region Static Fields
 
         private static readonly byte[] keyData;
+
+        #endregion
+
+        #region Methods
+
+        internal static TcCryptoStringResult rlfkwzekqg(string plainString)
+        {
+            return NoKeyResult();
+        }
+
+        internal static TcCryptoStringResult fsuxwgrsyf(string encryptedString)
+        {
+            return NoKeyResult();
+        }
+
+        /// <summary>
+        /// keyData is never set, so there is no key to encrypt or decrypt with.
+        /// </summary>
+        private static TcCryptoStringResult NoKeyResult()
+        {
+            return new TcCryptoStringResult { Status = false, ErrorMessage = Resources.LocalizedText1 };
+        }
 
         #endregion
     }

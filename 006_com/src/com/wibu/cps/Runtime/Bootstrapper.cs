@@ -118,6 +118,11 @@ namespace com.wibu.cps.Runtime
 			ResetDefaultsInitialized();
 		}
 
+		internal static void jm()
+		{
+			ResetDefaultsInitialized();
+		}
+
 		internal static void ResetDefaultsInitialized()
 		{
 			FieldInfo field = typeof(AppContext).GetField("s_defaultsInitialized", BindingFlags.NonPublic | BindingFlags.Static);

@@ -1,0 +1,13 @@
+namespace com.wibu.cps.Runtime
+{
+    /// <summary>
+    /// Gives MonoRuntimeLocator the native module it looks Mono up through.
+    /// </summary>
+    internal static class MonoApiLoader
+    {
+        internal static INativeModule U1OsnymAu0rPUQC0iY()
+        {
+            return new NativeModule();
+        }
+    }
+}
