@@ -26,7 +26,7 @@ public class LicensingTests
     [Fact]
     public void ReleaseOfAHandleNotHeldFailsAndReleaseAllHasNothingToRelease()
     {
-        var result = TcLicensing.ReleaseLicense(1U, "text");
+        var result = TcLicensing.ReleaseLicense(1U);
 
         Assert.False(result.Status);
         Assert.NotEqual(0U, result.ErrorCode);
