@@ -38,6 +38,10 @@ namespace com.wibu.cps.Runtime
             return WrapUInt32(builder, writer.MrWVgpsLgtQhaJmFsBDMA8X());
         }
 
+        public ElementWriter ow() => CreateWriter();
+
+        public ElementWriter ToMessage() => CreateWriter();
+
         public ElementWriter CreateWriter()
         {
             ElementWriter writer = new ElementWriter();

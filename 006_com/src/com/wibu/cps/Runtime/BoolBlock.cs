@@ -74,6 +74,10 @@ namespace com.wibu.cps.Runtime
 			return ReadInto(reader, default(BoolBlock));
 		}
 
+		public FlagState mAfgVzAwzUkT() => CreateBuilder();
+
+		public FlagState ToMessage() => CreateBuilder();
+
 		public FlagState CreateBuilder()
 		{
 			FlagState state = new FlagState();

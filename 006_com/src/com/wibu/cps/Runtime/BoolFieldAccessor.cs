@@ -43,6 +43,10 @@ namespace com.wibu.cps.Runtime
             builder.NJm_K7WtfscxacmC(1);
         }
 
+        public BoolRecord I0e6VOUrtZN1() => CreateRecord();
+
+        public BoolRecord ToMessage() => CreateRecord();
+
         public BoolRecord CreateRecord()
         {
             BoolRecord obj = new BoolRecord();

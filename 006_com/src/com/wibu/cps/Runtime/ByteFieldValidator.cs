@@ -4,6 +4,8 @@ namespace com.wibu.cps.Runtime
 {
     public static class ByteFieldValidator
     {
+        public static bool IsValid(IFieldReader request, UInt32 fieldNo) => IsValidByteField(request, fieldNo);
+
         /// <summary>
         /// Determines whether request is request of type Update.
         /// </summary>

@@ -1,3 +1,5 @@
+using _8E7oSnxwYs1GqnDvw = com.wibu.cps.Runtime.ByteSequence;
+
 namespace com.wibu.cps.Runtime
 {
     /// <summary>

@@ -9,6 +9,10 @@ namespace com.wibu.cps.Runtime
             return ReadInto(_bb, new ChallengeFieldAccessor());
         }
 
+        public CallbackHolder qd() => CreateRecord();
+
+        public CallbackHolder ToMessage() => CreateRecord();
+
         public CallbackHolder CreateRecord()
         {
             CallbackHolder obj = new CallbackHolder();

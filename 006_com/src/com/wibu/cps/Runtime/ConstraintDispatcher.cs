@@ -1,3 +1,9 @@
+using RuleTypeOne = com.wibu.cps.Runtime.BitMaskValidatorC;
+using RuleTypeSix = com.wibu.cps.Runtime.BitMaskValidatorD;
+using RuleTypeThirteen = com.wibu.cps.Runtime.FieldTable;
+using RuleTypeSixteen = com.wibu.cps.Runtime.ByteFieldValidator;
+using LicenseValidator = com.wibu.cps.Runtime.FlagChecker;
+
 namespace com.wibu.cps.Runtime
 {
 	public static class ConstraintDispatcher

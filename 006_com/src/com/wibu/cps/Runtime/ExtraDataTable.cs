@@ -5,24 +5,26 @@ using com.wibu.cps.Runtime;
 namespace com.wibu.cps.Runtime
 {
     /// <summary>
-    /// Table of two optional sub-tables: secondary in slot 4 (writer index 0) and primary in slot 6
-    /// (writer index 1).
+    /// Table of two optional inline structs: secondary (the key) in slot 4 (writer index 0) and
+    /// primary (the options) in slot 6 (writer index 1).
     /// </summary>
     public struct ExtraDataTable : IRecordHost
     {
         private FieldBuffer buffer;
-        public ExtraData CreateWriter()
+        public CryptoContext ToMessage() => CreateWriter();
+
+        public CryptoContext CreateWriter()
         {
-            ExtraData data = new ExtraData();
+            CryptoContext data = new CryptoContext();
             WriteTo(data);
             return data;
         }
 
-        public void WriteTo(ExtraData target)
+        public void WriteTo(CryptoContext target)
         {
-            // Missing sub-tables are passed on as null, not as empty objects.
-            target.SetSecondary((Secondary() != null) ? Secondary().Value.ToMessage() : null);
-            target.SetPrimary((Primary() != null) ? Primary().Value.ToMessage() : null);
+            // Missing structs are passed on as null, not as empty objects.
+            target.SetKeyBuffer((Secondary() != null) ? Secondary().Value.ToMessage() : null);
+            target.SetSettings((Primary() != null) ? Primary().Value.ToMessage() : null);
         }
 
 		[SpecialName]
@@ -66,30 +68,29 @@ namespace com.wibu.cps.Runtime
         public static void WriteSecondary(IBitWriter writer, ResultBox<FieldTag> secondary)
         {
             // A default box (from a null source) has a zero offset, which the writer treats as
-            // "field absent".
-            writer.AddOffset(0, secondary.Offset, 0);
+            // "field absent". The struct is stored inline, so only its place is recorded.
+            writer.AddStruct(0, secondary.Offset, 0);
         }
 
         public static void WritePrimary(IBitWriter writer, ResultBox<DetailsValue> primary)
         {
-            writer.AddOffset(1, primary.Offset, 0);
+            writer.AddStruct(1, primary.Offset, 0);
         }
         public static ExtraDataTable ReadFromStream(IBitReader reader)
         {
             return ReadFrom(reader, default(ExtraDataTable));
         }
 
-        public static ResultBox<ExtraDataTable> Create(IBitWriter writer, ExtraData data)
+        public static ResultBox<ExtraDataTable> Create(IBitWriter writer, CryptoContext data)
         {
             if (data == null)
             {
                 return default(ResultBox<ExtraDataTable>);
             }
             ExtraDataTable.SetBlockFlag(writer);
-            // The children are created before the parent block closes; their offsets are only
-            // valid in the same writer.
-            ExtraDataTable.WriteSecondary(writer, FieldTag.Create(writer, data.GetSecondary()));
-            ExtraDataTable.WritePrimary(writer, DetailsValue.Create(writer, data.GetPrimary()));
+            // Each struct is written inside the open block, right before the field that records it.
+            ExtraDataTable.WriteSecondary(writer, FieldTag.Create(writer, data.GetKeyBuffer()));
+            ExtraDataTable.WritePrimary(writer, DetailsValue.Create(writer, data.GetSettings()));
             return WrapResult(writer);
         }
 

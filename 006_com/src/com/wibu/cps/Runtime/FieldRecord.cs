@@ -149,6 +149,7 @@ public void SaveTo(RecordMessage message)
     }
     message.Nt0eJrTX7Ob7uOCYhUnN(ReadTrailerLength());
 }
+public RecordMessage ToMessage() => ToBuffer();
 public RecordMessage ToBuffer()
 {
     RecordMessage message = new RecordMessage();
@@ -311,6 +312,7 @@ public bool TrySetValue(bool value)
     }
     return false;
 }
+public ValueMessage gz5haZE9qifk() => ToMessage();
 public ValueMessage ToMessage()
 {
     ValueMessage message = new ValueMessage();SaveTo(message);return message;}public void SaveTo(ValueMessage message){message.xGIUSfFvjAqGCJIy(ReadValue());}public void Initialize(int position, IBitReader reader)

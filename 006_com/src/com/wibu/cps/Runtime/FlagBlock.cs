@@ -18,6 +18,10 @@ namespace com.wibu.cps.Runtime
 			return false;
 		}
 
+		public FlagBuilder uiHgu4GOdGRx() => CreateBuilder();
+
+		public FlagBuilder ToMessage() => CreateBuilder();
+
 		public FlagBuilder CreateBuilder()
 		{
 			FlagBuilder builder = new FlagBuilder();

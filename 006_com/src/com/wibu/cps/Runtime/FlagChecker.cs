@@ -2,6 +2,8 @@ namespace com.wibu.cps.Runtime;
 
 public static class FlagChecker
 {
+	public static bool IsAllowed(IFieldReader reader, uint field) => IsFlagSet(reader, field);
+
 	public static bool IsFlagSet(IFieldReader reader, uint field)
 	{
 		// The field must be present, pass the size and range check (one byte, value 1) and be set;

@@ -58,6 +58,8 @@ namespace com.wibu.cps.Runtime
             return table.InitializeFrom(reader.ReadInt32(reader.GetPosition()) + reader.GetPosition(), reader);
         }
 
+        public UInt64Holder ToMessage() => CreateWriter();
+
         public UInt64Holder CreateWriter()
         {
             UInt64Holder holder = new UInt64Holder();

@@ -630,6 +630,25 @@ namespace com.wibu.cps.Runtime
             return new IBitReader(storage, Position());
         }
 
+        #region other names
+        // The record tables call the readers and writers above under these names as well.
+
+        public int GetInt(int position) => ReadInt32(position);
+        public int cwOVYLxWiZbf(int position) => ReadInt32(position);
+        public int GetPosition() => Position();
+        public int ph() => Position();
+        public byte GetByte(int position) => ReadByte(position);
+        public byte UftBUXLyL(int position) => ReadByte(position);
+        public ushort GetUShort(int position) => ReadUInt16(position);
+        public uint GetUInt(int position) => ReadUInt32(position);
+        public uint XH3mOxibSNZ4t(int position) => ReadUInt32(position);
+        public void PutByte(int position, byte value) => WriteByte(position, value);
+        public void pj(int position, byte value) => WriteByte(position, value);
+        public void PutUShort(int position, ushort value) => WriteUInt16(position, value);
+        public void PutUInt(int position, uint value) => WriteUInt32(position, value);
+        public void pk(int position, uint value) => WriteUInt32(position, value);
+        #endregion
+
         #region helper
 
         private void CheckBounds(int position, int count)

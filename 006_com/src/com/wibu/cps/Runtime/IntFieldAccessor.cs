@@ -49,6 +49,8 @@ namespace com.wibu.cps.Runtime
             return false;
         }
 
+        public IntRecord ToMessage() => CreateRecord();
+
         public IntRecord CreateRecord()
         {
             IntRecord obj = new IntRecord();

@@ -1,4 +1,16 @@
 using System;
+using w = com.wibu.cps.Runtime.WordBlock;
+using ba = com.wibu.cps.Runtime.ArrayFieldAccessor;
+using ah = com.wibu.cps.Runtime.WireBlock;
+using aj = com.wibu.cps.Runtime.BoolBlock;
+using r = com.wibu.cps.Runtime.CounterTable;
+using bj = com.wibu.cps.Runtime.ChallengeFieldAccessor;
+using gRMUtBE06uNeYetB_kNa91Y21 = com.wibu.cps.Runtime.BoolFieldAccessor;
+using zGyy2ZaUoWfa2xUYho8aEraV = com.wibu.cps.Runtime.FlagBlock;
+using p = com.wibu.cps.Runtime.RootTable;
+using IntegerWriter = com.wibu.cps.Runtime.IntFieldAccessor;
+using ao = com.wibu.cps.Runtime.RootTable;
+using bk = com.wibu.cps.Runtime.BoolField;
 
 namespace com.wibu.cps.Runtime
 {

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using UintValue = com.wibu.cps.Runtime.OffsetHolder;
 
 using com.wibu.cps.Runtime;
 
@@ -50,6 +51,8 @@ public struct UintTable : IRecordHost
         }
         return buffer.GetReader().ReadUInt32(num + buffer.GetPosition());
     }
+
+    public UintValue ToMessage() => CreateWriter();
 
     public UintValue CreateWriter()
     {

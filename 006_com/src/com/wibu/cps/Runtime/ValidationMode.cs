@@ -6,6 +6,7 @@ namespace com.wibu.cps.Runtime
     public enum ValidationMode
     {
         Default = 0,
+        None = Default,
         Extended = 1
     }
 }

@@ -1,6 +1,18 @@
 using System.Runtime.CompilerServices;
 
 using com.wibu.cps.Runtime;
+using InnerTable = com.wibu.cps.Runtime.ChallengeFieldAccessor;
+using MessageBodyTable = com.wibu.cps.Runtime.BoolFieldAccessor;
+using RequestWriter = com.wibu.cps.Runtime.ArrayFieldAccessor;
+using SegmentTable = com.wibu.cps.Runtime.WireBlock;
+using CodeTable = com.wibu.cps.Runtime.IntFieldAccessor;
+using ServerInfoTable = com.wibu.cps.Runtime.BoolBlock;
+using PayloadTable = com.wibu.cps.Runtime.FieldRecord;
+using AuxTable = com.wibu.cps.Runtime.UintTable;
+using DetailTable = com.wibu.cps.Runtime.ExtraDataTable;
+using TimestampTable = com.wibu.cps.Runtime.HandleTable;
+using AlertTable = com.wibu.cps.Runtime.FlagBlock;
+using LicenseHeaderTable = com.wibu.cps.Runtime.WordBlock;
 
 namespace com.wibu.cps.Runtime;
 
@@ -156,7 +168,8 @@ public CounterTable ReadCounter()
 
 public static void SetLength(IBitWriter writer, int length)
 {
-	writer.AddInt32(1, length, 0);
+	// The payload's offset, stored relative to its field so GetTable can follow it.
+	writer.AddOffset(1, length, 0);
 }
 
 public static void FailNotSupported()

@@ -40,6 +40,10 @@ namespace com.wibu.cps.Runtime
 			return writer.EndVector();
 		}
 
+		public ByteSequence LmUh6uam8ED3() => ToByteSequence();
+
+		public ByteSequence ToMessage() => ToByteSequence();
+
 		public ByteSequence ToByteSequence()
 		{
 			ByteSequence sequence = new ByteSequence();

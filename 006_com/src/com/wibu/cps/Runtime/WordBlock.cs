@@ -62,6 +62,10 @@ namespace com.wibu.cps.Runtime
 			return WrapReader(writer);
 		}
 
+		public ItemKey KaqMjhXHG0Rh() => CreateBuilder();
+
+		public ItemKey ToMessage() => CreateBuilder();
+
 		public ItemKey CreateBuilder()
 		{
 			ItemKey itemKey = new ItemKey();
