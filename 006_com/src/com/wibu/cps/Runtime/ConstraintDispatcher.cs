@@ -1,3 +1,4 @@
+// The rules below under the names of their opcodes.
 using RuleTypeOne = com.wibu.cps.Runtime.BitMaskValidatorC;
 using RuleTypeSix = com.wibu.cps.Runtime.BitMaskValidatorD;
 using RuleTypeThirteen = com.wibu.cps.Runtime.FieldTable;

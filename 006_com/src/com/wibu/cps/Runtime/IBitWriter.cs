@@ -54,7 +54,7 @@ namespace com.wibu.cps.Runtime
             return buffer;
         }
 
-        public void Pad(int size)
+        private void Pad(int size)
         {
             space -= size;
             buffer.FillBytes(space, 0, size);
@@ -96,36 +96,36 @@ namespace com.wibu.cps.Runtime
 
         public void tq(byte value) => AddByte(value);
 
-        public void AddBool(bool value)
+        private void AddBool(bool value)
         {
             AddByte((byte)(value ? 1 : 0));
         }
 
-        public void AddShort(short value)
+        private void AddShort(short value)
         {
             Prep(2, 0);
             buffer.WriteInt16(space -= 2, value);
         }
 
-        public void AddUShort(ushort value)
+        private void AddUShort(ushort value)
         {
             Prep(2, 0);
             buffer.WriteUInt16(space -= 2, value);
         }
 
-        public void AddInt32(int value)
+        private void AddInt32(int value)
         {
             Prep(4, 0);
             buffer.WriteInt32(space -= 4, value);
         }
 
-        public void AddUInt32(uint value)
+        private void AddUInt32(uint value)
         {
             Prep(4, 0);
             buffer.WriteUInt32(space -= 4, value);
         }
 
-        public void AddUInt64(ulong value)
+        private void AddUInt64(ulong value)
         {
             Prep(8, 0);
             buffer.WriteUInt64(space -= 8, value);
@@ -134,7 +134,7 @@ namespace com.wibu.cps.Runtime
         /// <summary>
         /// Stores off, an earlier Offset(), as the distance from here to it.
         /// </summary>
-        public void AddOffset(int off)
+        private void AddOffset(int off)
         {
             Prep(4, 0);
             if (off > Offset())

@@ -1,4 +1,6 @@
 using System;
+// The payload tables under the names the opcodes use; the verifier rule of each opcode
+// (ConstraintDispatcher) gives the shape that picks the table.
 using w = com.wibu.cps.Runtime.WordBlock;
 using ba = com.wibu.cps.Runtime.ArrayFieldAccessor;
 using ah = com.wibu.cps.Runtime.WireBlock;

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 
 using com.wibu.cps.Runtime;
+// The payload tables under the names of their kinds.
 using InnerTable = com.wibu.cps.Runtime.ChallengeFieldAccessor;
 using MessageBodyTable = com.wibu.cps.Runtime.BoolFieldAccessor;
 using RequestWriter = com.wibu.cps.Runtime.ArrayFieldAccessor;
