@@ -131,7 +131,7 @@ namespace Licensing
         {
             // Plain concatenation; the separator literal sits between the folder and the file
             // name.
-            string file = CommonConfig.GetKeyLocation() + StringTable.Literal4() + SettingsFileName;
+            string file = CommonConfig.GetKeyLocation() + StringTable.GetString4() + SettingsFileName;
             bool bEnabled = CommonStrings.ToBool(CommonConfig.Get(file, EnabledKey));
             strFrom = CommonConfig.Get(file, FromKey);
             strTo = CommonConfig.Get(file, ToKey);
@@ -166,7 +166,7 @@ namespace Licensing
         /// <returns></returns>
         private static bool renewalAlert()
         {
-            bool bAlert = CommonStrings.ToBool(CommonConfig.Get(CommonConfig.GetKeyLocation() + StringTable.Literal4() + SettingsFileName, ShowMessageKey));
+            bool bAlert = CommonStrings.ToBool(CommonConfig.Get(CommonConfig.GetKeyLocation() + StringTable.GetString4() + SettingsFileName, ShowMessageKey));
             // Non-interactive sessions never show messages, whatever the setting says.
             return Environment.UserInteractive & bAlert;
         }
@@ -222,15 +222,15 @@ namespace Licensing
         /// <summary>
         /// Names and keys come from the string table at type initialisation.
         /// </summary>
-        private static string SettingsFileName = StringTable.Literal70();
-        private static string EnabledKey = StringTable.Literal71();
-        private static string ShowMessageKey = StringTable.Literal72();
-        private static string PasswordKey = StringTable.Literal73();
-        private static string RetriesKey = StringTable.Literal74();
-        private static string StaticHostKey = StringTable.Literal75();
-        private static string HostKey = StringTable.Literal76();
-        private static string ToKey = StringTable.Literal77();
-        private static string FromKey = StringTable.Literal78();
-        private static string NsLayerKey = StringTable.Literal79();
+        private static string SettingsFileName = StringTable.GetString70();
+        private static string EnabledKey = StringTable.GetString71();
+        private static string ShowMessageKey = StringTable.GetString72();
+        private static string PasswordKey = StringTable.GetString73();
+        private static string RetriesKey = StringTable.GetString74();
+        private static string StaticHostKey = StringTable.GetString75();
+        private static string HostKey = StringTable.GetString76();
+        private static string ToKey = StringTable.GetString77();
+        private static string FromKey = StringTable.GetString78();
+        private static string NsLayerKey = StringTable.GetString79();
     }
 }

@@ -160,13 +160,13 @@ namespace Licensing
 					if (this.Users().Count() == 0)
 					{
 						Taldelor.Key.Server.BaseKeyServer.ReturnSession(this);
-						KeyUtilities.LogService.LogInformation(StringTable.Literal1711() + this.IpAddress() + StringTable.Literal1620() + this.HostName() + StringTable.Literal1621() + this.SessionId() + StringTable.Literal1622() + this.UserDomain() + StringTable.Literal1623() + this.UserName() + StringTable.Literal1624() + releasedUser + StringTable.Literal1712() + Taldelor.Key.Server.BaseKeyServer.GetGroupDescription(this.GroupId()));
+						KeyUtilities.LogService.LogInformation(StringTable.GetString1711() + this.IpAddress() + StringTable.GetString1620() + this.HostName() + StringTable.GetString1621() + this.SessionId() + StringTable.GetString1622() + this.UserDomain() + StringTable.GetString1623() + this.UserName() + StringTable.GetString1624() + releasedUser + StringTable.GetString1712() + Taldelor.Key.Server.BaseKeyServer.GetGroupDescription(this.GroupId()));
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				KeyUtilities.LogService.LogError(StringTable.Literal1713(), ex.Message + StringTable.Literal159() + ex.StackTrace);
+				KeyUtilities.LogService.LogError(StringTable.GetString1713(), ex.Message + StringTable.GetString159() + ex.StackTrace);
 			}
 		}
 	}
@@ -202,7 +202,7 @@ namespace Licensing
 		{
 			if (session == null)
 			{
-				throw new ArgumentException(StringTable.Literal1714());
+				throw new ArgumentException(StringTable.GetString1714());
 			}
 
 			this.sessions.Add(session);
@@ -249,11 +249,11 @@ namespace Licensing
 
 		public KeyListener()
 		{
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1715());
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1715());
 
 			// Port comes from configuration; a non-numeric value makes Convert.ToInt32 throw and
 			// the listener never starts.
-			int port = Convert.ToInt32(CommonConfig.Get(CommonConfig.GetKeyLocation() + StringTable.Literal1657(), StringTable.Literal1716()));
+			int port = Convert.ToInt32(CommonConfig.Get(CommonConfig.GetKeyLocation() + StringTable.GetString1657(), StringTable.GetString1716()));
 			listener = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
 			System.Net.IPEndPoint endPoint = new System.Net.IPEndPoint(System.Net.IPAddress.Any, port);
 			listener.Bind(endPoint);
@@ -310,11 +310,11 @@ namespace Licensing
 				System.Text.Decoder decoder = System.Text.Encoding.UTF8.GetDecoder();
 				decoder.GetChars(state.buffer, 0, received, chars, 0);
 				string data = new string(chars);
-				if (data != StringTable.Literal1717())
+				if (data != StringTable.GetString1717())
 				{
 					// Checked on the restored request before processing, since the processed reply
 					// no longer carries the marker.
-					bool rawReply = CommonSockets.RestoreData(data).Contains(StringTable.Literal1718());
+					bool rawReply = CommonSockets.RestoreData(data).Contains(StringTable.GetString1718());
 					data = Taldelor.Key.Server.BaseKeyServer.ProcessData(CommonSockets.RestoreData(data));
 					byte[] reply;
 					if (rawReply)
@@ -335,7 +335,7 @@ namespace Licensing
 			}
 			catch (Exception ex)
 			{
-				KeyUtilities.LogService.LogError(StringTable.Literal1719(), ex.Message + StringTable.Literal159() + ex.StackTrace);
+				KeyUtilities.LogService.LogError(StringTable.GetString1719(), ex.Message + StringTable.GetString159() + ex.StackTrace);
 			}
 		}
 

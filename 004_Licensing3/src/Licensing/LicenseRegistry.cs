@@ -60,7 +60,7 @@ namespace Licensing
 			else
 			{
 				moduleList = entry;
-				code = StringTable.Literal1720();
+				code = StringTable.GetString1720();
 			}
 		}
 
@@ -102,11 +102,11 @@ namespace Licensing
 			{
 				if (current[index] == '0' && added[index] == '0')
 				{
-					combined.Append(StringTable.Literal157());
+					combined.Append(StringTable.GetString157());
 				}
 				else
 				{
-					combined.Append(StringTable.Literal49());
+					combined.Append(StringTable.GetString49());
 				}
 			}
 
@@ -141,7 +141,7 @@ namespace Licensing
 					}
 					else
 					{
-						result = StringTable.Literal49();
+						result = StringTable.GetString49();
 						found = true;
 					}
 				}
@@ -288,7 +288,7 @@ namespace Licensing
 			{
 				if (! string.IsNullOrEmpty(list))
 				{
-					list += StringTable.Literal159();
+					list += StringTable.GetString159();
 				}
 
 				list += moduleId.ToString();

@@ -68,7 +68,7 @@ namespace Licensing
             string value = null;
             if (scope.IsConnected)
             {
-                ObjectQuery query = new ObjectQuery(StringTable.Literal131() + className);
+                ObjectQuery query = new ObjectQuery(StringTable.GetString131() + className);
                 foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                 {
                     value = GetPropertyValue(managementObject.Properties, propertyName);
@@ -89,9 +89,9 @@ namespace Licensing
             bool reached;
             // One sentinel value is replaced by another and never counts as reached, so the later
             // parsing is skipped.
-            if (date.Equals(StringTable.Literal132()))
+            if (date.Equals(StringTable.GetString132()))
             {
-                date = StringTable.Literal133();
+                date = StringTable.GetString133();
                 return false;
             }
             int dateDay = Convert.ToInt32(date.Substring(6, 2));
@@ -99,7 +99,7 @@ namespace Licensing
             int dateYear = Convert.ToInt32(date.Substring(0, 4));
             // Writes the parsed parts back through ref, reformatted with the table's number
             // formats.
-            date = dateYear.ToString(StringTable.Literal134()) + dateMonth.ToString(StringTable.Literal135()) + dateDay.ToString(StringTable.Literal135());
+            date = dateYear.ToString(StringTable.GetString134()) + dateMonth.ToString(StringTable.GetString135()) + dateDay.ToString(StringTable.GetString135());
             // Compares year, then month, then day. The day test is inclusive, so the stored date
             // itself already counts as reached.
             reached = year > dateYear;
@@ -138,7 +138,7 @@ namespace Licensing
             {
                 this.connected = false;
                 this.virtualDetected = false;
-                ManagementScope scope = new ManagementScope(StringTable.Literal20());
+                ManagementScope scope = new ManagementScope(StringTable.GetString20());
                 // Connection failures are swallowed. IsConnected is the only signal, and it drives
                 // the fallback to the second scope.
                 try
@@ -150,7 +150,7 @@ namespace Licensing
                 }
                 if (!scope.IsConnected)
                 {
-                    scope = new ManagementScope(StringTable.Literal21());
+                    scope = new ManagementScope(StringTable.GetString21());
                     try
                     {
                         scope.Connect();
@@ -165,73 +165,73 @@ namespace Licensing
                 {
                     // The first check compares one property against a fixed set of values. The
                     // query loops below each run only while nothing has been detected yet.
-                    string value = PlatformHelper.QueryProperty(scope, StringTable.Literal1771(), StringTable.Literal57());
-                    if (value == StringTable.Literal1772() || value == StringTable.Literal1773() || value == StringTable.Literal1774() || value == StringTable.Literal1775() || value == StringTable.Literal1776())
+                    string value = PlatformHelper.QueryProperty(scope, StringTable.GetString1771(), StringTable.GetString57());
+                    if (value == StringTable.GetString1772() || value == StringTable.GetString1773() || value == StringTable.GetString1774() || value == StringTable.GetString1775() || value == StringTable.GetString1776())
                     {
                         this.virtualDetected = true;
                     }
                     // Each property overwrites virtualDetected, so within one query the value left
                     // is set by the last property visited.
-                    ObjectQuery query = new ObjectQuery(StringTable.Literal22());
+                    ObjectQuery query = new ObjectQuery(StringTable.GetString22());
                     foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                     {
                         foreach (PropertyData property in managementObject.Properties)
                         {
-                            this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                            this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                         }
                     }
                     if (!this.virtualDetected)
                     {
-                        query = new ObjectQuery(StringTable.Literal50());
+                        query = new ObjectQuery(StringTable.GetString50());
                         foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                         {
                             foreach (PropertyData property in managementObject.Properties)
                             {
-                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                             }
                         }
                     }
                     if (!this.virtualDetected)
                     {
-                        query = new ObjectQuery(StringTable.Literal30());
+                        query = new ObjectQuery(StringTable.GetString30());
                         foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                         {
                             foreach (PropertyData property in managementObject.Properties)
                             {
-                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                             }
                         }
                     }
                     if (!this.virtualDetected)
                     {
-                        query = new ObjectQuery(StringTable.Literal63());
+                        query = new ObjectQuery(StringTable.GetString63());
                         foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                         {
                             foreach (PropertyData property in managementObject.Properties)
                             {
-                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                             }
                         }
                     }
                     if (!this.virtualDetected)
                     {
-                        query = new ObjectQuery(StringTable.Literal39());
+                        query = new ObjectQuery(StringTable.GetString39());
                         foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                         {
                             foreach (PropertyData property in managementObject.Properties)
                             {
-                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                             }
                         }
                     }
                     if (!this.virtualDetected)
                     {
-                        query = new ObjectQuery(StringTable.Literal44());
+                        query = new ObjectQuery(StringTable.GetString44());
                         foreach (ManagementObject managementObject in new ManagementObjectSearcher(scope, query).Get())
                         {
                             foreach (PropertyData property in managementObject.Properties)
                             {
-                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.Literal1777());
+                                this.virtualDetected = property.Value != null && property.Value.ToString().ToUpper().Contains(StringTable.GetString1777());
                             }
                         }
                     }
@@ -277,7 +277,7 @@ namespace Licensing
         {
             if (Is64BitProcess())
             {
-                return Registry.LocalMachine.OpenSubKey(keyPath.Replace(StringTable.Literal136(), StringTable.Literal137()), writable);
+                return Registry.LocalMachine.OpenSubKey(keyPath.Replace(StringTable.GetString136(), StringTable.GetString137()), writable);
             }
             return Registry.LocalMachine.OpenSubKey(keyPath, writable);
         }
@@ -367,23 +367,23 @@ namespace Licensing
             RegistryKey trialKey;
             try
             {
-                settingsKey = OpenLocalMachineKey(StringTable.Literal17(), true);
+                settingsKey = OpenLocalMachineKey(StringTable.GetString17(), true);
                 if (settingsKey != null)
                 {
-                    trialKey = OpenLocalMachineKey(StringTable.Literal138(), true);
+                    trialKey = OpenLocalMachineKey(StringTable.GetString138(), true);
                     // Creates the trial subkey under its parent the first time. If the parent is
                     // missing, the null dereference lands in the catch block.
                     if (trialKey == null)
                     {
-                        trialKey = OpenLocalMachineKey(StringTable.Literal139(), true);
-                        trialKey = trialKey.CreateSubKey(StringTable.Literal140());
+                        trialKey = OpenLocalMachineKey(StringTable.GetString139(), true);
+                        trialKey = trialKey.CreateSubKey(StringTable.GetString140());
                     }
                     // The first call only appends the marker to the settings value. The stored
                     // ticks are therefore compared only from the second call onward.
-                    if (settingsKey.GetValue(StringTable.Literal8(), RegistryValueKind.String).ToString().EndsWith(StringTable.Literal141()))
+                    if (settingsKey.GetValue(StringTable.GetString8(), RegistryValueKind.String).ToString().EndsWith(StringTable.GetString141()))
                     {
-                        object storedTicks = trialKey.GetValue(StringTable.Literal142());
-                        object storedCheck = trialKey.GetValue(StringTable.Literal143());
+                        object storedTicks = trialKey.GetValue(StringTable.GetString142());
+                        object storedCheck = trialKey.GetValue(StringTable.GetString143());
                         TimeSpan tolerance = new TimeSpan(3, 0, 0);
                         // The check value is the encrypted form of the tick string. A missing
                         // value or a mismatch is treated like no record, and the record is
@@ -398,13 +398,13 @@ namespace Licensing
                     }
                     else
                     {
-                        settingsKey.SetValue(StringTable.Literal8(), settingsKey.GetValue(StringTable.Literal8(), RegistryValueKind.String).ToString() + StringTable.Literal141(), RegistryValueKind.String);
+                        settingsKey.SetValue(StringTable.GetString8(), settingsKey.GetValue(StringTable.GetString8(), RegistryValueKind.String).ToString() + StringTable.GetString141(), RegistryValueKind.String);
                     }
                     if (!result)
                     {
                         string ticks = DateTime.Now.Ticks.ToString();
-                        trialKey.SetValue(StringTable.Literal142(), ticks, RegistryValueKind.String);
-                        trialKey.SetValue(StringTable.Literal143(), Crypto.EncryptString(ticks.ToString()), RegistryValueKind.String);
+                        trialKey.SetValue(StringTable.GetString142(), ticks, RegistryValueKind.String);
+                        trialKey.SetValue(StringTable.GetString143(), Crypto.EncryptString(ticks.ToString()), RegistryValueKind.String);
                     }
                 }
             }
@@ -414,11 +414,11 @@ namespace Licensing
                 // starts from scratch. Errors during this cleanup are ignored.
                 try
                 {
-                    trialKey = OpenLocalMachineKey(StringTable.Literal138(), true);
-                    trialKey.DeleteValue(StringTable.Literal142());
-                    trialKey.DeleteValue(StringTable.Literal143());
-                    trialKey = OpenLocalMachineKey(StringTable.Literal139(), true);
-                    trialKey.DeleteSubKey(StringTable.Literal140());
+                    trialKey = OpenLocalMachineKey(StringTable.GetString138(), true);
+                    trialKey.DeleteValue(StringTable.GetString142());
+                    trialKey.DeleteValue(StringTable.GetString143());
+                    trialKey = OpenLocalMachineKey(StringTable.GetString139(), true);
+                    trialKey.DeleteSubKey(StringTable.GetString140());
                 }
                 catch
                 {
@@ -523,19 +523,19 @@ namespace Licensing
             try
             {
                 string fileName = Path.GetFileName(Process.GetCurrentProcess().MainModule.FileName).ToUpper();
-                if (fileName == StringTable.Literal144())
+                if (fileName == StringTable.GetString144())
                 {
                     edition = Edition.Basic.ToString();
                 }
-                else if (fileName == StringTable.Literal145())
+                else if (fileName == StringTable.GetString145())
                 {
                     edition = Edition.Standard.ToString();
                 }
-                else if (fileName == StringTable.Literal146())
+                else if (fileName == StringTable.GetString146())
                 {
                     edition = Edition.Enterprise.ToString();
                 }
-                else if (fileName == StringTable.Literal147())
+                else if (fileName == StringTable.GetString147())
                 {
                     edition = Edition.Ultimate.ToString();
                 }

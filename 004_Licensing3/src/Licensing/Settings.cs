@@ -83,7 +83,7 @@ namespace Licensing
         {
             string result; // Result value.
 
-            if (source <= ConfigSource.InstallDirectory) result = content.Substring(0, 2) + content.Substring(5, 2) + StringTable.Literal157();
+            if (source <= ConfigSource.InstallDirectory) result = content.Substring(0, 2) + content.Substring(5, 2) + StringTable.GetString157();
             else result = content;
 
             // Return.
@@ -218,9 +218,9 @@ namespace Licensing
                 result = second;
             else if (string.IsNullOrEmpty(second) || second == UnsetMarker)
                 result = first;
-            else if (first.Contains(StringTable.Literal141()) && !second.Contains(StringTable.Literal141()))
+            else if (first.Contains(StringTable.GetString141()) && !second.Contains(StringTable.GetString141()))
                 result = first;
-            else if (!first.Contains(StringTable.Literal141()) && second.Contains(StringTable.Literal141()))
+            else if (!first.Contains(StringTable.GetString141()) && second.Contains(StringTable.GetString141()))
                 result = second;
             else
             {
@@ -231,10 +231,10 @@ namespace Licensing
                 secondParts = second.Split(' ')[0].Split('-');
 
                 // Parse first,
-                _ = int.TryParse(firstParts[0].Replace(StringTable.Pq(), StringTable.Literal8()), out firstNumber);
+                _ = int.TryParse(firstParts[0].Replace(StringTable.Pq(), StringTable.GetString8()), out firstNumber);
 
                 // Parse second.
-                _ = int.TryParse(secondParts[0].Replace(StringTable.Pq(), StringTable.Literal8()), out secondNumber);
+                _ = int.TryParse(secondParts[0].Replace(StringTable.Pq(), StringTable.GetString8()), out secondNumber);
 
                 // Check first.
                 if (firstNumber > secondNumber) result = first;

@@ -19,11 +19,11 @@ namespace Licensing
 {
 	internal interface IRecordReader
 	{
-		int Count { get; }
+		int Count();
 
-		int Capacity { get; }
+		int Capacity();
 
-		string Label { get; }
+		string Label();
 
 		LicenseRegistry Fetch();
 
@@ -32,11 +32,11 @@ namespace Licensing
 
 	internal interface IIndexProvider
 	{
-		int Length { get; }
+		int Length();
 
-		int MaxLength { get; }
+		int MaxLength();
 
-		Dictionary<int, List<int>> Map { get; }
+		Dictionary<int, List<int>> Map();
 
 		List<int> ResolveIndices(byte[][] A, byte[][] a);
 
@@ -52,42 +52,42 @@ namespace Licensing
 
 	internal interface IFlagSet
 	{
-		int Option1 { get; }
+		int Option1();
 
-		int Option2 { get; }
+		int Option2();
 
-		int Option3 { get; }
+		int Option3();
 
-		int Option4 { get; }
+		int Option4();
 
-		int Option5 { get; }
+		int Option5();
 
-		int Option6 { get; }
+		int Option6();
 
-		int Option7 { get; }
+		int Option7();
 
-		int Option8 { get; }
+		int Option8();
 
-		int Option9 { get; }
+		int Option9();
 
-		int Option10 { get; }
+		int Option10();
 
-		int Option11 { get; }
+		int Option11();
 
-		int Option12 { get; }
+		int Option12();
 
-		int Option13 { get; }
+		int Option13();
 
-		int Option14 { get; }
+		int Option14();
 	}
 
 	internal interface IRecordIndex
 	{
-		int Size { get; }
+		int Size();
 
-		int Capacity { get; }
+		int Capacity();
 
-		Dictionary<int, int> Lookup { get; }
+		Dictionary<int, int> Lookup();
 
 		List<int> FindKeys(byte[][] A, byte[][] a);
 
@@ -96,9 +96,9 @@ namespace Licensing
 
 	internal interface ILicenseSource
 	{
-		int Version { get; }
+		int Version();
 
-		int Revision { get; }
+		int Revision();
 
 		IEnumerable<LicenseInfo> LoadEntries(byte[][] A, byte[][] a);
 	}
@@ -308,6 +308,8 @@ namespace Licensing3
 		string ToText();
 
 		void Load(string A);
+
+		void Update(string A);
 	}
 
 	/// <summary>
@@ -344,13 +346,13 @@ namespace Licensing3
 
 	internal interface IKeyStore : IVerifiable
 	{
-		int Count { get; }
+		int Count();
 
-		int Capacity { get; }
+		int Capacity();
 
-		string Name { get; }
+		string Name();
 
-		IKeyRecord ActiveRecord { get; }
+		IKeyRecord ActiveRecord();
 
 		void Store(ClientInfo A, string a, int B, string b, ICollection<int> C);
 
@@ -381,13 +383,13 @@ namespace Licensing3
 
 	internal interface ILicenseState : IVerifiable
 	{
-		int Generation { get; }
+		int Generation();
 
-		int Limit { get; }
+		int Limit();
 
-		string Tag { get; }
+		string Tag();
 
-		int Status { get; }
+		int Status();
 
 		LicenseRegistry Snapshot();
 
@@ -417,15 +419,15 @@ namespace Licensing3
 
 	internal interface ILicenseOptions : IVerifiable
 	{
-		int Timeout { get; }
+		int Timeout();
 
-		string Endpoint { get; }
+		string Endpoint();
 
-		bool IsEnabled { get; }
+		bool IsEnabled();
 
-		bool AllowOffline { get; }
+		bool AllowOffline();
 
-		bool AllowCache { get; }
+		bool AllowCache();
 	}
 
 	/// <summary>

@@ -51,7 +51,7 @@ namespace Licensing2
                     offset += 4;
                 }
                 List<int> list = new List<int>();
-                LogService.LogInformation(StringTable.Literal1869());
+                LogService.LogInformation(StringTable.GetString1869());
                 foreach (System.Collections.Generic.KeyValuePair<int, System.Collections.Generic.List<int>> current in this.indexMap)
                 {
                     // Value[0] is a position and Value[1] is a bit number. Every four positions
@@ -117,19 +117,19 @@ namespace Licensing2
             {
                 if (decryptor == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 if (textEncoding == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1866(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
                 if (flags == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1867(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
                 if (indices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1868(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1868(), StringTable.GetString1865());
                 }
                 this.blockDecryptor = decryptor;
                 this.encoding = textEncoding;
@@ -162,13 +162,13 @@ namespace Licensing2
                     // reaches 65535, such a key never counts as expired.
                     if (expiryDay == 65535 && expiryMonth == 65535 && expiryYear == 65535)
                     {
-                        expiryText = StringTable.Literal133();
+                        expiryText = StringTable.GetString133();
                     }
                     else
                     {
                         // Builds the text as year, month, day, using the format strings from the
                         // string table. Changing the order here changes what callers receive.
-                        expiryText = expiryYear.ToString(StringTable.Literal134()) + expiryMonth.ToString(StringTable.Literal135()) + expiryDay.ToString(StringTable.Literal135());
+                        expiryText = expiryYear.ToString(StringTable.GetString134()) + expiryMonth.ToString(StringTable.GetString135()) + expiryDay.ToString(StringTable.GetString135());
                     }
                     // Compares against local time from DateTime.Now, so the result can change with
                     // the machine's clock and time zone.
@@ -308,23 +308,23 @@ namespace Licensing2
             {
                 if (decryptor == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 if (textEncoding == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1866(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
                 if (flags == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1867(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
                 if (leftIndices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1870(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1870(), StringTable.GetString1865());
                 }
                 if (rightIndices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1871(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1871(), StringTable.GetString1865());
                 }
                 this.blockDecryptor = decryptor;
                 this.encoding = textEncoding;
@@ -456,23 +456,23 @@ namespace Licensing2
             {
                 if (decryptor == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 if (textEncoding == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1866(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
                 if (flags == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1867(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
                 if (keys == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1872(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1872(), StringTable.GetString1865());
                 }
                 if (additionalKeys == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1873(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1873(), StringTable.GetString1865());
                 }
                 this.blockDecryptor = decryptor;
                 this.encoding = textEncoding;
@@ -523,7 +523,7 @@ namespace Licensing2
                         // The name is cut at the first separator from the string table. A row
                         // without that separator makes IndexOf return -1, and Substring then
                         // throws.
-                        text = text.Substring(0, text.IndexOf(StringTable.Literal1874())).Trim();
+                        text = text.Substring(0, text.IndexOf(StringTable.GetString1874())).Trim();
                         if (ScanCodeTable.ExtendedNameToCodeMap.ContainsKey(text))
                         {
                             moduleId = ScanCodeTable.ExtendedNameToCodeMap[text];
@@ -532,7 +532,7 @@ namespace Licensing2
                         {
                             // Names that are not in the table fall back to the code of one fixed
                             // name from the string table, so an unknown module is not dropped.
-                            moduleId = ScanCodeTable.ExtendedNameToCodeMap[StringTable.Literal129()];
+                            moduleId = ScanCodeTable.ExtendedNameToCodeMap[StringTable.GetString129()];
                         }
                     }
                     else
@@ -566,7 +566,7 @@ namespace Licensing2
                     LicenseInfo item = new LicenseInfo
                     {
                         ModuleId = 22,
-                        Description = StringTable.Literal100(),
+                        Description = StringTable.GetString100(),
                         MaxCount = 1,
                         CurrentCount = 1,
                         DependentModules = new System.Collections.Generic.List<int>()
@@ -589,15 +589,15 @@ namespace Licensing2
                 {
                     if (decryptor == null)
                     {
-                        throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                        throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                     }
                     if (keyIndices == null)
                     {
-                        throw new ArgumentNullException(StringTable.Literal1872(), StringTable.Literal1865());
+                        throw new ArgumentNullException(StringTable.GetString1872(), StringTable.GetString1865());
                     }
                     if (extraKeys == null)
                     {
-                        throw new ArgumentNullException(StringTable.Literal1873(), StringTable.Literal1865());
+                        throw new ArgumentNullException(StringTable.GetString1873(), StringTable.GetString1865());
                     }
                     this.blockDecryptor = decryptor;
                     string[] parts = data.Split(new char[]
@@ -645,7 +645,7 @@ namespace Licensing2
                         for (int i = 0; i < itemArray.Length; i++)
                         {
                             string text = itemArray[i];
-                            if (text.Contains(StringTable.Literal1875()))
+                            if (text.Contains(StringTable.GetString1875()))
                             {
                                 // A range item is split on '#', and both ends are included.
                                 // Example: 3#5 yields codes 3, 4 and 5.
@@ -797,23 +797,23 @@ namespace Licensing2
             {
                 if (decryptor == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 if (textEncoding == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1866(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
                 if (flags == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1867(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
                 if (evenIndices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1870(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1870(), StringTable.GetString1865());
                 }
                 if (oddIndices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1871(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1871(), StringTable.GetString1865());
                 }
                 this.blockDecryptor = decryptor;
                 this.encoding = textEncoding;
@@ -1718,19 +1718,19 @@ namespace Licensing2
             {
                 if (decryptor == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1864(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 if (textEncoding == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1866(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
                 if (flags == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1867(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
                 if (indices == null)
                 {
-                    throw new ArgumentNullException(StringTable.Literal1868(), StringTable.Literal1865());
+                    throw new ArgumentNullException(StringTable.GetString1868(), StringTable.GetString1865());
                 }
                 this.blockDecryptor = decryptor;
                 this.encoding = textEncoding;

@@ -721,14 +721,14 @@ namespace Licensing2
                 {
                     // The parameter name and the message both come from StringTable, not from
                     // nameof. Renaming the parameter does not change what the exception reports.
-                    throw new ArgumentNullException(StringTable.ProductInfoName(), StringTable.NullArgumentMessage());
+                    throw new ArgumentNullException(StringTable.GetString1864(), StringTable.GetString1865());
                 }
                 // The encoder must be non-null; the constructor only stores it and does not use it
                 // here.
                 if (asciiEncoder == null)
                 {
                     // As above, the reported parameter name comes from StringTable.
-                    throw new ArgumentNullException(StringTable.AsciiEncoderName(), StringTable.NullArgumentMessage());
+                    throw new ArgumentNullException(StringTable.GetString1866(), StringTable.GetString1865());
                 }
 
                 // productKey is dereferenced below to read both layout values, so this check has
@@ -736,7 +736,7 @@ namespace Licensing2
                 if (productKey == null)
                 {
                     // As above, the reported parameter name comes from StringTable.
-                    throw new ArgumentNullException(StringTable.ProductKeyName(), StringTable.NullArgumentMessage());
+                    throw new ArgumentNullException(StringTable.GetString1867(), StringTable.GetString1865());
                 }
 
                 // Only null is rejected; an empty sequence is accepted and gives an empty offset
@@ -744,7 +744,7 @@ namespace Licensing2
                 if (expirationDays == null)
                 {
                     // As above, the reported parameter name comes from StringTable.
-                    throw new ArgumentNullException(StringTable.ExpirationDaysName(), StringTable.NullArgumentMessage());
+                    throw new ArgumentNullException(StringTable.GetString1868(), StringTable.GetString1865());
                 }
                 // Fields are assigned only after every check has passed.
                 sourceFile = prodInfo;

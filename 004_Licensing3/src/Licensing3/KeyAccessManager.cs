@@ -43,7 +43,7 @@ namespace Licensing3
         private void CreateAccessMutex()
         {
             // Created with initial ownership; the mutex is only released by Reset.
-            accessMutex = new Mutex(true, StringTable.Literal1669());
+            accessMutex = new Mutex(true, StringTable.GetString1669());
         }
 
         private void ReleaseAccessMutex()
@@ -58,7 +58,7 @@ namespace Licensing3
             bool createdNew = false;
             // createdNew is false when another process owns the server mutex, meaning the server
             // runs on this machine.
-            Mutex serverMutex = new Mutex(true, StringTable.Literal1670(), out createdNew);
+            Mutex serverMutex = new Mutex(true, StringTable.GetString1670(), out createdNew);
 			if (!createdNew)
 			{
                 ExceptionThrower.ThrowKeyFile(CommonStrings.GetExtendedMessage(CommonStrings.KEYSERVER_RUNNING));
@@ -144,31 +144,31 @@ namespace Licensing3
 		private void Initialize(ClientInfo client, string application, int year, string edition, ICollection<int> protections, BaseMapper newMapper)
 		{
 			string keyLocation = CommonConfig.GetKeyLocation();
-			string keyType = CommonConfig.Get(keyLocation + StringTable.Literal1677(), StringTable.Literal1678());
+			string keyType = CommonConfig.Get(keyLocation + StringTable.GetString1677(), StringTable.GetString1678());
 
 			if (keyType == null)
 			{
-                ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_CONFIG_FILE) + StringTable.Literal141() + keyLocation + StringTable.Literal1823());
+                ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_CONFIG_FILE) + StringTable.GetString141() + keyLocation + StringTable.GetString1823());
 			}
 
 			// Both key types that need protection slots fail early on null, so the Contains calls
 			// below never see null.
-			if (keyType.ToUpper().Equals(StringTable.Literal1679()) && protections == null)
+			if (keyType.ToUpper().Equals(StringTable.GetString1679()) && protections == null)
 			{
                 ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
 			}
 
-            if (keyType.ToUpper().Equals(StringTable.Literal1680()) && protections == null)
+            if (keyType.ToUpper().Equals(StringTable.GetString1680()) && protections == null)
             {
                 ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
             }
 
-            if (keyType.ToUpper().Equals(StringTable.Literal1679()) && !protections.Contains(ScanCodeTable.SlotCodeA) && !protections.Contains(ScanCodeTable.SlotCodeB) && !protections.Contains(ScanCodeTable.SlotCodeC) && !protections.Contains(ScanCodeTable.SlotCodeD))
+            if (keyType.ToUpper().Equals(StringTable.GetString1679()) && !protections.Contains(ScanCodeTable.SlotCodeA) && !protections.Contains(ScanCodeTable.SlotCodeB) && !protections.Contains(ScanCodeTable.SlotCodeC) && !protections.Contains(ScanCodeTable.SlotCodeD))
 			{
                 ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
 			}
 
-			if (keyType.ToUpper().Equals(StringTable.Literal1680()) && !protections.Contains(ScanCodeTable.SlotCodeA) && !protections.Contains(ScanCodeTable.SlotCodeB))
+			if (keyType.ToUpper().Equals(StringTable.GetString1680()) && !protections.Contains(ScanCodeTable.SlotCodeA) && !protections.Contains(ScanCodeTable.SlotCodeB))
 			{
                 ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
 			}
@@ -178,9 +178,9 @@ namespace Licensing3
 				int currentSession = Process.GetCurrentProcess().SessionId;
 				// A caller from another Windows session is only allowed for that key type with
 				// slot C or D.
-				if (client.SessionId != currentSession.ToString() && client.SessionId != StringTable.Literal157())
+				if (client.SessionId != currentSession.ToString() && client.SessionId != StringTable.GetString157())
 				{
-					if (!keyType.ToUpper().Equals(StringTable.Literal1679()) || protections == null || !protections.Contains(ScanCodeTable.SlotCodeC) && !protections.Contains(ScanCodeTable.SlotCodeD))
+					if (!keyType.ToUpper().Equals(StringTable.GetString1679()) || protections == null || !protections.Contains(ScanCodeTable.SlotCodeC) && !protections.Contains(ScanCodeTable.SlotCodeD))
 					{
                         ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.LOCAL_KEY));
 					}
@@ -189,16 +189,16 @@ namespace Licensing3
 
 			switch (keyType.ToUpper())
 			{
-				case var @case when @case == StringTable.Literal1681():
+				case var @case when @case == StringTable.GetString1681():
 					licenseState = new KeyMapping();
 					break;
-				case var case1 when case1 == StringTable.Literal1679():
+				case var case1 when case1 == StringTable.GetString1679():
 					licenseState = new LicenseValidator();
 					break;
-				case var case2 when case2 == StringTable.Literal1680():
+				case var case2 when case2 == StringTable.GetString1680():
 					licenseState = new LicenseManager();
 					break;
-				case var case3 when case3 == StringTable.Literal1683():
+				case var case3 when case3 == StringTable.GetString1683():
 					if (serverMode)
 					{
 						licenseState = new KeyVerifier();
@@ -248,23 +248,23 @@ namespace Licensing3
 			if (licenseState == null)
 			{
 				string keyLocation = CommonConfig.GetKeyLocation();
-				string keyType = CommonConfig.Get(keyLocation + StringTable.Literal1677(), StringTable.Literal1678());
+				string keyType = CommonConfig.Get(keyLocation + StringTable.GetString1677(), StringTable.GetString1678());
                 if (keyType == null)
                 {
-                    ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_CONFIG_FILE) + StringTable.Literal141() + keyLocation + StringTable.Literal1823());
+                    ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_CONFIG_FILE) + StringTable.GetString141() + keyLocation + StringTable.GetString1823());
                 }
                 switch (keyType.ToUpper())
 				{
-					case var @case when @case == StringTable.Literal1681():
+					case var @case when @case == StringTable.GetString1681():
 						licenseState = new KeyMapping();
 						break;
-					case var case1 when case1 == StringTable.Literal1679():
+					case var case1 when case1 == StringTable.GetString1679():
 						licenseState = new LicenseValidator();
 						break;
-					case var case2 when case2 == StringTable.Literal1680():
+					case var case2 when case2 == StringTable.GetString1680():
 						licenseState = new LicenseManager();
 						break;
-					case var case3 when case3 == StringTable.Literal1683():
+					case var case3 when case3 == StringTable.GetString1683():
 						if (serverMode)
 						{
 							licenseState = new KeyVerifier();
@@ -307,14 +307,14 @@ namespace Licensing3
 		void IVerifiable.VerifyAssembly(string token, string key, out string response, out string responseKey)
 		{
 			string decryptedKey = Crypto.DecryptString(key);
-			if (!Crypto.DecryptString(token, decryptedKey).Equals(StringTable.Literal1601()))
+			if (!Crypto.DecryptString(token, decryptedKey).Equals(StringTable.GetString1601()))
 			{
 				ExceptionThrower.ThrowInvalidAssembly();
 			}
 
 			string randomKey = Crypto.GetRandomString();
 			responseKey = Crypto.EncryptString(randomKey);
-			response = Crypto.EncryptString(StringTable.Literal1601(), randomKey);
+			response = Crypto.EncryptString(StringTable.GetString1601(), randomKey);
 		}
 
 		public void Store(ClientInfo client, string application, int year, string edition, ICollection<int> protections)
@@ -381,7 +381,7 @@ namespace Licensing3
 		{
 			if (mapper == null)
 			{
-				return StringTable.Literal1822();
+				return StringTable.GetString1822();
 			}
 
 			CountAccess();
@@ -397,7 +397,7 @@ namespace Licensing3
 
             CountAccess();
             // Single-character result; only the granting literal counts as allowed.
-            return registry.GetProtection(mapper.GetCommandProtections(name, parameters), false, licenseState).Equals(StringTable.Literal49());
+            return registry.GetProtection(mapper.GetCommandProtections(name, parameters), false, licenseState).Equals(StringTable.GetString49());
         }
 
 		public bool Exists(ClientInfo client, string custom)
@@ -408,7 +408,7 @@ namespace Licensing3
 			}
 
             CountAccess();
-            return registry.GetProtection(mapper.GetCustomProtections(custom), false, licenseState).Equals(StringTable.Literal49());
+            return registry.GetProtection(mapper.GetCustomProtections(custom), false, licenseState).Equals(StringTable.GetString49());
         }
 
 		public bool Matches(ClientInfo client, string type, object item)
@@ -419,7 +419,7 @@ namespace Licensing3
 			}
 
             CountAccess();
-            return registry.GetProtection(mapper.GetCustomProtections(type, item), false, licenseState).Equals(StringTable.Literal49());
+            return registry.GetProtection(mapper.GetCustomProtections(type, item), false, licenseState).Equals(StringTable.GetString49());
         }
 
 		public void Export(ClientInfo client, string application)
@@ -447,7 +447,7 @@ namespace Licensing3
 			try
 			{
 				string keyLocation = CommonConfig.GetKeyLocation();
-				string keyType = CommonConfig.Get(keyLocation + StringTable.Literal1677(), StringTable.Literal1678()).ToUpper();
+				string keyType = CommonConfig.Get(keyLocation + StringTable.GetString1677(), StringTable.GetString1678()).ToUpper();
 
 				ExceptionThrower.ThrowSecurityCheck(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
 			}
@@ -488,7 +488,7 @@ namespace Licensing
 
 		private static string GetQualifiedUserName()
 		{
-			return Environment.UserDomainName + StringTable.Literal4() + Environment.UserName;
+			return Environment.UserDomainName + StringTable.GetString4() + Environment.UserName;
 		}
 
 		public string DecodedDomain()

@@ -30,10 +30,10 @@ namespace Licensing3 {
             string keyFile = String.Empty;
             // Only the top directory is searched, and the first matching file is used. If several
             // match, which one comes first depends on the order the file system returns.
-            string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.Literal1826(), System.IO.SearchOption.TopDirectoryOnly);
+            string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.GetString1826(), System.IO.SearchOption.TopDirectoryOnly);
             if (files.Length == 0) {
                 ExceptionThrower.ThrowModule(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_KEY_FILE)
-                    + StringTable.Literal141() + keyLocation + StringTable.Literal1593());
+                    + StringTable.GetString141() + keyLocation + StringTable.GetString1593());
             }
             else {
                 keyFile = files[0];
@@ -74,10 +74,10 @@ namespace Licensing3 {
                 string keyLocation = CommonConfig.GetKeyLocation();
 
                 String keyFile = String.Empty;
-                var files = System.IO.Directory.GetFiles(keyLocation, StringTable.Literal1826(), System.IO.SearchOption.TopDirectoryOnly);
+                var files = System.IO.Directory.GetFiles(keyLocation, StringTable.GetString1826(), System.IO.SearchOption.TopDirectoryOnly);
                 if (files.Length == 0) {
                     ExceptionThrower.ThrowModule(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_KEY_FILE)
-                        + StringTable.Literal141() + keyLocation + StringTable.Literal1593());
+                        + StringTable.GetString141() + keyLocation + StringTable.GetString1593());
                 }
                 else {
                     keyFile = files[0];
@@ -134,7 +134,7 @@ namespace Licensing3 {
         private void CheckCodesStamp() {
             // GetAttribute returns an empty string for a missing attribute, and Convert.ToInt32
             // throws FormatException on it. So this attribute is required.
-            this._codesStamp = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.Literal1605()));
+            this._codesStamp = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.GetString1605()));
         }
 
         private void CheckMachineCode() {
@@ -144,7 +144,7 @@ namespace Licensing3 {
         }
 
         private void CheckLicensePackage() {
-            this._licensePackage = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.Literal1825()));
+            this._licensePackage = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.GetString1825()));
         }
 
         private void CheckVirtualMachine() {
@@ -162,7 +162,7 @@ namespace Licensing3 {
         /// Unlike the other attributes, a missing or empty status is allowed here and becomes 0.
         /// </summary>
         private void CheckValidVersion() {
-            String status = this._doc.DocumentElement.GetAttribute(StringTable.Literal1607());
+            String status = this._doc.DocumentElement.GetAttribute(StringTable.GetString1607());
             if (!String.IsNullOrEmpty(status)) {
                 this._status = Convert.ToInt32(status);
             }
@@ -172,22 +172,22 @@ namespace Licensing3 {
         }
 
         private Boolean IsDemo() {
-            return CommonStrings.ToBool(this._doc.DocumentElement.GetAttribute(StringTable.Literal1827()));
+            return CommonStrings.ToBool(this._doc.DocumentElement.GetAttribute(StringTable.GetString1827()));
         }
 
         private LicenseRegistry BuildRegistry(Boolean demo) {
             LicenseRegistry registry = new LicenseRegistry();
             // Only the first modules element is used. With none, the index yields null and the
             // registry comes back empty.
-            XmlNode modulesNode = this._doc.GetElementsByTagName(StringTable.Literal1609())[0];
+            XmlNode modulesNode = this._doc.GetElementsByTagName(StringTable.GetString1609())[0];
             if (modulesNode != null) {
-                foreach (XmlNode moduleNode in ((XmlElement)modulesNode).GetElementsByTagName(StringTable.Literal1610())) {
+                foreach (XmlNode moduleNode in ((XmlElement)modulesNode).GetElementsByTagName(StringTable.GetString1610())) {
                     // Every module element must carry all four attributes. A missing one makes the
                     // indexer return null, and .Value then throws.
-                    String dependencies = moduleNode.Attributes[StringTable.Literal1612()].Value;
-                    String id = moduleNode.Attributes[StringTable.Literal1828()].Value;
-                    String description = moduleNode.Attributes[StringTable.Literal1769()].Value;
-                    String count = moduleNode.Attributes[StringTable.Literal1829()].Value;
+                    String dependencies = moduleNode.Attributes[StringTable.GetString1612()].Value;
+                    String id = moduleNode.Attributes[StringTable.GetString1828()].Value;
+                    String description = moduleNode.Attributes[StringTable.GetString1769()].Value;
+                    String count = moduleNode.Attributes[StringTable.GetString1829()].Value;
 
                     LicenseInfo info = new LicenseInfo();
                     info.Description = description;
@@ -236,7 +236,7 @@ namespace Licensing3 {
 
             // IsCurrentDateValid may rewrite keyCode through ref, and that rewritten value is what
             // Tag returns.
-            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.Literal1606());
+            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.GetString1606());
 
             // A true result means a change was detected, and it is treated as a failure.
             Boolean hasChanged = PlatformHelper.IsCurrentDateValid(ref keyCode);
@@ -254,7 +254,7 @@ namespace Licensing3 {
             // Compares the dash-separated segments of the stored code with the current
             // fingerprint. A pair whose last characters match but whose first 7 characters differ
             // counts as changed.
-            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.Literal1824());
+            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.GetString1824());
 
             String slCode = Crypto.DecryptString(CommonConfig.GetSystemFingerprint(false));
 
@@ -296,13 +296,13 @@ namespace Licensing3 {
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             String p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             String random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
 
         #endregion Private Methods

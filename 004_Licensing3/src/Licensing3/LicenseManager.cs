@@ -47,17 +47,17 @@ namespace Licensing3 {
             string keyLocation = CommonConfig.GetKeyLocation();
 
             string keyFile = String.Empty;
-            string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.Literal1855(), System.IO.SearchOption.TopDirectoryOnly);
+            string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.GetString1855(), System.IO.SearchOption.TopDirectoryOnly);
             if (files.Length == 0) {
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_KEY_FILE)
-                    + StringTable.Literal141() + keyLocation + StringTable.Literal1593());
+                    + StringTable.GetString141() + keyLocation + StringTable.GetString1593());
             }
             else {
                 keyFile = files[0];
             }
             // Turns on diagnostic logging of why the machine check failed. It does not change the
             // outcome.
-            String s = CommonConfig.Get(keyLocation + StringTable.Literal1677(), StringTable.Literal1856());
+            String s = CommonConfig.Get(keyLocation + StringTable.GetString1677(), StringTable.GetString1856());
             this._duplicateKey = CommonStrings.ToBool(s);
 
 
@@ -79,7 +79,7 @@ namespace Licensing3 {
 
             if (this._pc == null) {
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE)
-                    + StringTable.Literal141() + keyLocation + StringTable.Literal1593());
+                    + StringTable.GetString141() + keyLocation + StringTable.GetString1593());
             }
 
             // Needs _pc, so it must follow the switch. It also runs before the date check, so
@@ -106,10 +106,10 @@ namespace Licensing3 {
                 var keyLocation = CommonConfig.GetKeyLocation();
 
                 var keyFile = String.Empty;
-                string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.Literal1855(), System.IO.SearchOption.TopDirectoryOnly);
+                string[] files = System.IO.Directory.GetFiles(keyLocation, StringTable.GetString1855(), System.IO.SearchOption.TopDirectoryOnly);
                 if (files.Length == 0) {
                     this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.MISSING_KEY_FILE)
-                        + StringTable.Literal141() + keyLocation + StringTable.Literal1593());
+                        + StringTable.GetString141() + keyLocation + StringTable.GetString1593());
                 }
                 else {
                     keyFile = files[0];
@@ -179,27 +179,27 @@ namespace Licensing3 {
                     if (this._pc is PlatformKeyChecker) {
                         switch (((PlatformKeyChecker)this._pc).GetPlatformKind()) {
                             case PlatformKeyChecker.PlatformKind.Standard:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1838());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1838());
                                 break;
 
                             case PlatformKeyChecker.PlatformKind.Compact:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1839());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1839());
                                 break;
 
                             case PlatformKeyChecker.PlatformKind.StandardAlt:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1840());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1840());
                                 break;
 
                             case PlatformKeyChecker.PlatformKind.CompactAlt:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1841());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1841());
                                 break;
 
                             case PlatformKeyChecker.PlatformKind.Extended:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1842());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1842());
                                 break;
 
                             default:
-                                KeyUtilities.LogService.LogInformation(StringTable.Literal1843());
+                                KeyUtilities.LogService.LogInformation(StringTable.GetString1843());
                                 break;
 
                         }
@@ -209,30 +209,30 @@ namespace Licensing3 {
 
                         // Logs each stage the registry reader passed, then a closing message.
                         if (k.IsRegistryFound()) {
-                            KeyUtilities.LogService.LogInformation(StringTable.Literal1844());
+                            KeyUtilities.LogService.LogInformation(StringTable.GetString1844());
                         }
 
                         if (k.HasKeyValueFlag()) {
-                            KeyUtilities.LogService.LogInformation(StringTable.Literal1845());
+                            KeyUtilities.LogService.LogInformation(StringTable.GetString1845());
                         }
 
                         if (k.IsKeyMatched()) {
-                            KeyUtilities.LogService.LogInformation(StringTable.Literal1846());
+                            KeyUtilities.LogService.LogInformation(StringTable.GetString1846());
                         }
 
-                        KeyUtilities.LogService.LogInformation(StringTable.Literal1847());
+                        KeyUtilities.LogService.LogInformation(StringTable.GetString1847());
 
                     }
                     else {
-                        KeyUtilities.LogService.LogInformation(StringTable.Literal1848());
+                        KeyUtilities.LogService.LogInformation(StringTable.GetString1848());
                     }
 
                     // Process bitness is logged because it decides which registry view is seen.
                     if (PlatformHelper.Is64BitProcess()) {
-                        KeyUtilities.LogService.LogInformation(StringTable.Literal1849());
+                        KeyUtilities.LogService.LogInformation(StringTable.GetString1849());
                     }
                     else {
-                        KeyUtilities.LogService.LogInformation(StringTable.Literal1850());
+                        KeyUtilities.LogService.LogInformation(StringTable.GetString1850());
                     }
                 }
 
@@ -240,23 +240,23 @@ namespace Licensing3 {
             }
 
             if (!this._pc.AllowOffline()) {
-                KeyUtilities.LogService.LogInformation(StringTable.Literal1851());
+                KeyUtilities.LogService.LogInformation(StringTable.GetString1851());
 
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.MACHINE_CODE_FORMAT));
             }
 
             if (!this._pc.AllowCache()) {
                 if (this._pc is PlatformKeyChecker) {
-                    KeyUtilities.LogService.LogInformation(StringTable.Literal1852());
+                    KeyUtilities.LogService.LogInformation(StringTable.GetString1852());
                 }
 
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.MACHINE_CODE_FORMAT));
             }
 
-            String keyName = this._doc.DocumentElement.GetAttribute(StringTable.Literal1824());
+            String keyName = this._doc.DocumentElement.GetAttribute(StringTable.GetString1824());
             // Both attributes must be present. The stored name must equal Endpoint exactly, and
             // the number must equal Timeout, or the server counts as changed.
-            Int32 keyNumber = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.Literal1853()));
+            Int32 keyNumber = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.GetString1853()));
             if (!keyName.Equals(this._pc.Endpoint()) || keyNumber != this._pc.Timeout()) {
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.SERVER_CHANGED));
             }
@@ -280,13 +280,13 @@ namespace Licensing3 {
         }
 
         private void CheckLicensePackage() {
-            this._licensePackage = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.Literal1825()));
+            this._licensePackage = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.GetString1825()));
         }
 
         private ValidationLevel GetKeyType() {
             // A missing attribute gives an empty string, and Convert.ToInt16 throws
             // FormatException on it.
-            return (ValidationLevel)Convert.ToInt16(this._doc.DocumentElement.GetAttribute(StringTable.Literal1854()));
+            return (ValidationLevel)Convert.ToInt16(this._doc.DocumentElement.GetAttribute(StringTable.GetString1854()));
         }
 
         private void CheckForKeyMachineCodeChange() {
@@ -294,7 +294,7 @@ namespace Licensing3 {
                 this.DisplayErrorAndQuit(CommonStrings.GetExtendedMessage(CommonStrings.KEY_FORMAT));
             }
 
-            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.Literal1606());
+            String keyCode = this._doc.DocumentElement.GetAttribute(StringTable.GetString1606());
 
             Boolean hasChanged = PlatformHelper.IsCurrentDateValid(ref keyCode);
 
@@ -309,13 +309,13 @@ namespace Licensing3 {
 
         private LicenseRegistry BuildRegistry() {
             LicenseRegistry registry = new LicenseRegistry();
-            XmlNode modulesNode = this._doc.GetElementsByTagName(StringTable.Literal1609())[0];
+            XmlNode modulesNode = this._doc.GetElementsByTagName(StringTable.GetString1609())[0];
             if (modulesNode != null) {
-                foreach (XmlNode moduleNode in ((XmlElement)modulesNode).GetElementsByTagName(StringTable.Literal1610())) {
-                    String dependencies = moduleNode.Attributes[StringTable.Literal1612()].Value;
-                    String id = moduleNode.Attributes[StringTable.Literal1828()].Value;
-                    String description = moduleNode.Attributes[StringTable.Literal1769()].Value;
-                    String count = moduleNode.Attributes[StringTable.Literal1829()].Value;
+                foreach (XmlNode moduleNode in ((XmlElement)modulesNode).GetElementsByTagName(StringTable.GetString1610())) {
+                    String dependencies = moduleNode.Attributes[StringTable.GetString1612()].Value;
+                    String id = moduleNode.Attributes[StringTable.GetString1828()].Value;
+                    String description = moduleNode.Attributes[StringTable.GetString1769()].Value;
+                    String count = moduleNode.Attributes[StringTable.GetString1829()].Value;
 
                     ConfigFileVerifier verifier = new ConfigFileVerifier();
                     LicenseInfo info = new LicenseInfo();
@@ -365,19 +365,19 @@ namespace Licensing3 {
         }
 
         private void CheckCodesStamp() {
-            this._codesStamp = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.Literal1605()));
+            this._codesStamp = Convert.ToInt32(this._doc.DocumentElement.GetAttribute(StringTable.GetString1605()));
         }
 
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             var p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             var random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
 
         #endregion Private Methods

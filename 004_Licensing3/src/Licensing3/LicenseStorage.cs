@@ -70,7 +70,7 @@ namespace Licensing3
 				throw new global::System.ArgumentNullException(StringTable.qG());
 			}
 			mutexName = StringTable.qg() + name + StringTable.qH();
-			filePath = global::Taldelor.Key.Utilities.CommonConfig.GetKeyLocation() + StringTable.Literal4() + mutexName;
+			filePath = global::Taldelor.Key.Utilities.CommonConfig.GetKeyLocation() + StringTable.GetString4() + mutexName;
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace Licensing3
 						global::System.Xml.XmlAttribute xmlAttribute = xmlNode.Attributes[StringTable.PX()];
 						if (onlyIfUnset)
 						{
-							bool isUnset = string.IsNullOrEmpty(xmlAttribute.Value) || xmlAttribute.Value == StringTable.Literal132();
+							bool isUnset = string.IsNullOrEmpty(xmlAttribute.Value) || xmlAttribute.Value == StringTable.GetString132();
 							if (isUnset)
 							{
 								xmlAttribute.Value = expiry.ToString(StringTable.qJ(), CultureInfo.InvariantCulture);
@@ -426,6 +426,6 @@ namespace Licensing3
 		/// Shared sentinel parsed from a fixed string with the same format used to write expiry
 		/// values, so stored text compares equal to it after a round trip.
 		/// </summary>
-		public static readonly global::System.DateTime NeverExpires = global::System.DateTime.ParseExact(StringTable.Literal132(), StringTable.qJ(), CultureInfo.InvariantCulture, DateTimeStyles.None);
+		public static readonly global::System.DateTime NeverExpires = global::System.DateTime.ParseExact(StringTable.GetString132(), StringTable.qJ(), CultureInfo.InvariantCulture, DateTimeStyles.None);
 	}
 }

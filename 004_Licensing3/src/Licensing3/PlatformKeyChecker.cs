@@ -37,7 +37,7 @@ namespace Licensing3 {
             Boolean result = false;
             if (PlatformHelper.IsWindowsXp()) {
                 this._platformKind = PlatformKind.Standard;
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1832());
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1832());
                 if (key != null) {
                     result = HasKeyValues(key);
                 }
@@ -46,7 +46,7 @@ namespace Licensing3 {
                 // A 32-bit process under WOW64 reads only the second key path.
                 if (PlatformHelper.IsRunningUnderWow64()) {
                     this._platformKind = PlatformKind.Compact;
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1837());
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1837());
                     if (key != null) {
                         result = HasKeyValues(key);
                     }
@@ -55,12 +55,12 @@ namespace Licensing3 {
                     // Native on Windows 7: both key paths must hold all the values. The second is
                     // checked only if the first passed.
                     this._platformKind = PlatformKind.StandardAlt;
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1832());
+                    RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1832());
                     if (key != null) {
                         result = HasKeyValues(key);
                     }
                     if (result) {
-                        key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1837());
+                        key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1837());
                         if (key != null) {
                             result = HasKeyValues(key);
                         }
@@ -75,7 +75,7 @@ namespace Licensing3 {
                 else {
                     this._platformKind = PlatformKind.CompactAlt;
                 }
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1837());
+                RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1837());
                 if (key != null) {
                     result = HasKeyValues(key);
                 }
@@ -97,22 +97,22 @@ namespace Licensing3 {
         /// throw IOException instead of returning false.
         /// </summary>
         private static Boolean HasKeyValues(RegistryKey key) {
-            return key.GetValueKind(StringTable.Literal1833()) == RegistryValueKind.DWord
-                && key.GetValueKind(StringTable.Literal1834()) == RegistryValueKind.String
-                && key.GetValueKind(StringTable.Literal1835()) == RegistryValueKind.String
-                && key.GetValueKind(StringTable.Literal1836()) == RegistryValueKind.String;
+            return key.GetValueKind(StringTable.GetString1833()) == RegistryValueKind.DWord
+                && key.GetValueKind(StringTable.GetString1834()) == RegistryValueKind.String
+                && key.GetValueKind(StringTable.GetString1835()) == RegistryValueKind.String
+                && key.GetValueKind(StringTable.GetString1836()) == RegistryValueKind.String;
         }
 
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             var p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             var random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
 
         internal enum PlatformKind : short {

@@ -40,13 +40,13 @@ namespace Licensing3 {
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             var p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             var random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
     }
 }

@@ -207,6 +207,6 @@ namespace Licensing3
 			return result;
 		}
 
-		public static readonly global::System.DateTime UnlimitedExpiry = global::System.DateTime.ParseExact(StringTable.Literal132(), StringTable.qJ(), CultureInfo.InvariantCulture, DateTimeStyles.None);
+		public static readonly global::System.DateTime UnlimitedExpiry = global::System.DateTime.ParseExact(StringTable.GetString132(), StringTable.qJ(), CultureInfo.InvariantCulture, DateTimeStyles.None);
     }
 }

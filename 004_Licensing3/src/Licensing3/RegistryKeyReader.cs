@@ -15,10 +15,10 @@ namespace Licensing3 {
         /// </summary>
         public Int32 ReadKeyNumber() {
             Int32 number = -1;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1778());
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1778());
             if (key != null) {
                 // A missing value makes GetValue return null, and ToString then throws.
-                Int32.TryParse(key.GetValue(StringTable.Literal1779()).ToString(), out number);
+                Int32.TryParse(key.GetValue(StringTable.GetString1779()).ToString(), out number);
             }
             return number;
         }
@@ -26,21 +26,21 @@ namespace Licensing3 {
         public String ReadKeyName() {
             // Returns null when the key is missing. A missing value inside an existing key throws.
             String name = null;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1778());
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1778());
             if (key != null) {
-                name = key.GetValue(StringTable.Literal1780()).ToString();
+                name = key.GetValue(StringTable.GetString1780()).ToString();
             }
             return name;
         }
 
         public Boolean ReadKeyFlag() {
             Boolean result = false;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1778());
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1778());
             if (key != null) {
                 // True only when both values exist with these types. A missing value throws
                 // instead.
-                result = key.GetValueKind(StringTable.Literal1779()) == RegistryValueKind.DWord
-                    && key.GetValueKind(StringTable.Literal1780()) == RegistryValueKind.String;
+                result = key.GetValueKind(StringTable.GetString1779()) == RegistryValueKind.DWord
+                    && key.GetValueKind(StringTable.GetString1780()) == RegistryValueKind.String;
             }
             return result;
         }
@@ -51,13 +51,13 @@ namespace Licensing3 {
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             var p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             var random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
     }
 }

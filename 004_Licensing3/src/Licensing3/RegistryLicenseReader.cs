@@ -44,17 +44,17 @@ namespace Licensing3 {
         /// </summary>
         Boolean ILicenseOptions.IsEnabled() {
             Boolean result = false;
-            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.Literal1830());
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(StringTable.GetString1830());
             if (key != null) {
                 this._registryFound = true;
                 // RegistryKey.GetValueKind throws IOException when the value does not exist. So an
                 // existing key without the value fails by exception, not by returning false.
-                this._hasKeyValue = key.GetValueKind(StringTable.Literal56()) == RegistryValueKind.String;
+                this._hasKeyValue = key.GetValueKind(StringTable.GetString56()) == RegistryValueKind.String;
                 result = this._hasKeyValue;
                 if (result) {
-                    this._registryValue = key.GetValue(StringTable.Literal56()).ToString();
+                    this._registryValue = key.GetValue(StringTable.GetString56()).ToString();
                     // The comparison ignores case, so the stored value matches in any letter case.
-                    this._keyMatched = this._registryValue.Equals(StringTable.Literal1831(), StringComparison.InvariantCultureIgnoreCase);
+                    this._keyMatched = this._registryValue.Equals(StringTable.GetString1831(), StringComparison.InvariantCultureIgnoreCase);
                     result = this._keyMatched;
                 }
             }
@@ -95,13 +95,13 @@ namespace Licensing3 {
         void IVerifiable.VerifyAssembly(String key, String password, out String responseKey, out String responsePassword) {
             var p = Crypto.DecryptString(password);
 
-            if (!Crypto.DecryptString(key, p).Equals(StringTable.Literal1601())) {
+            if (!Crypto.DecryptString(key, p).Equals(StringTable.GetString1601())) {
                 ExceptionThrower.ThrowInvalidAssembly();
             }
 
             var random = Crypto.GetRandomString();
             responsePassword = Crypto.EncryptString(random);
-            responseKey = Crypto.EncryptString(StringTable.Literal1601(), random);
+            responseKey = Crypto.EncryptString(StringTable.GetString1601(), random);
         }
 
         #endregion Private Methods

@@ -100,14 +100,14 @@ namespace Taldelor.Key.Access
 		void IVerifiable.VerifyAssembly(string token, string key, out string response, out string responseKey)
 		{
 			string decryptedKey = Crypto.DecryptString(key);
-			if (!Crypto.DecryptString(token, decryptedKey).Equals(StringTable.Literal1601()))
+			if (!Crypto.DecryptString(token, decryptedKey).Equals(StringTable.GetString1601()))
 			{
 				Licensing.ExceptionThrower.ThrowInvalidAssembly();
 			}
 
 			string randomKey = Crypto.GetRandomString();
 			responseKey = Crypto.EncryptString(randomKey);
-			response = Crypto.EncryptString(StringTable.Literal1601(), randomKey);
+			response = Crypto.EncryptString(StringTable.GetString1601(), randomKey);
 		}
 
 		protected BaseMapper()

@@ -69,7 +69,7 @@ namespace Taldelor.Key.Server
 		static private string MaskIPAddress(string localIP, string ip)
 		{
 			if ((key.Licenses().HasModule(ScanCodeTable.UnknownCode)) && (localIP.Equals(ip)))
-				return StringTable.Literal151();
+				return StringTable.GetString151();
 			else
 				return ip;
 		}
@@ -77,54 +77,54 @@ namespace Taldelor.Key.Server
 		private static string CreateResponseXML(string result, string reason, List<int> access, bool restrictedAccess)
 		{
 			XmlDocument doc = new XmlDocument();
-			XmlNode root = doc.CreateElement(StringTable.Literal1602());
-			XmlAttribute atresult = doc.CreateAttribute(StringTable.Literal1603());
+			XmlNode root = doc.CreateElement(StringTable.GetString1602());
+			XmlAttribute atresult = doc.CreateAttribute(StringTable.GetString1603());
 			atresult.Value = result;
 			root.Attributes.Append(atresult);
 
 			if (!String.IsNullOrEmpty(reason))
 			{
-				XmlAttribute atreason = doc.CreateAttribute(StringTable.Literal58());
+				XmlAttribute atreason = doc.CreateAttribute(StringTable.GetString58());
 				atreason.Value = reason;
 				root.Attributes.Append(atreason);
 			}
 
-			XmlNode data = doc.CreateElement(StringTable.Literal1604());
-			XmlAttribute atmaxkeys = doc.CreateAttribute(StringTable.Literal1605());
+			XmlNode data = doc.CreateElement(StringTable.GetString1604());
+			XmlAttribute atmaxkeys = doc.CreateAttribute(StringTable.GetString1605());
 			atmaxkeys.Value = validYear.ToString();
 			data.Attributes.Append(atmaxkeys);
-			XmlAttribute atmaxclients = doc.CreateAttribute(StringTable.Literal23());
+			XmlAttribute atmaxclients = doc.CreateAttribute(StringTable.GetString23());
 			atmaxclients.Value = validMonth.ToString();
 			data.Attributes.Append(atmaxclients);
-			XmlAttribute atexpire = doc.CreateAttribute(StringTable.Literal1606());
+			XmlAttribute atexpire = doc.CreateAttribute(StringTable.GetString1606());
 			atexpire.Value = keyName.ToString();
 			data.Attributes.Append(atexpire);
-			XmlAttribute atterminalserver = doc.CreateAttribute(StringTable.Literal1607());
+			XmlAttribute atterminalserver = doc.CreateAttribute(StringTable.GetString1607());
 			atterminalserver.Value = sessionLimit.ToString();
 			data.Attributes.Append(atterminalserver);
-			XmlAttribute attrial = doc.CreateAttribute(StringTable.Literal1608());
+			XmlAttribute attrial = doc.CreateAttribute(StringTable.GetString1608());
 			if (isTrialVersion)
-				attrial.Value = StringTable.Literal49();
+				attrial.Value = StringTable.GetString49();
 			else
-				attrial.Value = StringTable.Literal157();
+				attrial.Value = StringTable.GetString157();
 			data.Attributes.Append(attrial);
 
 			if (access.Count > 0)
 			{
-				XmlNode groups = doc.CreateElement(StringTable.Literal1609());
+				XmlNode groups = doc.CreateElement(StringTable.GetString1609());
 
 				foreach (int groupid in access)
 				{
-					XmlNode group = doc.CreateElement(StringTable.Literal1610());
-					XmlAttribute attrid = doc.CreateAttribute(StringTable.Literal1611());
+					XmlNode group = doc.CreateElement(StringTable.GetString1610());
+					XmlAttribute attrid = doc.CreateAttribute(StringTable.GetString1611());
 					attrid.Value = key.Licenses().GetModule(groupid).ModuleId.ToString();
 					group.Attributes.Append(attrid);
-					XmlAttribute attrmodules = doc.CreateAttribute(StringTable.Literal1612());
+					XmlAttribute attrmodules = doc.CreateAttribute(StringTable.GetString1612());
 					StringBuilder sb = new StringBuilder();
 					for (int i = 0; i < key.Licenses().GetModule(groupid).DependentModules.Count; i++)
 					{
 						if (sb.Length > 0)
-							sb.Append(StringTable.Literal159());
+							sb.Append(StringTable.GetString159());
 						sb.Append(key.Licenses().GetModule(groupid).DependentModules[i].ToString(CultureInfo.InvariantCulture));
 					}
 					attrmodules.Value = sb.ToString();
@@ -136,8 +136,8 @@ namespace Taldelor.Key.Server
 
 			if (restrictedAccess)
 			{
-				XmlNode ra = doc.CreateElement(StringTable.Literal1613());
-				XmlAttribute attid = doc.CreateAttribute(StringTable.Literal1612());
+				XmlNode ra = doc.CreateElement(StringTable.GetString1613());
+				XmlAttribute attid = doc.CreateAttribute(StringTable.GetString1612());
 				attid.Value = moduleList;
 				ra.Attributes.Append(attid);
 				data.AppendChild(ra);
@@ -146,7 +146,7 @@ namespace Taldelor.Key.Server
 			root.AppendChild(data);
 			doc.AppendChild(root);
 
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1614() + doc.InnerXml);
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1614() + doc.InnerXml);
 			return doc.InnerXml;
 		}
 		#endregion
@@ -157,19 +157,19 @@ namespace Taldelor.Key.Server
 									 bool restrictKeys, string keysGroups, string useSmartCardID, 
 									 string dongleData, string keycode, out bool success)
 		{
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1615());
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1615());
 			success = false;
 			bool locked = false;
 			List<int> access = new List<int>();
 
 			if (isDemo)
-				return CreateResponseXML(StringTable.Literal1616(), StringTable.Literal1617() + CommonStrings.KEY_FORMAT, access, false);
+				return CreateResponseXML(StringTable.GetString1616(), StringTable.GetString1617() + CommonStrings.KEY_FORMAT, access, false);
 
 			if (Convert.ToInt32(keycode) > validYear)
-				return CreateResponseXML(StringTable.Literal1616(), StringTable.Literal1617() + CommonStrings.INVALID_YEAR, access, false);
+				return CreateResponseXML(StringTable.GetString1616(), StringTable.GetString1617() + CommonStrings.INVALID_YEAR, access, false);
 
-			string resultLic = StringTable.Literal1616();
-			string reasonLic = StringTable.Literal1617() + CommonStrings.NO_LICENSES_AVAILABLE;
+			string resultLic = StringTable.GetString1616();
+			string reasonLic = StringTable.GetString1617() + CommonStrings.NO_LICENSES_AVAILABLE;
 
 			if (!needLicense)
 			{
@@ -191,7 +191,7 @@ namespace Taldelor.Key.Server
 									if (key.Licenses().GetModule(groupid).CurrentCount > 0)
 									{
 										ConnectedUser connection = new ConnectedUser(useSmartCardID, client.UserName);
-										groupSearch.Users().Add(connection);
+										groupSearch.Users().AddUser(connection);
 										if (timeout > 0)
 										{
 											Timer timerT = new Timer(
@@ -206,7 +206,7 @@ namespace Taldelor.Key.Server
 										if (key.Licenses().GetModule(groupid).IsCountable())
 											key.Licenses().GetModule(groupid).DecrementCount();
 										access.Add(groupid);
-										resultLic = StringTable.Literal1618();
+										resultLic = StringTable.GetString1618();
 										reasonLic = String.Empty;
 									}
 									else
@@ -218,10 +218,10 @@ namespace Taldelor.Key.Server
 							}
 							else
 							{
-								if (!groupCurrent.Users().Contains(useSmartCardID))
+								if (!groupCurrent.Users().ContainsUser(useSmartCardID))
 								{
 									ConnectedUser connection = new ConnectedUser(useSmartCardID, client.UserName);
-									groupCurrent.Users().Add(connection);
+									groupCurrent.Users().AddUser(connection);
 									if (timeout > 0)
 									{
 										Timer timerT = new Timer(
@@ -235,13 +235,13 @@ namespace Taldelor.Key.Server
 								else
 								{
 									// If the connection comes again, renew the timer
-									groupCurrent.Users().Find(useSmartCardID).UsageCount++;
+									groupCurrent.Users().FindUser(useSmartCardID).UsageCount++;
 									if (timeout > 0)
 										groupCurrent.Timers()[useSmartCardID].Change(
 											timeout * 60 * 1000, 0);
 								}
 								access.Add(groupid);
-								resultLic = StringTable.Literal1618();
+								resultLic = StringTable.GetString1618();
 								reasonLic = String.Empty;
 							}
 						}
@@ -259,36 +259,36 @@ namespace Taldelor.Key.Server
 				{
 					access.Add(gr.ModuleId);
 				}
-				resultLic = StringTable.Literal1618();
+				resultLic = StringTable.GetString1618();
 			}
 
 			if ((locked) && (!restrictKeys))
 			{
-				resultLic = StringTable.Literal1616();
-				reasonLic = StringTable.Literal1617() + CommonStrings.NO_LICENSES_AVAILABLE;
+				resultLic = StringTable.GetString1616();
+				reasonLic = StringTable.GetString1617() + CommonStrings.NO_LICENSES_AVAILABLE;
 			}
 
-			if (resultLic != StringTable.Literal1616())
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1619() + FormatMessage(client, localIP, requestIP) +
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useSmartCardID);
+			if (resultLic != StringTable.GetString1616())
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1619() + FormatMessage(client, localIP, requestIP) +
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useSmartCardID);
 			else
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1625() + FormatMessage(client, localIP, requestIP) +
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useSmartCardID);
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1625() + FormatMessage(client, localIP, requestIP) +
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useSmartCardID);
 
 			if ((key.Licenses().HasModule(22)) && (!access.Contains(22)))
-				if (resultLic != StringTable.Literal1616())
+				if (resultLic != StringTable.GetString1616())
 					access.Add(22);
 
-			success = ((resultLic != StringTable.Literal1616()) ? true : false);
+			success = ((resultLic != StringTable.GetString1616()) ? true : false);
 			return CreateResponseXML(resultLic, reasonLic, access, !String.IsNullOrEmpty(dongleData));
 		}
 
 		private static string DoUnLock(ClientInfo client, string localIP, string requestIP, 
 									   string useLockID)
 		{
-			string result = StringTable.Literal1616();
+			string result = StringTable.GetString1616();
 
 			if (isDemo)
 				return result;
@@ -301,11 +301,11 @@ namespace Taldelor.Key.Server
 					KeySession actualGroup = pair.Value.FindSession(searchGroup);
 					if (actualGroup != null)
 					{
-						ConnectedUser conn = actualGroup.Users().Find(useLockID);
+						ConnectedUser conn = actualGroup.Users().FindUser(useLockID);
 						if (conn != null)
 						{
-							actualGroup.Users().Find(useLockID).UsageCount--;
-							if (actualGroup.Users().Find(useLockID).UsageCount == 0)
+							actualGroup.Users().FindUser(useLockID).UsageCount--;
+							if (actualGroup.Users().FindUser(useLockID).UsageCount == 0)
 							{
 								if (timeout > 0)
 								{
@@ -313,9 +313,9 @@ namespace Taldelor.Key.Server
 									actualGroup.Timers().Remove(useLockID);
 								}
 
-								actualGroup.Users().Remove(conn);
+								actualGroup.Users().RemoveUser(conn);
 								// Remove the connection
-								if (actualGroup.Users().Number() == 0)
+								if (actualGroup.Users().Count() == 0)
 								{
 									lock (sync)
 									{
@@ -324,22 +324,22 @@ namespace Taldelor.Key.Server
 									}
 								}
 							}
-							result = StringTable.Literal1618();
+							result = StringTable.GetString1618();
 						}
 					}
 				}
 			}
 			else
-				result = StringTable.Literal1618();
+				result = StringTable.GetString1618();
 
-			if (result != StringTable.Literal1616())
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1626() + FormatMessage(client, localIP, requestIP) + 
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useLockID);
+			if (result != StringTable.GetString1616())
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1626() + FormatMessage(client, localIP, requestIP) + 
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useLockID);
 			else
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1627() + FormatMessage(client, localIP, requestIP) + 
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useLockID);
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1627() + FormatMessage(client, localIP, requestIP) + 
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useLockID);
 
 			return result;
 		}
@@ -347,7 +347,7 @@ namespace Taldelor.Key.Server
 		private static string DoTouch(ClientInfo client, string localIP, string requestIP,
 									  string useLockID)
 		{
-			string result = StringTable.Literal1616();
+			string result = StringTable.GetString1616();
 
 			if (!needLicense)
 			{
@@ -357,27 +357,27 @@ namespace Taldelor.Key.Server
 					KeySession actualGroup = pair.Value.FindSession(searchGroup);
 					if (actualGroup != null)
 					{
-						if (actualGroup.Users().Contains(useLockID))
+						if (actualGroup.Users().ContainsUser(useLockID))
 						{
 							if (timeout > 0)
 								actualGroup.Timers()[useLockID].Change(
 									timeout * 60 * 1000, 0);
-							result = StringTable.Literal1618();
+							result = StringTable.GetString1618();
 						}
 					}
 				}
 			}
 			else
-				result = StringTable.Literal1618();
+				result = StringTable.GetString1618();
 
-			if (result != StringTable.Literal1616())
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1628() + FormatMessage(client, localIP, requestIP) + 
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useLockID);
+			if (result != StringTable.GetString1616())
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1628() + FormatMessage(client, localIP, requestIP) + 
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useLockID);
 			else
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1629() + FormatMessage(client, localIP, requestIP) + 
-					StringTable.Literal1620() + client.MachineName + StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-					StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useLockID);
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1629() + FormatMessage(client, localIP, requestIP) + 
+					StringTable.GetString1620() + client.MachineName + StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+					StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useLockID);
 
 			return result;
 		}
@@ -389,43 +389,43 @@ namespace Taldelor.Key.Server
 		private static string GetInformation()
 		{
 			if (isDemo)
-				return StringTable.Literal1630();
+				return StringTable.GetString1630();
 
 			XmlDocument doc = new XmlDocument();
-			XmlNode root = doc.CreateElement(StringTable.Literal1609());
+			XmlNode root = doc.CreateElement(StringTable.GetString1609());
 
 			if (!needLicense)
 			{
 				foreach (LicenseInfo gr in key.Licenses().GetModules())
 				{
-					XmlNode ngr = doc.CreateElement(StringTable.Literal1610());
-					XmlAttribute atdes = doc.CreateAttribute(StringTable.Literal41());
+					XmlNode ngr = doc.CreateElement(StringTable.GetString1610());
+					XmlAttribute atdes = doc.CreateAttribute(StringTable.GetString41());
 					atdes.Value = gr.Description;
 					ngr.Attributes.Append(atdes);
 
-					XmlAttribute atid = doc.CreateAttribute(StringTable.Literal1611());
+					XmlAttribute atid = doc.CreateAttribute(StringTable.GetString1611());
 					atid.Value = gr.ModuleId.ToString();
 					ngr.Attributes.Append(atid);
 
-					XmlAttribute atextra = doc.CreateAttribute(StringTable.Literal1631());
-					atextra.Value = StringTable.Literal49();
+					XmlAttribute atextra = doc.CreateAttribute(StringTable.GetString1631());
+					atextra.Value = StringTable.GetString49();
 					ngr.Attributes.Append(atextra);
 					root.AppendChild(ngr);
 				}
 			}
 			else
 			{
-				XmlNode ngr = doc.CreateElement(StringTable.Literal1610());
-				XmlAttribute atdes = doc.CreateAttribute(StringTable.Literal41());
-				atdes.Value = StringTable.Literal1632();
+				XmlNode ngr = doc.CreateElement(StringTable.GetString1610());
+				XmlAttribute atdes = doc.CreateAttribute(StringTable.GetString41());
+				atdes.Value = StringTable.GetString1632();
 				ngr.Attributes.Append(atdes);
 
-				XmlAttribute atid = doc.CreateAttribute(StringTable.Literal1611());
+				XmlAttribute atid = doc.CreateAttribute(StringTable.GetString1611());
 				atid.Value = ScanCodeTable.InvalidCode.ToString();
 				ngr.Attributes.Append(atid);
 
-				XmlAttribute atextra = doc.CreateAttribute(StringTable.Literal1631());
-				atextra.Value = StringTable.Literal49();
+				XmlAttribute atextra = doc.CreateAttribute(StringTable.GetString1631());
+				atextra.Value = StringTable.GetString49();
 				ngr.Attributes.Append(atextra);
 				root.AppendChild(ngr);
 			}
@@ -440,71 +440,71 @@ namespace Taldelor.Key.Server
 		private static string GetStatistics()
 		{
 			if (isDemo)
-				return StringTable.Literal1633();
+				return StringTable.GetString1633();
 
 			XmlDocument doc = new XmlDocument();
-			XmlNode root = doc.CreateElement(StringTable.Literal1634());
-			XmlAttribute atkeys = doc.CreateAttribute(StringTable.Literal1611());
+			XmlNode root = doc.CreateElement(StringTable.GetString1634());
+			XmlAttribute atkeys = doc.CreateAttribute(StringTable.GetString1611());
 			atkeys.Value = key.Count().ToString();
 			root.Attributes.Append(atkeys);
 
-			XmlNode groups = doc.CreateElement(StringTable.Literal1609());
+			XmlNode groups = doc.CreateElement(StringTable.GetString1609());
 
 			foreach (LicenseInfo gr in key.Licenses().GetModules())
 			{
-				XmlNode group = doc.CreateElement(StringTable.Literal1610());
+				XmlNode group = doc.CreateElement(StringTable.GetString1610());
 
-				XmlAttribute atdes = doc.CreateAttribute(StringTable.Literal41());
+				XmlAttribute atdes = doc.CreateAttribute(StringTable.GetString41());
 				atdes.Value = gr.Description;
 				group.Attributes.Append(atdes);
 
-				XmlAttribute atid = doc.CreateAttribute(StringTable.Literal1611());
+				XmlAttribute atid = doc.CreateAttribute(StringTable.GetString1611());
 				atid.Value = gr.ModuleId.ToString();
 				group.Attributes.Append(atid);
 
-				XmlAttribute atmaxclients = doc.CreateAttribute(StringTable.Literal1635());
+				XmlAttribute atmaxclients = doc.CreateAttribute(StringTable.GetString1635());
 				atmaxclients.Value = gr.MaxCount.ToString();
 				group.Attributes.Append(atmaxclients);
 
-				XmlAttribute atcurrent = doc.CreateAttribute(StringTable.Literal1636());
+				XmlAttribute atcurrent = doc.CreateAttribute(StringTable.GetString1636());
 				atcurrent.Value = gr.CurrentCount.ToString();
 				group.Attributes.Append(atcurrent);
 
 				if (statistics[gr.ModuleId].Count() > 0)
 				{
-					XmlNode clients = doc.CreateElement(StringTable.Literal1637());
+					XmlNode clients = doc.CreateElement(StringTable.GetString1637());
 					using (IEnumerator<KeySession> sessions = statistics[gr.ModuleId].GetSessions())
 					{
 						while (sessions.MoveNext())
 						{
 							KeySession client = sessions.Current;
-							XmlNode c = doc.CreateElement(StringTable.Literal1638());
-							XmlAttribute atspa = doc.CreateAttribute(StringTable.Literal1639());
+							XmlNode c = doc.CreateElement(StringTable.GetString1638());
+							XmlAttribute atspa = doc.CreateAttribute(StringTable.GetString1639());
 							atspa.Value = client.IpAddress();
 							c.Attributes.Append(atspa);
-							XmlAttribute atpdsip = doc.CreateAttribute(StringTable.Literal1640());
+							XmlAttribute atpdsip = doc.CreateAttribute(StringTable.GetString1640());
 							atpdsip.Value = client.HostName();
 							c.Attributes.Append(atpdsip);
-							XmlAttribute atuse = doc.CreateAttribute(StringTable.Literal725());
+							XmlAttribute atuse = doc.CreateAttribute(StringTable.GetString725());
 							atuse.Value = client.SessionId();
 							c.Attributes.Append(atuse);
-							XmlAttribute atpdsmac = doc.CreateAttribute(StringTable.Literal1641());
+							XmlAttribute atpdsmac = doc.CreateAttribute(StringTable.GetString1641());
 							atpdsmac.Value = client.UserDomain();
 							c.Attributes.Append(atpdsmac);
 
-							if (client.Users().Number() > 0)
+							if (client.Users().Count() > 0)
 							{
-								XmlNode conns = doc.CreateElement(StringTable.Literal1642());
+								XmlNode conns = doc.CreateElement(StringTable.GetString1642());
 								using (IEnumerator<ConnectedUser> users = client.Users().GetUsers())
 								{
 									while (users.MoveNext())
 									{
 										ConnectedUser user = users.Current;
-										XmlNode conn = doc.CreateElement(StringTable.Literal1643());
-										XmlAttribute atname = doc.CreateAttribute(StringTable.Literal41());
+										XmlNode conn = doc.CreateElement(StringTable.GetString1643());
+										XmlAttribute atname = doc.CreateAttribute(StringTable.GetString41());
 										atname.Value = user.UserName;
 										conn.Attributes.Append(atname);
-										XmlAttribute atmachine = doc.CreateAttribute(StringTable.Literal75());
+										XmlAttribute atmachine = doc.CreateAttribute(StringTable.GetString75());
 										atmachine.Value = user.MachineName;
 										conn.Attributes.Append(atmachine);
 										conns.AppendChild(conn);
@@ -533,7 +533,7 @@ namespace Taldelor.Key.Server
 			StreamReader sr = null;
 			try
 			{
-				sr = new StreamReader(CommonConfig.GetKeyLocation() + StringTable.Literal1644());
+				sr = new StreamReader(CommonConfig.GetKeyLocation() + StringTable.GetString1644());
 				return sr.ReadToEnd();
 			}
 			catch
@@ -550,7 +550,7 @@ namespace Taldelor.Key.Server
 
 		static private string DoUnlockServer(ClientInfo client, string localIP, string requestIP, string useLock, string unlockData)
 		{
-			string result = StringTable.Literal1616();
+			string result = StringTable.GetString1616();
 
 			// Free all locks
 			if (client.IpAddress != String.Empty)
@@ -571,7 +571,7 @@ namespace Taldelor.Key.Server
 						}
 						else
 						{
-							ConnectedUser conn = actualGroup.Users().Find(useLock);
+							ConnectedUser conn = actualGroup.Users().FindUser(useLock);
 							if (conn != null)
 							{
 								if (timeout > 0)
@@ -580,9 +580,9 @@ namespace Taldelor.Key.Server
 									actualGroup.Timers().Remove(useLock);
 								}
 
-								actualGroup.Users().Remove(conn);
+								actualGroup.Users().RemoveUser(conn);
 								// Remove the connection
-								if (actualGroup.Users().Number() == 0)
+								if (actualGroup.Users().Count() == 0)
 								{
 									lock (sync)
 									{
@@ -594,7 +594,7 @@ namespace Taldelor.Key.Server
 						}
 					}
 				}
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1645() + FormatMessage(client, localIP, requestIP) + StringTable.Literal1646() + client.SessionId + StringTable.Literal1647() + useLock);
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1645() + FormatMessage(client, localIP, requestIP) + StringTable.GetString1646() + client.SessionId + StringTable.GetString1647() + useLock);
 			}
 			else
 			{
@@ -609,7 +609,7 @@ namespace Taldelor.Key.Server
 						}
 					}
 				}
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1648());
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1648());
 			}
 
 			return result;
@@ -619,8 +619,8 @@ namespace Taldelor.Key.Server
 
 		static private void Reinit(object info)
 		{
-			Timer reinit = new Timer(new TimerCallback(HourlyReload), StringTable.Literal1649(), GetTimerValue(), 24 * 60 * 60 * 1000);
-			HourlyReload(StringTable.Literal1650());
+			Timer reinit = new Timer(new TimerCallback(HourlyReload), StringTable.GetString1649(), GetTimerValue(), 24 * 60 * 60 * 1000);
+			HourlyReload(StringTable.GetString1650());
 		}
 
 		static private int GetTimerValue()
@@ -640,7 +640,7 @@ namespace Taldelor.Key.Server
 		static private string FormatMessage(ClientInfo client, string localIP, string requestIP)
 		{
 			if ((key.Licenses().HasModule(ScanCodeTable.UnknownCode)) && (!client.IpAddress.Equals(requestIP)))
-				return client.IpAddress + StringTable.Literal1651() + requestIP + StringTable.Literal1652() + localIP + StringTable.Literal1653();
+				return client.IpAddress + StringTable.GetString1651() + requestIP + StringTable.GetString1652() + localIP + StringTable.GetString1653();
 			else
 				return client.IpAddress;
 		}
@@ -653,14 +653,14 @@ namespace Taldelor.Key.Server
 			try
 			{
 				string path = CommonConfig.GetKeyLocation();
-				FileInfo fInfo = new FileInfo(path + StringTable.Literal1644());
+				FileInfo fInfo = new FileInfo(path + StringTable.GetString1644());
 				DateTime creation = fInfo.CreationTime;
 				DateTime actual = DateTime.Now;
 				if ((Convert.ToInt32(actual.Subtract(creation).TotalDays) > logLifeTime) || (fInfo.Length > BYTES50MB))
 				{
-					string file = path + StringTable.Literal1644();
-					File.Move(file, file + StringTable.Literal154() + actual.Day + StringTable.Literal154() + actual.Month +
-						StringTable.Literal154() + actual.Year + StringTable.Literal1654());
+					string file = path + StringTable.GetString1644();
+					File.Move(file, file + StringTable.GetString154() + actual.Day + StringTable.GetString154() + actual.Month +
+						StringTable.GetString154() + actual.Year + StringTable.GetString1654());
 					File.Delete(file);
 					File.CreateText(file).Close();
 					File.SetCreationTime(file, actual);
@@ -674,18 +674,18 @@ namespace Taldelor.Key.Server
 		}
 		static private void LogVersion(string record, string details)
 		{
-			Log(StringTable.Literal1655() + record + StringTable.Literal1656() + details);
+			Log(StringTable.GetString1655() + record + StringTable.GetString1656() + details);
 		}
 		static private void Log(string message)
 		{
-			if (Taldelor.Key.Utilities.CommonStrings.ToBool(Taldelor.Key.Utilities.CommonConfig.Get(Taldelor.Key.Utilities.CommonConfig.GetKeyLocation() + StringTable.Literal1657(), StringTable.Literal1658())))
+			if (Taldelor.Key.Utilities.CommonStrings.ToBool(Taldelor.Key.Utilities.CommonConfig.Get(Taldelor.Key.Utilities.CommonConfig.GetKeyLocation() + StringTable.GetString1657(), StringTable.GetString1658())))
 			{
 				versionLock.AcquireWriterLock(Timeout.Infinite);
 				StreamWriter sw = null;
 				try
 				{
-					sw = new StreamWriter(Path.Combine(Taldelor.Key.Utilities.CommonConfig.GetKeyLocation(), StringTable.Literal1659()), true);
-					sw.WriteLine(DateTime.Now.ToString() + StringTable.Literal1660() + message);
+					sw = new StreamWriter(Path.Combine(Taldelor.Key.Utilities.CommonConfig.GetKeyLocation(), StringTable.GetString1659()), true);
+					sw.WriteLine(DateTime.Now.ToString() + StringTable.GetString1660() + message);
 				}
 				catch {}
 				finally
@@ -706,8 +706,8 @@ namespace Taldelor.Key.Server
 			}
 			catch (Exception ex)
 			{
-				KeyUtilities.LogService.LogError(StringTable.Literal1661(), 
-					ex.Message + StringTable.Literal159() + ex.StackTrace);
+				KeyUtilities.LogService.LogError(StringTable.GetString1661(), 
+					ex.Message + StringTable.GetString159() + ex.StackTrace);
 
 				// Timer if catched error
 				reloadFailTimer = new Timer(
@@ -743,7 +743,7 @@ namespace Taldelor.Key.Server
 					key.Export(null, null);
 				}
 
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1662());
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1662());
 
 				try
 				{
@@ -753,7 +753,7 @@ namespace Taldelor.Key.Server
 				}
 				catch (Exception ex)
 				{
-					if (ex.Message.Contains(StringTable.Literal1663()))
+					if (ex.Message.Contains(StringTable.GetString1663()))
 						isDemo = true;
 					else
 						throw ex;
@@ -790,22 +790,22 @@ namespace Taldelor.Key.Server
 					keyName = key.Name();
 					sessionLimit = key.SessionLimit();
 
-					if ((info == null) || ((info != null) && (info.ToString() == StringTable.Literal1650())))
+					if ((info == null) || ((info != null) && (info.ToString() == StringTable.GetString1650())))
 						reloadTimer = new Timer(
 							new TimerCallback(HourlyReload),
-							StringTable.Literal1649(),
+							StringTable.GetString1649(),
 							GetTimerValue(),
 							24 * 60 * 60 * 1000);
 
-					if ((info != null) && (info.ToString() == StringTable.Literal1650()))
-						KeyUtilities.LogService.LogInformation(StringTable.Literal1664());
+					if ((info != null) && (info.ToString() == StringTable.GetString1650()))
+						KeyUtilities.LogService.LogInformation(StringTable.GetString1664());
 
-					if ((info != null) && (info.ToString() == StringTable.Literal1649()))
+					if ((info != null) && (info.ToString() == StringTable.GetString1649()))
 					{
 						if (configurationChanged)
-							KeyUtilities.LogService.LogInformation(StringTable.Literal1665());
+							KeyUtilities.LogService.LogInformation(StringTable.GetString1665());
 						else
-							KeyUtilities.LogService.LogInformation(StringTable.Literal1666());
+							KeyUtilities.LogService.LogInformation(StringTable.GetString1666());
 
 					}
 					timeoutTimer = new Timer(new TimerCallback(ServerConnectionTimerTask),
@@ -816,10 +816,10 @@ namespace Taldelor.Key.Server
 			}
 			catch (Exception ex)
 			{
-				KeyUtilities.LogService.LogError(StringTable.Literal1667(),
-					ex.Message + StringTable.Literal159() + ex.StackTrace);
+				KeyUtilities.LogService.LogError(StringTable.GetString1667(),
+					ex.Message + StringTable.GetString159() + ex.StackTrace);
 
-				if ((info != null) && (info.ToString() == StringTable.Literal1649()))
+				if ((info != null) && (info.ToString() == StringTable.GetString1649()))
 				{
 					reloadFailTimer = new Timer(
 						new TimerCallback(Reinit),
@@ -835,7 +835,7 @@ namespace Taldelor.Key.Server
 				}
 				else
 				{
-					KeyUtilities.LogService.LogInformation(StringTable.Literal1668());
+					KeyUtilities.LogService.LogInformation(StringTable.GetString1668());
 					Environment.Exit(0);
 				}
 			}
@@ -846,7 +846,7 @@ namespace Taldelor.Key.Server
 		{
 			bool found = false;
 			Mutex LockPaymentApp =
-				new Mutex(true, StringTable.Literal1669(), out found);
+				new Mutex(true, StringTable.GetString1669(), out found);
 			if (!found)
 			{
 				ExceptionThrower.ThrowHardware(CommonStrings.GetExtendedMessage(CommonStrings.KEYACCESS));
@@ -858,7 +858,7 @@ namespace Taldelor.Key.Server
 
 		static private void CreateMutex()
 		{
-			mutex = new Mutex(true, StringTable.Literal1670());
+			mutex = new Mutex(true, StringTable.GetString1670());
 		}
 		#endregion
 		#region "Session Support"
@@ -879,31 +879,31 @@ namespace Taldelor.Key.Server
 		{
 			try
 			{
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1671());
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1671());
 
 				string path = CommonConfig.GetKeyLocation();
-				logLifeTime = Convert.ToInt32(CommonConfig.Get(path + StringTable.Literal1657(), StringTable.Literal1672()));
-				reloadHour = Convert.ToInt32(CommonConfig.Get(path + StringTable.Literal1657(), StringTable.Literal1673()));
-				reloadMinute = Convert.ToInt32(CommonConfig.Get(path + StringTable.Literal1657(), StringTable.Literal1674()));
-				timeout = Convert.ToInt32(CommonConfig.Get(path + StringTable.Literal1657(), StringTable.Literal1675()));
-				licenseActiveTimeout = Convert.ToInt32(CommonConfig.Get(path + StringTable.Literal1657(), StringTable.Literal1676()));
+				logLifeTime = Convert.ToInt32(CommonConfig.Get(path + StringTable.GetString1657(), StringTable.GetString1672()));
+				reloadHour = Convert.ToInt32(CommonConfig.Get(path + StringTable.GetString1657(), StringTable.GetString1673()));
+				reloadMinute = Convert.ToInt32(CommonConfig.Get(path + StringTable.GetString1657(), StringTable.GetString1674()));
+				timeout = Convert.ToInt32(CommonConfig.Get(path + StringTable.GetString1657(), StringTable.GetString1675()));
+				licenseActiveTimeout = Convert.ToInt32(CommonConfig.Get(path + StringTable.GetString1657(), StringTable.GetString1676()));
 
 				// Keys properties
-				String options = CommonConfig.Get(path + StringTable.Literal1677(), StringTable.Literal1678());
+				String options = CommonConfig.Get(path + StringTable.GetString1677(), StringTable.GetString1678());
 
-				if ((options.ToUpper().Equals(StringTable.Literal1679())) || (options.ToUpper().Equals(StringTable.Literal1680())))
+				if ((options.ToUpper().Equals(StringTable.GetString1679())) || (options.ToUpper().Equals(StringTable.GetString1680())))
 					ExceptionThrower.ThrowHardware(CommonStrings.GetExtendedMessage(CommonStrings.KEY_TYPE));
 
 				string keyType = options.ToUpper();
-				if (keyType == StringTable.Literal1681())
+				if (keyType == StringTable.GetString1681())
 				{
 					reloadTimeout = 5;
 				}
-				else if (keyType == StringTable.Literal1682())
+				else if (keyType == StringTable.GetString1682())
 				{
 					reloadTimeout = 5;
 				}
-				else if (keyType == StringTable.Literal1683())
+				else if (keyType == StringTable.GetString1683())
 				{
 					reloadTimeout = 14400;
 				}
@@ -918,13 +918,13 @@ namespace Taldelor.Key.Server
 
 				listener = new KeyListener();
 
-				KeyUtilities.LogService.LogInformation(StringTable.Literal1684());
+				KeyUtilities.LogService.LogInformation(StringTable.GetString1684());
 				return true;
 
 			}
 			catch (Exception ex)
 			{
-				KeyUtilities.LogService.LogError(StringTable.Literal1685(), ex.Message + StringTable.Literal159() + ex.StackTrace);
+				KeyUtilities.LogService.LogError(StringTable.GetString1685(), ex.Message + StringTable.GetString159() + ex.StackTrace);
 				return false;
 			}
 		}
@@ -932,19 +932,19 @@ namespace Taldelor.Key.Server
 		static public void Stop()
 		{
 			mutex.Close();
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1668());
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1668());
 		}
 
 		static public void Shutdown()
 		{
 			mutex.Close();
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1686());
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1686());
 		}
 
 		static public void Pause()
 		{
 			mutex.Close();
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1687());
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1687());
 		}
 
 		static public string GetGroupDescription(int group)
@@ -954,12 +954,12 @@ namespace Taldelor.Key.Server
 
 		static public string ProcessData(string data)
 		{
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1688() + data);
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1688() + data);
 
 			XmlDocument doc = new XmlDocument();
 			doc.XmlResolver = null;
 			doc.LoadXml(data);
-			KeyUtilities.LogService.LogInformation(StringTable.Literal1689() + doc.InnerText);
+			KeyUtilities.LogService.LogInformation(StringTable.GetString1689() + doc.InnerText);
 
 			XmlElement root = doc.DocumentElement;
 			string keycode;
@@ -972,37 +972,37 @@ namespace Taldelor.Key.Server
 
 			string name = doc.DocumentElement.Name;
 
-			if (name == StringTable.Literal1690())
+			if (name == StringTable.GetString1690())
 			{
-				useLockID = root.GetAttribute(StringTable.Literal1639());
-				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.Literal1699())) == true) ?
-					useLockID : root.GetAttribute(StringTable.Literal1699());
+				useLockID = root.GetAttribute(StringTable.GetString1639());
+				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.GetString1699())) == true) ?
+					useLockID : root.GetAttribute(StringTable.GetString1699());
 
 				localIP = CommonSockets.GetLocalIpAddress();
 
 				if ((key.Licenses() != null) && (key.Licenses().HasModule(ScanCodeTable.UnknownCode)) && (!useLockID.Equals(localIP)))
-					return CreateResponseXML(StringTable.Literal1616(), StringTable.Literal1617() + CommonStrings.FORBIDDEN_EXTERNAL_CONNECTION, new List<int>(), false);
+					return CreateResponseXML(StringTable.GetString1616(), StringTable.GetString1617() + CommonStrings.FORBIDDEN_EXTERNAL_CONNECTION, new List<int>(), false);
 
 
-				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.Literal1640()), 
+				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.GetString1640()), 
 					MaskIPAddress(localIP, reqIP), 
-					root.GetAttribute(StringTable.Literal725()), 
-					root.GetAttribute(StringTable.Literal1641()), 
-					root.GetAttribute(StringTable.Literal1700()));
+					root.GetAttribute(StringTable.GetString725()), 
+					root.GetAttribute(StringTable.GetString1641()), 
+					root.GetAttribute(StringTable.GetString1700()));
 
 				bool reliable = true;
-				if (!String.IsNullOrEmpty(root.GetAttribute(StringTable.Literal1701())))
-					reliable = CommonStrings.ToBool(root.GetAttribute(StringTable.Literal1701()));
+				if (!String.IsNullOrEmpty(root.GetAttribute(StringTable.GetString1701())))
+					reliable = CommonStrings.ToBool(root.GetAttribute(StringTable.GetString1701()));
 
-				string allowedKeys = root.GetAttribute(StringTable.Literal1702());
+				string allowedKeys = root.GetAttribute(StringTable.GetString1702());
 				if (!String.IsNullOrEmpty(allowedKeys))
-					allowedKeys = allowedKeys + StringTable.Literal159() + (-1).ToString();
+					allowedKeys = allowedKeys + StringTable.GetString159() + (-1).ToString();
 				else
 					allowedKeys = (-1).ToString();
 
-				useSmartCardID = root.GetAttribute(StringTable.Literal1703());
-				dongleDate = root.GetAttribute(StringTable.Literal1704());
-				keycode = root.GetAttribute(StringTable.Literal1605());
+				useSmartCardID = root.GetAttribute(StringTable.GetString1703());
+				dongleDate = root.GetAttribute(StringTable.GetString1704());
+				keycode = root.GetAttribute(StringTable.GetString1605());
 
 				string response = DoLock(client,
 					localIP, useLockID, reliable, allowedKeys, 
@@ -1010,71 +1010,71 @@ namespace Taldelor.Key.Server
 
 				if ((key.ActiveRecord() != null) && (success))
 				{
-					string record = root.GetAttribute(StringTable.Literal1705());
+					string record = root.GetAttribute(StringTable.GetString1705());
 					key.ActiveRecord().Update(record);
-					LogVersion(record, StringTable.Literal1706() + client.IpAddress + StringTable.Literal1620() + client.MachineName +
-						StringTable.Literal1621() + client.SessionId + StringTable.Literal1622() + client.Domain +
-						StringTable.Literal1623() + client.UserName + StringTable.Literal1624() + useSmartCardID);
+					LogVersion(record, StringTable.GetString1706() + client.IpAddress + StringTable.GetString1620() + client.MachineName +
+						StringTable.GetString1621() + client.SessionId + StringTable.GetString1622() + client.Domain +
+						StringTable.GetString1623() + client.UserName + StringTable.GetString1624() + useSmartCardID);
 				}
 
 				return response;
 			}
-			else if (name == StringTable.Literal1691())
+			else if (name == StringTable.GetString1691())
 			{
-				useLockID = root.GetAttribute(StringTable.Literal1639());
-				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.Literal1699())) == true) ? useLockID : root.GetAttribute(StringTable.Literal1699());
+				useLockID = root.GetAttribute(StringTable.GetString1639());
+				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.GetString1699())) == true) ? useLockID : root.GetAttribute(StringTable.GetString1699());
 				localIP = CommonSockets.GetLocalIpAddress();
 
-				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.Literal1640()), MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.Literal725()), root.GetAttribute(StringTable.Literal1641()), root.GetAttribute(StringTable.Literal1700()));
-				useSmartCardID = root.GetAttribute(StringTable.Literal1703());
+				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.GetString1640()), MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.GetString725()), root.GetAttribute(StringTable.GetString1641()), root.GetAttribute(StringTable.GetString1700()));
+				useSmartCardID = root.GetAttribute(StringTable.GetString1703());
 				return DoUnLock(client, localIP, useLockID, useSmartCardID);
 			}
-			else if (name == StringTable.Literal1692())
+			else if (name == StringTable.GetString1692())
 			{
-				useLockID = root.GetAttribute(StringTable.Literal1639());
-				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.Literal1699())) == true) ? useLockID : root.GetAttribute(StringTable.Literal1699());
+				useLockID = root.GetAttribute(StringTable.GetString1639());
+				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.GetString1699())) == true) ? useLockID : root.GetAttribute(StringTable.GetString1699());
 				localIP = CommonSockets.GetLocalIpAddress();
-				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.Literal1640()), MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.Literal725()), root.GetAttribute(StringTable.Literal1641()), root.GetAttribute(StringTable.Literal1700()));
-				useSmartCardID = root.GetAttribute(StringTable.Literal1703());
+				ClientInfo client = new ClientInfo(root.GetAttribute(StringTable.GetString1640()), MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.GetString725()), root.GetAttribute(StringTable.GetString1641()), root.GetAttribute(StringTable.GetString1700()));
+				useSmartCardID = root.GetAttribute(StringTable.GetString1703());
 				return DoTouch(client, localIP, useLockID, useSmartCardID);
 			}
-			else if (name == StringTable.Literal1693())
+			else if (name == StringTable.GetString1693())
 			{
 				return GetInformation();
 			}
-			else if (name == StringTable.Literal1694())
+			else if (name == StringTable.GetString1694())
 			{
 				return GetStatistics();
 			}
-			else if (name == StringTable.Literal1695())
+			else if (name == StringTable.GetString1695())
 			{
 				return ReadLog();
 			}
-			else if (name == StringTable.Literal1696())
+			else if (name == StringTable.GetString1696())
 			{
-				useLockID = root.GetAttribute(StringTable.Literal1639());
-				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.Literal1699())) == true) ? useLockID : root.GetAttribute(StringTable.Literal1699());
+				useLockID = root.GetAttribute(StringTable.GetString1639());
+				reqIP = (String.IsNullOrEmpty(root.GetAttribute(StringTable.GetString1699())) == true) ? useLockID : root.GetAttribute(StringTable.GetString1699());
 				localIP = CommonSockets.GetLocalIpAddress();
-				ClientInfo client = new ClientInfo(String.Empty, MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.Literal725()), String.Empty, String.Empty);
+				ClientInfo client = new ClientInfo(String.Empty, MaskIPAddress(localIP, reqIP), root.GetAttribute(StringTable.GetString725()), String.Empty, String.Empty);
 
-				useSmartCardID = root.GetAttribute(StringTable.Literal1703());
-				string unlockData = root.GetAttribute(StringTable.Literal1707());
+				useSmartCardID = root.GetAttribute(StringTable.GetString1703());
+				string unlockData = root.GetAttribute(StringTable.GetString1707());
 				DoUnlockServer(client, localIP, useLockID, useSmartCardID, unlockData);
-				return StringTable.Literal1618();
+				return StringTable.GetString1618();
 			}
-			else if (name == StringTable.Literal1697())
+			else if (name == StringTable.GetString1697())
 			{
-				return StringTable.Literal1708() + key.Count().ToString() + StringTable.Literal1709();
+				return StringTable.GetString1708() + key.Count().ToString() + StringTable.GetString1709();
 			}
-			else if (name == StringTable.Literal1698())
+			else if (name == StringTable.GetString1698())
 			{
-				string ids = root.GetAttribute(StringTable.Literal1710());
-				if (!ids.Contains(StringTable.Literal159()))
+				string ids = root.GetAttribute(StringTable.GetString1710());
+				if (!ids.Contains(StringTable.GetString159()))
 				{
 					if (key.Contains(null, Convert.ToInt32(ids)))
-						return StringTable.Literal49();
+						return StringTable.GetString49();
 					else
-						return StringTable.Literal157();
+						return StringTable.GetString157();
 				}
 				else
 				{
@@ -1082,12 +1082,12 @@ namespace Taldelor.Key.Server
 					foreach (string id in ids.Split(','))
 					{
 						if (!String.IsNullOrEmpty(result))
-							result += StringTable.Literal159();
+							result += StringTable.GetString159();
 
 						if (key.Contains(null, Convert.ToInt32(id)))
-							result += StringTable.Literal49();
+							result += StringTable.GetString49();
 						else
-							result += StringTable.Literal157();
+							result += StringTable.GetString157();
 					}
 					return result;
 				}

@@ -59,8 +59,8 @@ namespace Taldelor.Key.Utilities {
         {
             string strPath = assembly.CodeBase;
 
-            if (strPath.StartsWith(StringTable.Literal10(), StringComparison.OrdinalIgnoreCase))
-                strPath = strPath.Remove(0, StringTable.Literal10().Length);
+            if (strPath.StartsWith(StringTable.GetString10(), StringComparison.OrdinalIgnoreCase))
+                strPath = strPath.Remove(0, StringTable.GetString10().Length);
 
             return Path.GetDirectoryName(strPath);
         }
@@ -113,7 +113,7 @@ namespace Taldelor.Key.Utilities {
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < hash.Length; i++)
                 {
-                    sb.Append(hash[i].ToString(StringTable.Literal11()));
+                    sb.Append(hash[i].ToString(StringTable.GetString11()));
                 }
                 hashDigits = sb.ToString();
             }
@@ -126,7 +126,7 @@ namespace Taldelor.Key.Utilities {
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < hash.Length; i++)
                 {
-                    sb.Append(hash[i].ToString(StringTable.Literal11()));
+                    sb.Append(hash[i].ToString(StringTable.GetString11()));
                 }
                 hashDigits = sb.ToString();
             }
@@ -172,11 +172,11 @@ namespace Taldelor.Key.Utilities {
 
             }
 
-            if (SM.Contains(StringTable.Literal12()))
+            if (SM.Contains(StringTable.GetString12()))
             {
                 // The signature's own four bytes, read as a little-endian uint, are the table id
                 // passed to GetSystemFirmwareTable.
-                uint id = BitConverter.ToUInt32(buffer, SM.IndexOf(StringTable.Literal12())*4);
+                uint id = BitConverter.ToUInt32(buffer, SM.IndexOf(StringTable.GetString12())*4);
                 // Same two-step pattern: a size query with a zero-length buffer, then the real
                 // fetch.
                 realSize = GetSystemFirmwareTable(AcpiId, id, IntPtr.Zero, 0);
@@ -230,7 +230,7 @@ namespace Taldelor.Key.Utilities {
             {
                 // The suffix is appended here, so callers pass the path without it; the cache key
                 // includes it.
-                file =  file + StringTable.Literal13();
+                file =  file + StringTable.GetString13();
                 // -1 waits without timeout.
                 SettingFileLocker.AcquireReaderLock(-1);
                 try
@@ -251,22 +251,22 @@ namespace Taldelor.Key.Utilities {
                         // while loading.
                         xmlReader.XmlResolver = null;
                         xmlDoc.Load(xmlReader);
-                        System.Xml.XmlNodeList lst = xmlDoc.GetElementsByTagName(StringTable.Literal14());
+                        System.Xml.XmlNodeList lst = xmlDoc.GetElementsByTagName(StringTable.GetString14());
                         SettingFileConfig.Add(file, new Dictionary<string, string>());
 
                         string returnValue = defaultValue;
                         foreach (XmlNode item in lst)
                         {
-                            if (item.LocalName == StringTable.Literal14())
+                            if (item.LocalName == StringTable.GetString14())
                             {
                                 foreach (XmlNode settingItem in item.ChildNodes)
                                 {
                                     // Every child must carry both attributes or this throws; a
                                     // repeated setting name also throws on Add, and either way the
                                     // call returns null.
-                                    SettingFileConfig[file].Add(settingItem.Attributes[StringTable.Literal15()].Value, settingItem.Attributes[StringTable.Literal16()].Value);
-                                    if (settingItem.Attributes[StringTable.Literal15()].Value == setting)
-                                        returnValue = settingItem.Attributes[StringTable.Literal16()].Value;
+                                    SettingFileConfig[file].Add(settingItem.Attributes[StringTable.GetString15()].Value, settingItem.Attributes[StringTable.GetString16()].Value);
+                                    if (settingItem.Attributes[StringTable.GetString15()].Value == setting)
+                                        returnValue = settingItem.Attributes[StringTable.GetString16()].Value;
                                 }
                             }
                         }
@@ -295,7 +295,7 @@ namespace Taldelor.Key.Utilities {
         {
             try
             {
-                file =  file + StringTable.Literal13();
+                file =  file + StringTable.GetString13();
                 // The writer lock is held across load and save, so no Get reads a half-written
                 // file.
                 SettingFileLocker.AcquireWriterLock(-1);
@@ -307,16 +307,16 @@ namespace Taldelor.Key.Utilities {
                         XmlTextReader xmlReader = new XmlTextReader(file);
                         xmlReader.XmlResolver = null;
                         xmlDoc.Load(xmlReader);
-                        System.Xml.XmlNodeList lst = xmlDoc.GetElementsByTagName(StringTable.Literal14());
+                        System.Xml.XmlNodeList lst = xmlDoc.GetElementsByTagName(StringTable.GetString14());
                         foreach (XmlNode item in lst)
                         {
-                            if (item.LocalName == StringTable.Literal14())
+                            if (item.LocalName == StringTable.GetString14())
                             {
                                 foreach (XmlNode settingItem in item.ChildNodes)
                                 {
-                                    if (settingItem.Attributes[StringTable.Literal15()].Value.Equals(setting))
+                                    if (settingItem.Attributes[StringTable.GetString15()].Value.Equals(setting))
                                     {
-                                        settingItem.Attributes[StringTable.Literal16()].Value = value;
+                                        settingItem.Attributes[StringTable.GetString16()].Value = value;
                                     }
                                 }
                             }
@@ -348,9 +348,9 @@ namespace Taldelor.Key.Utilities {
         public static string GetMainLocation()
         {
             string location = null;
-            RegistryKey reg = PlatformHelper.OpenLocalMachineKey(StringTable.Literal17(), false);
-            if (reg != null && reg.GetValue(StringTable.Literal18()) != null)
-                location = reg.GetValue(StringTable.Literal18()).ToString();
+            RegistryKey reg = PlatformHelper.OpenLocalMachineKey(StringTable.GetString17(), false);
+            if (reg != null && reg.GetValue(StringTable.GetString18()) != null)
+                location = reg.GetValue(StringTable.GetString18()).ToString();
             return location;
         }
 
@@ -362,8 +362,8 @@ namespace Taldelor.Key.Utilities {
         {
             string strPath = GetMainLocation();
 
-            if (!string.IsNullOrEmpty(strPath) && Directory.Exists(strPath + StringTable.Literal19()))
-                strPath = strPath + StringTable.Literal19();
+            if (!string.IsNullOrEmpty(strPath) && Directory.Exists(strPath + StringTable.GetString19()))
+                strPath = strPath + StringTable.GetString19();
             else
                 strPath = GetAssemblyLocation();
 
@@ -386,7 +386,7 @@ namespace Taldelor.Key.Utilities {
             StringBuilder str = new StringBuilder();
             // Tries one WMI namespace, then a second; throws a network exception if neither
             // connects.
-            ManagementScope mgmtScope = new ManagementScope(StringTable.Literal20());
+            ManagementScope mgmtScope = new ManagementScope(StringTable.GetString20());
             try
             {
                 mgmtScope.Connect();
@@ -397,7 +397,7 @@ namespace Taldelor.Key.Utilities {
             }
             if (!mgmtScope.IsConnected)
             {
-                mgmtScope = new ManagementScope(StringTable.Literal21());
+                mgmtScope = new ManagementScope(StringTable.GetString21());
                 try
                 {
                     mgmtScope.Connect();
@@ -411,23 +411,23 @@ namespace Taldelor.Key.Utilities {
             }
 
             string ID = string.Empty;
-            ObjectQuery objectQuery = new ObjectQuery(StringTable.Literal22());
+            ObjectQuery objectQuery = new ObjectQuery(StringTable.GetString22());
             ManagementObjectSearcher mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             // Stops at the first instance with a non-empty value; for an instance without one, a
             // related query keyed on another property is tried.
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                ID = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal23());
+                ID = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString23());
                 if (string.IsNullOrEmpty(ID))
                 {
-                    string strValue = item.Properties[StringTable.Literal24()].Value.ToString();
+                    string strValue = item.Properties[StringTable.GetString24()].Value.ToString();
 
                     // The property value is inserted into the query text after the replacement.
-                    ObjectQuery o_objectQuery = new ObjectQuery(StringTable.Literal25() + strValue.Replace(StringTable.Literal4(), StringTable.Literal26()) + StringTable.Literal27());
+                    ObjectQuery o_objectQuery = new ObjectQuery(StringTable.GetString25() + strValue.Replace(StringTable.GetString4(), StringTable.GetString26()) + StringTable.GetString27());
                     ManagementObjectSearcher o_mgmtSearcher = new ManagementObjectSearcher(mgmtScope, o_objectQuery);
                     foreach (ManagementObject o_item in o_mgmtSearcher.Get())
                     {
-                        ID = getEnrtyFromPropertyDataCollection(o_item.Properties, StringTable.Literal23());
+                        ID = getEnrtyFromPropertyDataCollection(o_item.Properties, StringTable.GetString23());
                     }
                 }
                 if (!string.IsNullOrEmpty(ID))
@@ -435,37 +435,37 @@ namespace Taldelor.Key.Utilities {
             }
             // The raw value is always logged, even when empty, but a hash is added only when it is
             // non-empty, so a missing identifier moves every later one up a slot.
-            str.Append(StringTable.Literal28() + ID + Environment.NewLine);
+            str.Append(StringTable.GetString28() + ID + Environment.NewLine);
 
             if (!string.IsNullOrEmpty(ID))
-                list.Add(CreateHash(ID.Trim()).Substring(0, 8) + StringTable.Literal29());
+                list.Add(CreateHash(ID.Trim()).Substring(0, 8) + StringTable.GetString29());
 
             string CPUID = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal30());
+            objectQuery = new ObjectQuery(StringTable.GetString30());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                CPUID = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal23());
+                CPUID = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString23());
                 if (!string.IsNullOrEmpty(CPUID))
                     break;
             }
-            str.Append(StringTable.Literal31() + CPUID + Environment.NewLine);
+            str.Append(StringTable.GetString31() + CPUID + Environment.NewLine);
             if (!string.IsNullOrEmpty(CPUID))
-                list.Add(CreateHash(CPUID.Trim()).Substring(0, 8) + StringTable.Literal32());
+                list.Add(CreateHash(CPUID.Trim()).Substring(0, 8) + StringTable.GetString32());
 
             string DiskSerNum = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal33());
+            objectQuery = new ObjectQuery(StringTable.GetString33());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                DiskSerNum = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal34());
+                DiskSerNum = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString34());
                 if (!string.IsNullOrEmpty(DiskSerNum))
                     break;
             }
-            str.Append(StringTable.Literal35() + DiskSerNum + Environment.NewLine);
+            str.Append(StringTable.GetString35() + DiskSerNum + Environment.NewLine);
 
             if (!string.IsNullOrEmpty(DiskSerNum))
-                list.Add(CreateHash(DiskSerNum.Trim()).Substring(0, 8) + StringTable.Literal36());
+                list.Add(CreateHash(DiskSerNum.Trim()).Substring(0, 8) + StringTable.GetString36());
 
 
             string MSDM = string.Empty;
@@ -484,23 +484,23 @@ namespace Taldelor.Key.Utilities {
             catch
             {
             }
-            str.Append(StringTable.Literal37() + MSDM + Environment.NewLine);
+            str.Append(StringTable.GetString37() + MSDM + Environment.NewLine);
             if (!string.IsNullOrEmpty(MSDM))
-                list.Add(CreateHash(MSDM.Trim()).Substring(0, 8) + StringTable.Literal38());
+                list.Add(CreateHash(MSDM.Trim()).Substring(0, 8) + StringTable.GetString38());
 
             string deviceid = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal39());
+            objectQuery = new ObjectQuery(StringTable.GetString39());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                deviceid = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal40()) + StringTable.Literal4() + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal41());
+                deviceid = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString40()) + StringTable.GetString4() + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString41());
                 if (!string.IsNullOrEmpty(deviceid))
                     break;
             }
-            str.Append(StringTable.Literal42() + deviceid + Environment.NewLine);
+            str.Append(StringTable.GetString42() + deviceid + Environment.NewLine);
 
             if (!string.IsNullOrEmpty(deviceid))
-                list.Add(CreateHash(deviceid.Trim()).Substring(0, 8) + StringTable.Literal43());
+                list.Add(CreateHash(deviceid.Trim()).Substring(0, 8) + StringTable.GetString43());
 
             // With peripherals false this entry is skipped, so later entries move up and a
             // different six may be kept.
@@ -508,87 +508,87 @@ namespace Taldelor.Key.Utilities {
             {
 
                 string caption = string.Empty;
-                objectQuery = new ObjectQuery(StringTable.Literal44());
+                objectQuery = new ObjectQuery(StringTable.GetString44());
                 mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
                 // No break here: the last instance wins, even when its value is empty.
                 foreach (ManagementObject item in mgmtSearcher.Get())
                 {
-                    caption = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal45());
+                    caption = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString45());
                 }
-                str.Append(StringTable.Literal46() + caption + Environment.NewLine);
+                str.Append(StringTable.GetString46() + caption + Environment.NewLine);
                 if (!string.IsNullOrEmpty(caption))
-                    list.Add(CreateHash(caption.Trim()).Substring(0, 8) + StringTable.Literal47());
+                    list.Add(CreateHash(caption.Trim()).Substring(0, 8) + StringTable.GetString47());
             }
             // Reuses the query above but reads a different property, stopping at the first
             // non-empty value.
             string wmiDN = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal44());
+            objectQuery = new ObjectQuery(StringTable.GetString44());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                wmiDN = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal23());
+                wmiDN = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString23());
                 if (!string.IsNullOrEmpty(wmiDN))
                     break;
             }
-            str.Append(StringTable.Literal48() + wmiDN + Environment.NewLine);
+            str.Append(StringTable.GetString48() + wmiDN + Environment.NewLine);
             if (!string.IsNullOrEmpty(wmiDN))
-                list.Add(CreateHash(wmiDN.Trim()).Substring(0, 8) + StringTable.Literal49());
+                list.Add(CreateHash(wmiDN.Trim()).Substring(0, 8) + StringTable.GetString49());
 
             string VMWareMAC = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal50());
+            objectQuery = new ObjectQuery(StringTable.GetString50());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                VMWareMAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal51());
+                VMWareMAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString51());
 
                 if (string.IsNullOrEmpty(VMWareMAC))
                 {
-                    VMWareMAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal52()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal53());
+                    VMWareMAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString52()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString53());
                 }
 
                 if (!string.IsNullOrEmpty(VMWareMAC))
                     break;
             }
-            str.Append(StringTable.Literal54() + VMWareMAC + Environment.NewLine);
+            str.Append(StringTable.GetString54() + VMWareMAC + Environment.NewLine);
             if (!string.IsNullOrEmpty(VMWareMAC))
-                list.Add(CreateHash(VMWareMAC.Trim()).Substring(0, 8) + StringTable.Literal55());
+                list.Add(CreateHash(VMWareMAC.Trim()).Substring(0, 8) + StringTable.GetString55());
 
             string MAC = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal39());
+            objectQuery = new ObjectQuery(StringTable.GetString39());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             // If the first pair is empty, the fallback pair plus a third property is built and the
             // loop goes on, so with no non-empty first pair the last instance's fallback value is
             // kept.
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                MAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal56()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal57());
+                MAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString56()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString57());
                 if (!string.IsNullOrEmpty(MAC))
                     break;
 
 
-                MAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal58()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal59());
+                MAC = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString58()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString59());
 
-                    MAC += getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal60());
+                    MAC += getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString60());
 
 
 
             }
-            str.Append(StringTable.Literal61() + MAC + Environment.NewLine);
+            str.Append(StringTable.GetString61() + MAC + Environment.NewLine);
             if (!string.IsNullOrEmpty(MAC))
-                list.Add(CreateHash(MAC.Trim()).Substring(0, 8) + StringTable.Literal62());
+                list.Add(CreateHash(MAC.Trim()).Substring(0, 8) + StringTable.GetString62());
 
             string WindowsSid = string.Empty;
-            objectQuery = new ObjectQuery(StringTable.Literal63());
+            objectQuery = new ObjectQuery(StringTable.GetString63());
             mgmtSearcher = new ManagementObjectSearcher(mgmtScope, objectQuery);
             foreach (ManagementObject item in mgmtSearcher.Get())
             {
-                WindowsSid = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal52()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.Literal64());
+                WindowsSid = getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString52()) + getEnrtyFromPropertyDataCollection(item.Properties, StringTable.GetString64());
                 if (!string.IsNullOrEmpty(WindowsSid))
                     break;
             }
-            str.Append(StringTable.Literal65() + WindowsSid + Environment.NewLine);
+            str.Append(StringTable.GetString65() + WindowsSid + Environment.NewLine);
             if (!string.IsNullOrEmpty(WindowsSid))
-                list.Add(CreateHash(WindowsSid.Trim()).Substring(0, 8) + StringTable.Literal66());
+                list.Add(CreateHash(WindowsSid.Trim()).Substring(0, 8) + StringTable.GetString66());
 
             List<String> hwData = new List<string>();
             // Up to ten sources feed the list, but only the first six found are kept. Example:
@@ -610,12 +610,12 @@ namespace Taldelor.Key.Utilities {
             string devString = string.Empty;
             for (int i = 0; i < hwData.Count; i++)
             {
-                if (i > 0) devString += StringTable.Literal67();
+                if (i > 0) devString += StringTable.GetString67();
                 devString += hwData[i];
             }
 
             // Last line of the details text, with no trailing newline.
-            str.Append(StringTable.Literal68() + PlatformHelper.HasSuiteMask64().ToString());
+            str.Append(StringTable.GetString68() + PlatformHelper.HasSuiteMask64().ToString());
 
             if (saveFile)
             {
@@ -625,11 +625,11 @@ namespace Taldelor.Key.Utilities {
                 string key = Crypto.GetRandomString();
                 string file =
                     Crypto.EncryptString(key) + Environment.NewLine +
-                    Crypto.EncryptString(StringTable.Literal49(), key) + Environment.NewLine +
+                    Crypto.EncryptString(StringTable.GetString49(), key) + Environment.NewLine +
                     Crypto.EncryptString(devString, key) + Environment.NewLine +
                     Crypto.EncryptString(str.ToString()) + Environment.NewLine;
                 // Overwrites any earlier request file in the key location.
-                File.WriteAllText(GetKeyLocation() + StringTable.Literal69(), file);
+                File.WriteAllText(GetKeyLocation() + StringTable.GetString69(), file);
             }
 
             // The returned value is encrypted with the default key, not the random one.

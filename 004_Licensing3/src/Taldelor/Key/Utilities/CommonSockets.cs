@@ -19,8 +19,8 @@ namespace Taldelor.Key.Utilities
             XmlDocument document = new XmlDocument();
             document.XmlResolver = null;
             document.LoadXml(data);
-            string key = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.Literal148()));
-            string restored = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.Literal149()), key);
+            string key = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.GetString148()));
+            string restored = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.GetString149()), key);
             
             return restored;
         }
@@ -32,16 +32,16 @@ namespace Taldelor.Key.Utilities
         public static string PrepareDataToSend(string data)
         {
             XmlDocument document = new XmlDocument();
-            XmlNode node = document.CreateElement(StringTable.Literal150());
+            XmlNode node = document.CreateElement(StringTable.GetString150());
             string encryptedKey = string.Empty;
             string encryptedData = string.Empty;
             string key = Crypto.GetRandomString();
             encryptedKey = Crypto.EncryptString(key);
             encryptedData = Crypto.EncryptString(data, key);
-            XmlAttribute dataAttribute = document.CreateAttribute(StringTable.Literal149());
+            XmlAttribute dataAttribute = document.CreateAttribute(StringTable.GetString149());
             dataAttribute.Value = encryptedData;
             node.Attributes.Append(dataAttribute);
-            XmlAttribute keyAttribute = document.CreateAttribute(StringTable.Literal148());
+            XmlAttribute keyAttribute = document.CreateAttribute(StringTable.GetString148());
             keyAttribute.Value = encryptedKey;
             node.Attributes.Append(keyAttribute);
             document.AppendChild(node);
@@ -64,7 +64,7 @@ namespace Taldelor.Key.Utilities
             {
                 return hostEntry.AddressList[index].ToString();
             }
-            return StringTable.Literal151();
+            return StringTable.GetString151();
         }
     }
 }

@@ -80,10 +80,10 @@ namespace Taldelor.Key.Utilities
             string message)
         {
             // Se for carregar la cadena específica segons el idioma de l'usuari.
-            if (errorMessage.ContainsKey(message + StringTable.Literal154() + CultureInfo.CurrentUICulture.Name))
-                return errorMessage[message + StringTable.Literal154() + CultureInfo.CurrentUICulture.Name];
-            else if(CultureInfo.CurrentUICulture.Parent != null && errorMessage.ContainsKey(message + StringTable.Literal154() + CultureInfo.CurrentUICulture.Parent.Name))
-                return errorMessage[message + StringTable.Literal154() + CultureInfo.CurrentUICulture.Parent.Name];
+            if (errorMessage.ContainsKey(message + StringTable.GetString154() + CultureInfo.CurrentUICulture.Name))
+                return errorMessage[message + StringTable.GetString154() + CultureInfo.CurrentUICulture.Name];
+            else if(CultureInfo.CurrentUICulture.Parent != null && errorMessage.ContainsKey(message + StringTable.GetString154() + CultureInfo.CurrentUICulture.Parent.Name))
+                return errorMessage[message + StringTable.GetString154() + CultureInfo.CurrentUICulture.Parent.Name];
             else if (errorMessage.ContainsKey(message + StringTable.PU()))
                 return errorMessage[message + StringTable.PU()];
             else
