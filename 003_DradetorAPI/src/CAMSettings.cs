@@ -26,7 +26,7 @@ public class CAMSettings
 	/// <summary>How to cut specific parts</summary>
 	public EVaporize Vaporize
 	{
-		get => Q.Vaporize;
+		get => (EVaporize)Q.Vaporize;
 		// The API enum is converted through short, so both enums must keep the same numeric
 		// values.
 		set => Q.Vaporize = (Dradetor.EVaporize)(short)value;

@@ -1,4 +1,3 @@
-using Flux.API;
 using Dradetor.API.Internal;
 using System;
 using System.Collections.Generic;
@@ -21,7 +20,7 @@ public class CutRun : Run
     /// Whitelist of transition IDs that FillCommands may expose; any transition not listed is never
     /// offered as a command.
     /// </summary>
-    private static readonly List<T> sAllowed;
+    private static readonly List<T> sAllowed = WF.Only(T.RunLayout, T.MarkLayoutCompleted, T.ReleaseLayout, T.RecallLayout);
 
     internal CutRun(Work work):base(work)
     {

@@ -21,7 +21,7 @@ public class Document : IEquatable<Document>
 	public Id ID => (Id)(I is not null ? (int)I.ID : 0);
 
 	/// <summary>Document State Id</summary>
-	public EState StateID => I.StateID;
+	public EState StateID => (EState)I.StateID;
 
 	/// <summary>Document's name</summary>
 	public virtual string Name

@@ -30,7 +30,7 @@ namespace Dradetor.API {
 
     public string Brand => Q.Brand;
 
-    public ETech Tech => Q.Tech;
+    public ETech Tech => (ETech)Q.Tech;
 
     public EProcess Process => Q.Process;
 

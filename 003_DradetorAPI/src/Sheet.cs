@@ -64,7 +64,7 @@ public class Sheet
 	/// <summary>Thickness</summary>
 	public float Thickness => Q.Thickness;
 	/// <summary>Grain info</summary>
-	public EGrain Grain { get => Q.Grain; set => Q.Grain = (Dradetor.EGrain)(byte)value; }
+	public EGrain Grain { get => (EGrain)Q.Grain; set => Q.Grain = (Dradetor.EGrain)(byte)value; }
 	/// <summary>Width</summary>
 	public float Width => Q.Width;
 	/// <summary>Height</summary>

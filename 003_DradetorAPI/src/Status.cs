@@ -46,7 +46,7 @@ public class Status
 	public static Status New (ErrorCode error, bool warning = false)
 	{
 		// The warning argument is not passed on, so New always builds a non-warning status.
-		var ret = X (S.Unknown, error, false);
+		var ret = X (S.Unknown, (E)error, false);
 		return new (ret.st, ret.state, ret.err);
 	}
 

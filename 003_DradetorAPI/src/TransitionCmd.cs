@@ -8,7 +8,7 @@ class TransitionCmd : ICmd
 {
 	public TransitionCmd (TArgs args) => mTArgs = args;
 
-	public ECommand ID => mTArgs.TId;
+	public ECommand ID => (ECommand)mTArgs.TId;
 
 	public string Name => mTArgs.FName;
 

@@ -29,15 +29,15 @@ public class AddinFeasibilityDlg : PXWindow
 	/// <summary>
 	/// Techs missing from this map fall back to the laser icon in GetIcon.
 	/// </summary>
-	private static readonly Dictionary<ETech, string> sIconID = new()
+	private static readonly Dictionary<Dradetor.ETech, string> sIconID = new()
 	{
-		[ETech.LASER] = "laser",
-		[ETech.PUNCH] = "punch",
-		[ETech.CNLPR] = "punch",
-		[ETech.BOX] = "laser",
-		[ETech.PLASMA] = "laser",
-		[ETech.FOLD] = "fold",
-		[ETech.BEND] = "bend",
+		[Dradetor.ETech.LASER] = "laser",
+		[Dradetor.ETech.PUNCH] = "punch",
+		[Dradetor.ETech.CNLPR] = "punch",
+		[Dradetor.ETech.BOX] = "laser",
+		[Dradetor.ETech.PLASMA] = "laser",
+		[Dradetor.ETech.FOLD] = "fold",
+		[Dradetor.ETech.BEND] = "bend",
 	};
 	private readonly CADPart mPart;
 	private readonly TextBlock PartFeasbileText;
@@ -125,7 +125,7 @@ public class AddinFeasibilityDlg : PXWindow
 		FX.Init();
 		await Dispatcher.BeginInvoke(() =>
 		{
-			using var _ = Hourglass.Here;
+			using var hourglass = Hourglass.Here;
 			AppendStatus(XLator.XL(S.Checking));
 
 			string tempFXPath = mPart.FileName.ChangePathExtn("fx");
@@ -141,7 +141,7 @@ public class AddinFeasibilityDlg : PXWindow
 	/// </summary>
 	private bool OnPartUpdated(PartFeasibility pf)
 	{
-		Part part = pf.Part;
+		Dradetor.Part part = pf.Part;
 		ContentPanel.Children.Clear();
 		var ec = part.ErrorCode;
 		string ecText = XLator.XL(ec);
@@ -202,7 +202,7 @@ public class AddinFeasibilityDlg : PXWindow
 			MaxWidth = 400
 		};
 
-		Part part = pf.Part;
+		Dradetor.Part part = pf.Part;
 		byte[]? bImage = null;
 
 		_ = spnlToolingPanel.AddRow("Part name: ", part.Name);
@@ -218,9 +218,9 @@ public class AddinFeasibilityDlg : PXWindow
 			_ = spnlToolingPanel.Add(img);
 		}
 
-		var toolings = part.Toolings.Select(x => (m: Machine.Get(x.MachineID), tooling: x));
+		var toolings = part.Toolings.Select(x => (m: Dradetor.Machine.Get(x.MachineID), tooling: x));
 		// Group headers get wider when any row is not GOOD, leaving room for wrapped error text.
-		int Width = toolings.Any(x => x.tooling.StateID != St.GOOD) ? 300 : 250;
+		int Width = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
 		foreach (var pair in toolings.GroupBy(x => x.m.Tech))
 		{
 			StackPanel spnlGroup = new();
@@ -263,7 +263,7 @@ public class AddinFeasibilityDlg : PXWindow
 				_ = txt.Set(HLeft).Set(VCenter).SetMargin(5,2);
 				// A GOOD row shows a green tick instead of the error text; the tooltip still holds
 				// the error text.
-				if (tooling.StateID == St.GOOD)
+				if (tooling.Status == St.GOOD)
 				{
 					txt.Text = '✔'.ToString();
 					txt.Foreground = Brushes.Green;
@@ -309,7 +309,7 @@ public class AddinFeasibilityDlg : PXWindow
 			MaxWidth = 400
 		};
 
-		Part part = pf.Part;
+		Dradetor.Part part = pf.Part;
 		byte[]? bImage = null;
 		if (part.Toolings.IsBlank() && !(bImage = pf.Thumbnail).IsBlank())
 		{
@@ -318,8 +318,8 @@ public class AddinFeasibilityDlg : PXWindow
 			return spnlToolingPanel;
 		}
 
-		var toolings = part.Toolings.Select(x => (m: Machine.Get(x.MachineID), tooling: x));
-		int Width = toolings.Any(x => x.tooling.StateID != St.GOOD) ? 300 : 250;
+		var toolings = part.Toolings.Select(x => (m: Dradetor.Machine.Get(x.MachineID), tooling: x));
+		int Width = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
 		foreach (var pair in toolings.GroupBy(x => x.m.Tech))
 		{
 			StackPanel spnlGroup = new();
@@ -361,7 +361,7 @@ public class AddinFeasibilityDlg : PXWindow
 					TextTrimming = TextTrimming.None
 				};
 				_ = txt.Set(HLeft).Set(VCenter).SetMargin(5,2);
-				if (tooling.StateID == St.GOOD)
+				if (tooling.Status == St.GOOD)
 				{
 					txt.Text = '✔'.ToString();
 					txt.Foreground = Brushes.Green;
@@ -383,7 +383,7 @@ public class AddinFeasibilityDlg : PXWindow
 	/// Icon name is the tech icon id followed by the state, e.g. LASER with status 2 gives
 	/// "lasererror".
 	/// </summary>
-	private static Image GetIcon(ETech tech, St status)
+	private static Image GetIcon(Dradetor.ETech tech, St status)
 	{
 		if (!sIconID.TryGetValue(tech, out string? iconID))
 			iconID = "laser";

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Dradetor.API.CAD;
-using Dradetor.API.CAD.Addin;
+using static Dradetor.API.CAD.Addin;
 using Dradetor.Controls;
 
 namespace Dradetor.API.WPF {

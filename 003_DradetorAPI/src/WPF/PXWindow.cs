@@ -58,12 +58,20 @@ public class PXWindow : Window {
       CmdPanel          = 1 << 16,
       NoCloseBtn        = 1 << 17,
       OKDefault         = 1 << 18,
+      Print             = 1 << 19,
+      INIT_WIDTH        = 1 << 20,
+      INIT_HEIGHT       = 1 << 21,
+      NO_MINIMIZE       = 1 << 22,
+      NO_MAXIMIZE       = 1 << 23,
+      POS_MOUSE_CENTER  = PositionToMouse,
       /// <summary>
       /// Flags combine bitwise; each value owns one bit, so a new flag needs the next free shift.
       /// </summary>
       DefaultWin        = Resizeable | PosMemo | SizeMemo | Translucent | CloseOnEsc,
       DefaultDlg        = Modal | PosMemo | SizeMemo | Resizeable | CloseOnEsc,
+      All               = DefaultDlg | SizeToContent | OKButton | CloseOnEnter | Print,
    };
+   protected enum WidthType { FIXED, AUTO }
    EFlag mFlags;
    IntPtr mParentWindow;
 
@@ -273,6 +281,10 @@ public class PXWindow : Window {
 
       Content = border;
    }
+
+   //Dialog with OK and Cancel; a FIXED width does not follow the content
+   protected void Init(string caption, WidthType width, Window owner) =>
+      Init(caption, EFlag.DefaultDlg | EFlag.OKButton | EFlag.CancelButton | (width == WidthType.FIXED ? 0 : EFlag.SizeToContent), owner);
 
    void OnPreviewKeydown(object sender,KeyEventArgs e) {
       // Marking the key handled stops it reaching this window when a local keyboard watch took it.
