@@ -19,7 +19,7 @@ public class Material
 	/// <summary>Sets alt names for this material</summary>
 	public IEnumerable<string> AltNames
 	{
-		get => Q.AltNames;
+		get => Q.AltNames ?? [];
 		set
 		{
 			var keys = value.CleanupKeys ();
