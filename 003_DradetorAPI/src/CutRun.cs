@@ -122,7 +122,7 @@ public class CutRun : Run
               "ID IN (SELECT DISTINCT BatchID FROM Works WHERE Process='1' AND JobItem IN ({0}))";
         const EItem type = EItem.Lyt;
         var ids = DB.QueryCol<Dradetor.Id>(qry, Util.PId(jitems), type);
-        return GetForLyts(ids.Cast<Id>(), state);
+        return GetForLyts(ids.AId(), state);
     }
 
     /// <summary>

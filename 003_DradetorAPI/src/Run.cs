@@ -22,9 +22,9 @@ namespace Dradetor.API
         {
             get
             {
-                // Commands are rebuilt only while they are empty, so clearing them forces a
-                // refresh.
-                if (Dirty) mCmds.Clear();
+                // Commands are rebuilt only while they are empty; a dirty run reloads its row
+                // (which clears them) first, so reading State while filling keeps what was added.
+                if (Dirty) _ = Q;
                 FillCommands();
                 return mCmds;
             }

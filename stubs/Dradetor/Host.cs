@@ -365,9 +365,8 @@ namespace Dradetor
 					continue;
 				}
 				var part = DB.FetchOne<Part> (f [0]) ?? DB.MakePart (f [0], "");
-				(part.Material, part.Thickness, part.Size2D, part.Size3D) = (f [2], thk, new (w, h), new (w, h, thk));
-				part.RM = RawMaterial.Find (f [2]) is { } rm && rm.Thickness == thk ? rm.Name :
-					Material.Find (f [2])?.RawMaterials.FirstOrDefault (x => x.Thickness == thk)?.Name ?? "";
+				var rm = RawMaterial.Find (f [2]) is { } r && r.Thickness == thk ? r : Material.Find (f [2])?.RawMaterials.FirstOrDefault (x => x.Thickness == thk);
+				(part.Material, part.RM, part.Thickness, part.Size2D, part.Size3D) = (rm?.Matl.Name ?? f [2], rm?.Name ?? "", thk, new (w, h), new (w, h, thk));
 				DB.Save (part);
 				job.Items.Add (new JobItem { PartID = part.ID, PartName = part.Name, Qty = qty, PONumber = PX.NewPONumber (job.JobNumber, job.Items.Count + 1), DueDate = BConverters.DTToDue (DateTime.Today) });
 			}

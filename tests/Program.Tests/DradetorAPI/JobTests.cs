@@ -1,0 +1,105 @@
+using Dradetor.API;
+using Xunit;
+
+namespace Program.Tests.DradetorAPI;
+
+[Collection ("Dradetor")]
+public class JobTests
+{
+	[Fact]
+	public void CsvJobIsImportedAndFound ()
+	{
+		var job = Shop.Make ().Job;
+		Assert.True (job.JobNumber > 0);
+		Assert.Equal ([4, 2], job.Items.Select (x => x.Qty));
+		Assert.Equal ($"{job.JobNumber}-1", job.Items [0].PONumber);
+		Assert.All (job.Parts, p => Assert.True (p.Feasible));
+		Assert.Equal ((200f, 100f), job.Parts.First ().FlatSize);
+		Assert.Equal (job, Job.ByID (job.ID));
+		Assert.Equal (job, Job.ByName (job.Name));
+		Assert.Equal (job, Job.ByJobRef (job.JobRef));
+		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0}", job.JobRef)));
+		Assert.False (job.NestCompleted);
+		Assert.Throws<APIException> (() => Repo.ImportJob ("missing.csv"));
+	}
+
+	[Fact]
+	public void NewJobSavesPartsCustomerAndPONumbers ()
+	{
+		var job = new Job (Store.New ("Ref"));
+		var hinge = Store.New ("Hinge");
+		var first = job.AddPart (new Part (Path.Combine ("cad", hinge + ".step")), 3);
+		first.Customer = Store.New ("Client");
+		first.PONumber = "PO-7";
+		var second = job.AddPart (new Part (Store.New ("Lid"), "lid.step"));
+		Assert.True (job.Remove (job.AddPart (new Part (Store.New ("Gone"), "gone.step"))));
+		job.Save ();
+
+		var back = Job.ByJobRef (job.JobRef);
+		Assert.Equal (job.JobNumber, back.JobNumber);
+		Assert.Equal (["PO-7", $"{job.JobNumber}-2"], back.Items.Select (x => x.PONumber));
+		Assert.Equal ([hinge, second.PartName], back.Parts.Select (x => x.Name));
+		Assert.Equal (first.Customer, back.Items [1].Customer);
+		Assert.Equal (DateTime.Today.AddDays (3), back.Items [1].DueDate);
+		Assert.NotNull (Customer.Find (first.Customer));
+	}
+
+	[Fact]
+	public void PlannerOffersBendingFirstCommitsAndNests ()
+	{
+		var shop = Shop.Make ();
+		var planner = new JobPlanner ();
+		planner.Add (shop.Job);
+		var plans = planner.GetFeasiblePlans ().ToList ();
+		Assert.Equal ([shop.Brake, shop.Laser], plans.Select (x => x.Machine));
+		Assert.All (plans, x => Assert.Equal (6, x.Todo));
+		planner.Commit (plans [0]);
+		Assert.Throws<APIException> (() => planner.Commit (plans [0]));
+		planner.Commit (plans [1]);
+		Assert.Empty (planner.GetFeasiblePlans ());
+
+		var nest = plans [1].MakeNestJob ();
+		var ns = nest.AddSheet (Sheet.All.First (x => x.RM == shop.RM.Name));
+		ns.Priority = 9;
+		ns.Settings.SheetMargin = (10, 10, 10, 10);
+		ns.Settings.BridgeGap = 5;
+		ns.Settings.Vaporize = EVaporize.Pierce;
+		Assert.Equal ((10f, 10f, 10f, 10f), ns.Settings.SheetMargin);
+		Assert.Equal (EVaporize.Pierce, ns.Settings.Vaporize);
+		Assert.Equal (3, ns.Qty);
+		Assert.True (nest.Do ());
+		nest.SaveResults ();
+		var lyt = Assert.Single (nest.Layouts);
+		Assert.Equal (6, lyt.TotalParts);
+		Assert.Equal (0.52f, lyt.Packing, 3);
+		Assert.True (shop.Job.NestCompleted);
+		Assert.Equal ([(lyt.ID, ERunState.Waiting)], shop.Job.GetLyts ());
+	}
+
+	[Fact]
+	public void LayoutIsFoundReportedAndRendered ()
+	{
+		var shop = Shop.Make ();
+		var lyt = Layout.ByName (shop.Nest ().Name);
+		Assert.Equal ((shop.Laser.ID, shop.Mat.Name, shop.RM.Name, 2f, (1000f, 500f)), (lyt.MachineID, lyt.Material, lyt.RM, lyt.Thickness, lyt.Size));
+		Assert.Equal ($"{shop.Mat.Name} 2", lyt.LTTPage);
+		Assert.Equal (1000f, lyt.Sheet.Width);
+		Assert.Equal (Util.GetLTTPageName (shop.Laser.ID, shop.RM.Name), lyt.LTTPage);
+		Assert.True (lyt.IsToolingValid (shop.Laser.ID));
+		Assert.False (lyt.IsToolingValid (9399));
+
+		lyt.PkgName = "PKG-1";
+		lyt.Save ();
+		Assert.Equal ("PKG-1", Layout.ByID (lyt.ID).PkgName);
+
+		var dir = Directory.CreateTempSubdirectory ().FullName;
+		lyt.GenerateReport (Path.Combine (dir, "prog.nc"), lttPage: "Page X");
+		Assert.Contains ("LTTPage: Page X", File.ReadAllText (Path.Combine (dir, lyt.Name + ".txt")));
+		Assert.Contains (lyt.Name, File.ReadAllLines (Path.Combine (dir, lyt.Name + ".csv")) [1]);
+		Assert.Equal ($"{shop.Mat.Name} 2", Layout.ByID (lyt.ID).LTTPage);
+
+		var png = lyt.GetThumbnail (64, 32);
+		Assert.Equal ([137, 80, 78, 71], png [..4]);
+		Assert.Equal ([0, 0, 0, 64, 0, 0, 0, 32], png [16..24]);
+	}
+}
