@@ -146,13 +146,18 @@ namespace Dradetor
 	}
 
 	/// <summary>A machine model of an engine's catalogue</summary>
-	public record MachineModel (int Id, string Name, API.ETech Tech, API.EProcess Process, string NickName, string Family, string Table)
+	public class MachineModel : Row
 	{
-		internal static IReadOnlyList<MachineModel> Get (string provider) =>
-			DB.QueryCol<long> ("SELECT ID FROM MachineModels WHERE Provider={0}", provider).Select (id => new MachineModel ((int)id,
-				DB.Query<string> ("SELECT Name FROM MachineModels WHERE ID={0}", id), (API.ETech)DB.Query<int> ("SELECT Tech FROM MachineModels WHERE ID={0}", id),
-				(API.EProcess)DB.Query<int> ("SELECT Process FROM MachineModels WHERE ID={0}", id), DB.Query<string> ("SELECT NickName FROM MachineModels WHERE ID={0}", id),
-				DB.Query<string> ("SELECT Family FROM MachineModels WHERE ID={0}", id), DB.Query<string> ("SELECT TableName FROM MachineModels WHERE ID={0}", id))).ToList ();
+		public int Id => ID.Value;
+		public string Name { get; set; } = "";
+		public API.ETech Tech { get; set; }
+		public API.EProcess Process { get; set; }
+		public string NickName { get; set; } = "";
+		public string Family { get; set; } = "";
+		public string TableName { get; set; } = "";
+		public string Table => TableName;
+		public string Provider { get; set; } = "";
+		internal static IReadOnlyList<MachineModel> Get (string provider) => DB.Fetch<MachineModel> ("Provider={0}", provider);
 	}
 
 	/// <summary>Bridge to the MetaCAM engine, which is not installed here</summary>

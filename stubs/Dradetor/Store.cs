@@ -98,8 +98,10 @@ public class DBColl<T> : IEnumerable<T> where T : Row
 }
 
 /// <summary>A working set of jobs, layouts and parts</summary>
-public class DBSet (bool load = false, bool isClient = false)
+public class DBSet
 {
+	public DBSet (bool load = false, bool isClient = false) { }
+
 	public readonly DBColl<Job> Jobs = new ();
 	public readonly DBColl<Layout> Lyts = new ();
 	public readonly DBColl<Part> Parts = new ();

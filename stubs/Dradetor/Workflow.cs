@@ -383,8 +383,10 @@ namespace Dradetor.Nesting
 		}
 	}
 
-	public class InteractiveNesting (object? progress) : NestActivity
+	public class InteractiveNesting : NestActivity
 	{
+		public InteractiveNesting (object? progress) { }
+
 		public void SetParts (CutMachine mac, IEnumerable<Plannable> items)
 		{
 			Machine = mac;

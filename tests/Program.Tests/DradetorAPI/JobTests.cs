@@ -9,12 +9,17 @@ public class JobTests
 	[Fact]
 	public void CsvJobIsImportedAndFound ()
 	{
-		var job = Shop.Make ().Job;
+		var shop = Shop.Make ();
+		var job = shop.Job;
 		Assert.True (job.JobNumber > 0);
 		Assert.Equal ([4, 2], job.Items.Select (x => x.Qty));
 		Assert.Equal ($"{job.JobNumber}-1", job.Items [0].PONumber);
 		Assert.All (job.Parts, p => Assert.True (p.Feasible));
-		Assert.Equal ((200f, 100f), job.Parts.First ().FlatSize);
+		var part = Part.ByName (job.Parts.First ().Name);
+		Assert.Equal ((200f, 100f), part.FlatSize);
+		Assert.Equal ([shop.Laser.ID, shop.Brake.ID], part.Toolings.Select (x => x.MachineID));
+		Assert.Equal ($"{shop.Mat.Name} 2", Assert.IsType<CutTooling> (part.Toolings [0]).LTTPage);
+		Assert.True (part.Toolings [1].Status.IsOK);
 		Assert.Equal (job, Job.ByID (job.ID));
 		Assert.Equal (job, Job.ByName (job.Name));
 		Assert.Equal (job, Job.ByJobRef (job.JobRef));
@@ -74,6 +79,9 @@ public class JobTests
 		Assert.Equal (0.52f, lyt.Packing, 3);
 		Assert.True (shop.Job.NestCompleted);
 		Assert.Equal ([(lyt.ID, ERunState.Waiting)], shop.Job.GetLyts ());
+		Assert.True (shop.Job.SendLayouts ());
+		Assert.Equal (EState.Ready, Layout.ByID (lyt.ID).StateID);
+		Assert.False (shop.Job.SendLayouts ());
 	}
 
 	[Fact]
