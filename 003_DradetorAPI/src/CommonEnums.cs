@@ -22,7 +22,7 @@ public enum ERotationConstraint { Free = 0, D90 = 90, D180 = 180, D180Offset = 1
 /// Shared names match the EState numbers, so a cast between the two keeps them.
 /// </summary>
 public enum ERunState { Any = -1, Active = 0, Waiting = 3002, Ready = 1006, Printed = 5005, Processing = 5006, Completed = Int16.MaxValue }
-public enum EState { PartOK = 4001, ToolingOK = 4002, LayoutOK = 4003, OpenJob = 3004, Waiting = 3002, Ready = 1006, Printed = 5005, Processing = 5006, Completed = Int16.MaxValue }
+public enum EState { PartOK = 4001, ToolingOK = 4002, LayoutOK = 4003, OpenJob = 3004, Waiting = 3002, Ready = 1006, Processing = 5006, Completed = Int16.MaxValue }
 public enum EStatus : short { Undef = -1, NA = 0, OK = 1, Error = 2, Warning = 3 }
 public enum ESurface { Std = 0, Matte = 1, Ground = 2, FineGround = 3, Polished = 4, HotRolled = 5, ColdRolled = 6, Annealed = 7, Hardened = 8, Anodized = 9 }
 public enum ETech { None = 0, Laser = 0b00001, Punch = 0b00010, Hybrid = Laser | Punch, Waterjet = 0b00100, Fold = 0b001000, Bend = 0b010000, Plasma = 0b100000, Custom = 0b000001_00000000 }

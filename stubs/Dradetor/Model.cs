@@ -238,11 +238,6 @@ public class Material : Vault<Material>
 	/// <summary>By name or alternative name, ignoring case</summary>
 	public static Material? Find (string name) =>
 		All.FirstOrDefault (x => x.Name.EqualsIC (name) || (x.AltNames?.Any (a => a.EqualsIC (name)) ?? false));
-	public static new bool Add (Material mat)
-	{
-		mat.LoadChildren ();
-		return Vault<Material>.Add (mat);
-	}
 	public static void Delete (Material mat)
 	{
 		mat.RawMaterials.ToList ().ForEach (x => mat.Remove (x));

@@ -39,7 +39,7 @@ public class Row
 public class Vault<T> : Row where T : Vault<T>
 {
 	static List<T>? sAll;
-	public static List<T> All => sAll ??= DB.Fetch<T> ("1=1").ToList ();
+	public static List<T> All => sAll ??= Load ();
 	/// <summary>Saves every record of the list and drops the rows that left it</summary>
 	public static void SaveAll () => DB.SaveAll (All);
 	public static bool Add (T item)
@@ -52,6 +52,12 @@ public class Vault<T> : Row where T : Vault<T>
 	{
 		DB.Delete (item);
 		return All.Remove (item);
+	}
+	static List<T> Load ()
+	{
+		var all = DB.Fetch<T> ("1=1").ToList ();
+		all.ForEach (x => x.LoadChildren ());
+		return all;
 	}
 }
 
