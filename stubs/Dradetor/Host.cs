@@ -137,8 +137,8 @@ namespace Dradetor
 	/// <summary>Bridge to the CAM engine</summary>
 	public class FX
 	{
-		public static bool IsInit { get; private set; }
-		public static void Init () => IsInit = true;
+		/// <summary>The engine needs no start-up here</summary>
+		public static void Init () { }
 		public static bool SuppressHoops { get; set; }
 		public static string EXEPath => BA.GetLocalFile ("Flux.exe");
 		/// <summary>The engine's machine models</summary>

@@ -177,7 +177,10 @@ namespace Dradetor
 		public int Ordered, InCutQ, InBendQ, Completed, Error;
 	}
 
-	/// <summary>Pieces of a job by where they are; each item counts once, completed first</summary>
+	/// <summary>
+	/// Pieces of a job by where they are; each item counts once, completed first. The nesting here
+	/// reports no nest or sheet errors.
+	/// </summary>
 	public class JobStatus
 	{
 		static readonly Dictionary<Id, JobStatus> sCache = [];

@@ -26,6 +26,11 @@ public class JobTests
 		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0}", job.JobRef)));
 		Assert.False (job.NestCompleted);
 		Assert.Throws<APIException> (() => Repo.ImportJob ("missing.csv"));
+		var bad = Path.Combine (Directory.CreateTempSubdirectory ().FullName, "bad.csv");
+		File.WriteAllLines (bad, ["Part,Qty,Material,Thickness,Width,Height", "Strip,many,CRS,2,10,10"]);
+		var res = Repo.ImportJob (bad, EImportJob.AbortOnError);
+		Assert.False (res.OK);
+		Assert.Null (res.Job);
 	}
 
 	[Fact]
