@@ -137,8 +137,8 @@ namespace Dradetor
 	/// <summary>Bridge to the CAM engine</summary>
 	public class FX
 	{
-		public static bool IsInit { get; private set; }
-		public static void Init () => IsInit = true;
+		/// <summary>The engine needs no start-up here</summary>
+		public static void Init () { }
 		public static bool SuppressHoops { get; set; }
 		public static string EXEPath => BA.GetLocalFile ("Flux.exe");
 		/// <summary>The engine's machine models</summary>
@@ -146,13 +146,18 @@ namespace Dradetor
 	}
 
 	/// <summary>A machine model of an engine's catalogue</summary>
-	public record MachineModel (int Id, string Name, API.ETech Tech, API.EProcess Process, string NickName, string Family, string Table)
+	public class MachineModel : Row
 	{
-		internal static IReadOnlyList<MachineModel> Get (string provider) =>
-			DB.QueryCol<long> ("SELECT ID FROM MachineModels WHERE Provider={0}", provider).Select (id => new MachineModel ((int)id,
-				DB.Query<string> ("SELECT Name FROM MachineModels WHERE ID={0}", id), (API.ETech)DB.Query<int> ("SELECT Tech FROM MachineModels WHERE ID={0}", id),
-				(API.EProcess)DB.Query<int> ("SELECT Process FROM MachineModels WHERE ID={0}", id), DB.Query<string> ("SELECT NickName FROM MachineModels WHERE ID={0}", id),
-				DB.Query<string> ("SELECT Family FROM MachineModels WHERE ID={0}", id), DB.Query<string> ("SELECT TableName FROM MachineModels WHERE ID={0}", id))).ToList ();
+		public int Id => ID.Value;
+		public string Name { get; set; } = "";
+		public API.ETech Tech { get; set; }
+		public API.EProcess Process { get; set; }
+		public string NickName { get; set; } = "";
+		public string Family { get; set; } = "";
+		public string TableName { get; set; } = "";
+		public string Table => TableName;
+		public string Provider { get; set; } = "";
+		internal static IReadOnlyList<MachineModel> Get (string provider) => DB.Fetch<MachineModel> ("Provider={0}", provider);
 	}
 
 	/// <summary>Bridge to the MetaCAM engine, which is not installed here</summary>
@@ -365,9 +370,8 @@ namespace Dradetor
 					continue;
 				}
 				var part = DB.FetchOne<Part> (f [0]) ?? DB.MakePart (f [0], "");
-				(part.Material, part.Thickness, part.Size2D, part.Size3D) = (f [2], thk, new (w, h), new (w, h, thk));
-				part.RM = RawMaterial.Find (f [2]) is { } rm && rm.Thickness == thk ? rm.Name :
-					Material.Find (f [2])?.RawMaterials.FirstOrDefault (x => x.Thickness == thk)?.Name ?? "";
+				var rm = RawMaterial.Find (f [2]) is { } r && r.Thickness == thk ? r : Material.Find (f [2])?.RawMaterials.FirstOrDefault (x => x.Thickness == thk);
+				(part.Material, part.RM, part.Thickness, part.Size2D, part.Size3D) = (rm?.Matl.Name ?? f [2], rm?.Name ?? "", thk, new (w, h), new (w, h, thk));
 				DB.Save (part);
 				job.Items.Add (new JobItem { PartID = part.ID, PartName = part.Name, Qty = qty, PONumber = PX.NewPONumber (job.JobNumber, job.Items.Count + 1), DueDate = BConverters.DTToDue (DateTime.Today) });
 			}

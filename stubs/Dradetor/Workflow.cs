@@ -177,7 +177,10 @@ namespace Dradetor
 		public int Ordered, InCutQ, InBendQ, Completed, Error;
 	}
 
-	/// <summary>Pieces of a job by where they are; each item counts once, completed first</summary>
+	/// <summary>
+	/// Pieces of a job by where they are; each item counts once, completed first. The nesting here
+	/// reports no nest or sheet errors.
+	/// </summary>
 	public class JobStatus
 	{
 		static readonly Dictionary<Id, JobStatus> sCache = [];
@@ -383,8 +386,10 @@ namespace Dradetor.Nesting
 		}
 	}
 
-	public class InteractiveNesting (object? progress) : NestActivity
+	public class InteractiveNesting : NestActivity
 	{
+		public InteractiveNesting (object? progress) { }
+
 		public void SetParts (CutMachine mac, IEnumerable<Plannable> items)
 		{
 			Machine = mac;
