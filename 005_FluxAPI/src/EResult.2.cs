@@ -1,4 +1,4 @@
-namespace Flux.API
+namespace Flux
 {
 	/// <summary>
 	/// Codes are grouped by hundreds per area (1xx model, 2xx unfolding, 3xx setup and tooling, and

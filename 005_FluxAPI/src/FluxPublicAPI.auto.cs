@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using EAppType = Sheaf.EAppType;
 using System.Collections.Generic;
 using Flux;
 using static System.Math;

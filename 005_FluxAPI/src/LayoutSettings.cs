@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using EAppType = Sheaf.EAppType;
 
 
 namespace Flux.API

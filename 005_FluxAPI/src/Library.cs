@@ -1,4 +1,5 @@
 using System.Windows;
+using System.IO;
 using System.IO.Compression;
 using System.Text.Json;
 

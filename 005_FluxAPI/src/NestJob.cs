@@ -188,7 +188,7 @@ public class NestJob {
 	public string NCFileName => Path.GetFileName(Q.NCFilePath ?? "");
 
 	[Rep(6352)]
-	internal Sheaf.EVaporization Vaporize => Q.Config.SettingsLaserCAM.Vaporize;
+	internal Flux.EVaporization Vaporize => Q.Config.SettingsLaserCAM.Vaporize;
 	
 	[Rep(927)]
 	internal string UnitName => FX.DefaultUnit != EUnit.Metric ? "in." : "mm";

@@ -1,0 +1,12 @@
+namespace Flux.API
+{
+    public struct DRange
+    {
+        internal readonly Flux.DRange Q;
+        internal DRange(Flux.DRange q) => Q = q;
+        public DRange(double min, double max) => Q = new Flux.DRange(min, max);
+        public override string ToString() => Q.ToString();
+        public double Min => Q.Min;
+        public double Max => Q.Max;
+    }
+}

@@ -1,0 +1,39 @@
+// Stand-in for the CAM engine (Flux): the report framework's attributes and picture sources that
+// the API's wrappers carry. The engine's report writer is not rebuilt; the attributes only keep
+// their values so that a reader can collect them.
+namespace Flux;
+
+public enum EGTag { }
+
+public enum ESemantics { ReadWrite, Read }
+
+/// <summary>Marks a wrapper member for the report framework under a text id.</summary>
+[AttributeUsage(AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Method | AttributeTargets.Class, AllowMultiple = true)]
+public class RepAttribute : Attribute
+{
+	public RepAttribute(int id) => Id = id;
+	public RepAttribute(EGTag tag) => Id = (int)tag;
+	public int Id { get; }
+	public bool AutoInclude { get; set; }
+	public int Width { get; set; }
+	public ESemantics Semantics { get; set; }
+}
+
+/// <summary>Marks a method the serializer calls after loading a value.</summary>
+[AttributeUsage(AttributeTargets.Method)]
+public class PostLoadAttribute : Attribute { }
+
+/// <summary>A picture the report framework asks for; the image comes from the renderer.</summary>
+public interface IPictureSource
+{
+	byte[] GetPicture(int width, int height);
+}
+
+/// <summary>Report items (shape, label, bitmap) that a report page is made of.</summary>
+public class RIShape { }
+public class RILabel { }
+public class RIBitmap { }
+
+public class PartDwgPicture
+{
+}
