@@ -9,4 +9,6 @@ public class BGripper
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is BGripper a && a.Q.Equals (Q);
+
+   public string Name => Q.Name;
 }

@@ -69,7 +69,7 @@ namespace Flux.API
 				// tight loops.
 				var posSheet	= new PoseSheet(Mdl, PoseSheet.ETech.Assembly, true);
 				var bsPlane		= Mdl.Baseplane;
-				var normMC	= bsPlane.HandleCS * posSheet[(E3Thick)bsPlane].XfmToMC;
+				var normMC	= bsPlane.HandleCS * posSheet[(Flux.E3Thick)bsPlane].XfmToMC;
 				var normWC	= normMC.VecZ;
 				// Only the Z component is negated, which mirrors the normal across the XY plane
 				// rather than reversing it entirely.
@@ -78,5 +78,23 @@ namespace Flux.API
 				return Q.PartRestXfm.ToCS().VecZ.Opposing(normWC);
 			}
 		}
+	}
+}
+
+namespace Flux.API
+{
+	/// <summary>
+	/// Base wrapper of a bend-cell simulation stage; Q0 is the engine stage shared by the derived
+	/// wrappers.
+	/// </summary>
+	public class BSimStage
+	{
+		internal readonly Flux.BSimStage Q0;
+
+		protected internal BSimStage(Flux.BSimStage q) => Q0 = q;
+
+		public override string	ToString()		=> Q0.ToString();
+		public override int		GetHashCode()	=> Q0.GetHashCode();
+		public override bool	Equals(object	obj)	=> obj is BSimStage w && w.Q0.Equals(Q0);
 	}
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace Flux.API;
 
 public class BendSetup
@@ -9,4 +11,9 @@ public class BendSetup
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is BendSetup a && a.Q.Equals (Q);
+
+   public int         Index    => Q.Index;
+   public BendMount[] Mounts   => Q.Mounts.Select (BendMount.Wrap).ToArray();
+   public Flux.BStation[] Stations => Q.Stations;
+   public int GetStationNumber (int mount) => Q.GetStationNumber (mount);
 }

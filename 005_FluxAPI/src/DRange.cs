@@ -8,5 +8,6 @@ namespace Flux.API
         public override string ToString() => Q.ToString();
         public double Min => Q.Min;
         public double Max => Q.Max;
+        public bool Overlaps(DRange r) => Q.Min <= r.Max && r.Min <= Q.Max;
     }
 }

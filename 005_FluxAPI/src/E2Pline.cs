@@ -9,4 +9,9 @@ public class E2Pline : Entity2
    public override string ToString() => Q2.ToString();
    public override int    GetHashCode() => Q2.GetHashCode();
    public override bool   Equals (object obj) => obj is E2Pline a && a.Q.Equals (Q);
+
+   /// <summary>
+   /// The polyline is shared with the entity, not copied.
+   /// </summary>
+   public Pline Pline => Pline.Wrap (Q2.Pline);
 }

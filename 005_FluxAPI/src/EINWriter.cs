@@ -13,7 +13,7 @@ namespace Flux.API
         static string sTemplate;
 
         BendMachine mMC;
-        BCellTech mCell;
+        Flux.BCellTech mCell;
         PartInfo mInfo;
         BendTech mTech;
         BendSetup mSetup;
@@ -139,7 +139,7 @@ namespace Flux.API
             // The range covers the whole cycle, e.g. 5 bends give "0-6".
             var seqno = $"0-{mTech.Ops.Length + 1}";
 
-            if (mCell.Gripper is BCupGrip cp) {
+            if (mCell.Gripper is Flux.BCupGrip cp) {
                 var cfg = mCell.Pickup.GripConfig;
 
                 if (!cfg.Name.IsBlank())
@@ -163,7 +163,7 @@ namespace Flux.API
                     }
 
                     var row = "| {0,-21} | {1,-7} | {2,-11} |   {3} | {4,7:F2} {5,7:F2} {6,7:F2}   0.00 |";
-                    Point2 p = cp.CupPos[i];
+                    Flux.Point2 p = cp.CupPos[i];
                     // Name and sequence appear on the first cup row only.
                     rows.Add(string.Format(row, i == 0 ? name : "", i == 0 ? seqno : "", type, active, p.X, p.Y, cp.DZCup));
                 }

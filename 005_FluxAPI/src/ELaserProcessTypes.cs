@@ -17,6 +17,7 @@ namespace Flux.API
 	public enum EUnit
 	{
 		MM,
-		Inch
+		Inch,
+		Metric = MM,
 	}
 }

@@ -3,7 +3,7 @@ namespace Flux.API;
 /// <summary>
 /// Bending check codes.
 /// </summary>
-public class FBoost
+public partial class FBoost
 {
 	/// <summary>
 	/// Check result code.
@@ -186,5 +186,7 @@ public class FBoost
 		GripperDepositSim,
 		BendSkipped,
 		TandemNCError,
+		NoPunchesOnTop,
+		Jupidu_AmbiguousPosition,
 	}
 }

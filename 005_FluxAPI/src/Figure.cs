@@ -1,5 +1,9 @@
 namespace Flux.API;
 
+/// <summary>
+/// Public wrapper over an engine figure: a drawing made for display, such as a QR code or a
+/// rendered thumbnail.
+/// </summary>
 public class Figure
 {
    internal readonly Flux.Figure Q;
@@ -9,4 +13,6 @@ public class Figure
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is Figure a && a.Q.Equals (Q);
+
+   public Bound2 Bound => new Bound2 (Q.Bound);
 }

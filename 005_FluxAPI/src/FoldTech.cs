@@ -9,4 +9,6 @@ public class FoldTech
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is FoldTech a && a.Q.Equals (Q);
+
+   public Flux.FoldCentering Centering => Q.Centering;
 }

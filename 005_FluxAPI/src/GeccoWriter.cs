@@ -9,7 +9,7 @@ namespace Flux.API
 {
     //--------------------------------------------------------------------------
 
-    internal class GeccoWriter
+    internal partial class GeccoWriter
     {
         private readonly Part                      mPart;
 

@@ -9,4 +9,7 @@ public class KB40Memo
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is KB40Memo a && a.Q.Equals (Q);
+
+   public bool Error     => Q.Error;
+   public int  OutputXML => Q.OutputXML;
 }

@@ -1,5 +1,10 @@
+using System.Linq;
+
 namespace Flux.API;
 
+/// <summary>
+/// Public wrapper over an engine 3D model, such as a part's folded model.
+/// </summary>
 public class Model3
 {
    internal readonly Flux.Model3 Q;
@@ -9,4 +14,11 @@ public class Model3
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is Model3 a && a.Q.Equals (Q);
+
+   public Bound3 Bound => new Bound3 (Q.Bound);
+   public Size3  Size  => new Size3 (Q.Bound.Size);
+   /// <summary>
+   /// Wrapped lazily, so each enumeration builds new wrappers.
+   /// </summary>
+   public IEnumerable<Entity3> Entities => Q.Entities.Select (Entity3.Wrap);
 }

@@ -41,7 +41,7 @@ public class NestJob {
 	public NestJob(string name, string materialName, double thickness, CutMachine machine, EFilm surfaceFilm,
 		ETreatment surfaceTreatment) {
 		Q = new Flux.NestJob(name, new CutConfig(materialName, thickness, 
-			machine.Q2, surfaceFilm, surfaceTreatment).Q);
+			machine, surfaceFilm, surfaceTreatment).Q);
 	}
 
 	public NestJob(string name, CutConfig config) => Q = new Flux.NestJob(name, config.Q);

@@ -1,5 +1,8 @@
 namespace Flux.API;
 
+/// <summary>
+/// Public wrapper over an engine polyline of lines and arcs.
+/// </summary>
 public class Pline
 {
    internal readonly Flux.Pline Q;
@@ -9,4 +12,9 @@ public class Pline
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is Pline a && a.Q.Equals (Q);
+
+   public double Area     => Q.Area;
+   public Bound2 Bound    => new Bound2 (Q.Bound);
+   public bool   IsClosed => Q.IsClosed;
+   public double Length   => Q.Length;
 }

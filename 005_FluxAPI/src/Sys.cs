@@ -378,7 +378,7 @@ namespace Flux.API
             }
 
             // View models are unwrapped to their underlying object before the wrapper lookup.
-            if (raw is VModel vm)
+            if (raw is Flux.VModel vm)
                 raw = vm.Obj;
             
             // The lookup matches exact types only, so a subclass of a wrapped type is returned

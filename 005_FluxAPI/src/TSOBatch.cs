@@ -9,4 +9,5 @@ public class TSOBatch
    public override string ToString() => Q.ToString();
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is TSOBatch a && a.Q.Equals (Q);
+
 }

@@ -5,4 +5,8 @@ namespace Flux.API;
 /// </summary>
 public static class UI
 {
+   /// <summary>
+   /// Unit of lengths shown to the user.
+   /// </summary>
+   public static EUnit Unit { get => Hub.GetUIUnit(); set => Hub.SetUIUnit (value); }
 }

@@ -11,7 +11,7 @@ public class VModel {
 	Flux.VModel mQ;
 
 	public static VModel For(object obj) {
-		var q = obj switch {
+		Flux.VModel q = obj switch {
 			Drawing2 dwg => new DrawingVM(dwg.Q),
 			Model3 model => new ModelVM(model.Q),
 			BendTech bt => new Flux.BendTechVM(bt.Q),

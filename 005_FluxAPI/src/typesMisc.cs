@@ -5,6 +5,8 @@ namespace Flux.API
 		PartSaved, // storage: Cutting/CuttingParts
 		JobSaved, // Cutting/CuttingJobs
 		PartInJobSaved, // Cutting/CuttingPartsInJobs
+		NestJobSaved,
+		PartCreated,
 	}
 
 	/// <summary>

@@ -9,6 +9,12 @@ public struct Point2
 	public double X, Y;
 	public Point2(double x, double y) { X = x; Y = y; }
 	public double DistTo(Point2 b) => Math.Sqrt((X - b.X) * (X - b.X) + (Y - b.Y) * (Y - b.Y));
+	/// <summary>Direction from this point to b, in radians.</summary>
+	public double AngleTo(Point2 b) => Math.Atan2(b.Y - Y, b.X - X);
+	public static bool operator ==(Point2 a, Point2 b) => a.X == b.X && a.Y == b.Y;
+	public static bool operator !=(Point2 a, Point2 b) => !(a == b);
+	public override bool Equals(object o) => o is Point2 p && p == this;
+	public override int GetHashCode() => HashCode.Combine(X, Y);
 	public static Point2 operator +(Point2 a, Vector2 v) => new(a.X + v.X, a.Y + v.Y);
 	public static Vector2 operator -(Point2 a, Point2 b) => new(a.X - b.X, a.Y - b.Y);
 	public static Point3 operator *(Point2 p, Matrix3 m) => new Point3(p.X, p.Y, 0) * m;
@@ -206,34 +212,110 @@ public class Matrix2
 	public static Matrix2 operator *(Matrix2 m, Matrix2 n) => new(n.A * m.A + n.C * m.B, n.B * m.A + n.D * m.B, n.A * m.C + n.C * m.D, n.B * m.C + n.D * m.D, n.A * m.E + n.C * m.F + n.E, n.B * m.E + n.D * m.F + n.F);
 }
 
-/// <summary>3D affine transform held as a 3x3 rotation/scale part and a translation.</summary>
+/// <summary>
+/// 3D affine transform: a 3x3 part (rows are the images of the X, Y, Z axes) and a translation,
+/// applied to row vectors (p * M). Angles are in radians.
+/// </summary>
 public class Matrix3
 {
 	public double[] M = { 1, 0, 0, 0, 1, 0, 0, 0, 1 };
 	public Vector3 T;
+	public Matrix3() { }
+	public Matrix3(double m11, double m12, double m13, double m21, double m22, double m23, double m31, double m32, double m33, double dx, double dy, double dz)
+	{
+		M = [m11, m12, m13, m21, m22, m23, m31, m32, m33];
+		T = new(dx, dy, dz);
+	}
+	/// <summary>Twelve numbers: the 3x3 part by rows, then the translation.</summary>
+	public Matrix3(string value)
+	{
+		var p = (value ?? "").Split(',', ' ', ';').Where(a => a.Length > 0).Select(a => double.Parse(a, CultureInfo.InvariantCulture)).ToArray();
+		if (p.Length >= 12) { M = p[..9]; T = new(p[9], p[10], p[11]); }
+	}
+	public double M11 => M[0]; public double M12 => M[1]; public double M13 => M[2];
+	public double M21 => M[3]; public double M22 => M[4]; public double M23 => M[5];
+	public double M31 => M[6]; public double M32 => M[7]; public double M33 => M[8];
+	public double DX => T.X; public double DY => T.Y; public double DZ => T.Z;
+	public Vector3 TranslateComponent => T;
+
 	public static Matrix3 Identity => new();
+	public static Matrix3 RotZ180 => ZRotation(Math.PI);
+	public static Matrix3 XMirror => Scaling(-1, 1, 1);
+	public static Matrix3 Translation(double dx, double dy, double dz) => new() { T = new(dx, dy, dz) };
+	public static Matrix3 Translation(Vector3 v) => new() { T = v };
+	public static Matrix3 Scaling(double f) => Scaling(f, f, f);
+	public static Matrix3 Scaling(double x, double y, double z) => new() { M = [x, 0, 0, 0, y, 0, 0, 0, z] };
+	public static Matrix3 ZRotation(double angle) => Rotation(EAxis.Z, angle);
+	public static Matrix3 ZRotation(Point3 org, double angle) => Rotation(org, org + Vector3.ZAxis, angle);
+	public static Matrix3 Rotation(EAxis axis, double angle) => Rotation(axis switch { EAxis.X => Vector3.XAxis, EAxis.Y => Vector3.YAxis, _ => Vector3.ZAxis }, angle);
+	/// <summary>Rotation about an axis through the origin (right hand rule).</summary>
+	public static Matrix3 Rotation(Vector3 axis, double angle)
+	{
+		var u = axis.Normalized(); double c = Math.Cos(angle), s = Math.Sin(angle), t = 1 - c;
+		// Row i is the image of axis i (row-vector convention), i.e. the transpose of the column form.
+		return new Matrix3
+		{
+			M = [t * u.X * u.X + c, t * u.X * u.Y + s * u.Z, t * u.X * u.Z - s * u.Y,
+				t * u.X * u.Y - s * u.Z, t * u.Y * u.Y + c, t * u.Y * u.Z + s * u.X,
+				t * u.X * u.Z + s * u.Y, t * u.Y * u.Z - s * u.X, t * u.Z * u.Z + c],
+		};
+	}
+	/// <summary>Rotation about the line from a to b.</summary>
+	public static Matrix3 Rotation(Point3 a, Point3 b, double angle) => Translation(default(Point3) - a) * Rotation(b - a, angle) * Translation(a - default(Point3));
+	/// <summary>The transform that takes the world axes onto cs.</summary>
+	public static Matrix3 From(CoordSystem cs) => new(cs.VecX.X, cs.VecX.Y, cs.VecX.Z, cs.VecY.X, cs.VecY.Y, cs.VecY.Z, cs.VecZ.X, cs.VecZ.Y, cs.VecZ.Z, cs.Org.X, cs.Org.Y, cs.Org.Z);
+	public static Matrix3 To(Point3 org, Vector3 vx, Vector3 vy) => From(new CoordSystem(org, vx, vy));
+	/// <summary>The transform that takes csFrom onto csTo.</summary>
+	public static Matrix3 Between(CoordSystem csFrom, CoordSystem csTo) => From(csFrom).GetInverse() * From(csTo);
+	public CoordSystem ToCS() => CoordSystem.World * this;
+
 	internal Point3 Apply(Point3 p, bool translate)
 	{
 		var r = new Point3(M[0] * p.X + M[3] * p.Y + M[6] * p.Z, M[1] * p.X + M[4] * p.Y + M[7] * p.Z, M[2] * p.X + M[5] * p.Y + M[8] * p.Z);
 		return translate ? r + T : r;
 	}
+	double Det => M[0] * (M[4] * M[8] - M[5] * M[7]) - M[1] * (M[3] * M[8] - M[5] * M[6]) + M[2] * (M[3] * M[7] - M[4] * M[6]);
+	public Matrix3 GetInverse()
+	{
+		var d = Det;
+		var r = new Matrix3
+		{
+			M = [(M[4] * M[8] - M[5] * M[7]) / d, (M[2] * M[7] - M[1] * M[8]) / d, (M[1] * M[5] - M[2] * M[4]) / d,
+				(M[5] * M[6] - M[3] * M[8]) / d, (M[0] * M[8] - M[2] * M[6]) / d, (M[2] * M[3] - M[0] * M[5]) / d,
+				(M[3] * M[7] - M[4] * M[6]) / d, (M[1] * M[6] - M[0] * M[7]) / d, (M[0] * M[4] - M[1] * M[3]) / d],
+		};
+		r.T = -(new Vector3(T.X, T.Y, T.Z) * r);
+		return r;
+	}
+	Vector3 Row(int i) => new(M[3 * i], M[3 * i + 1], M[3 * i + 2]);
+	public double ScaleFactor => Math.Cbrt(Math.Abs(Det));
+	public bool HasMirror => Det < 0;
+	public bool HasScaling => Math.Abs(ScaleFactor - 1) > 1e-9 || Enumerable.Range(0, 3).Any(i => Math.Abs(Row(i).Length - 1) > 1e-9);
+	public bool HasRotation => Math.Abs(M[1]) > 1e-9 || Math.Abs(M[2]) > 1e-9 || Math.Abs(M[3]) > 1e-9 || Math.Abs(M[5]) > 1e-9 || Math.Abs(M[6]) > 1e-9 || Math.Abs(M[7]) > 1e-9;
+	bool HasTranslation => T.Length > 1e-9;
+	public bool IsIdentity => !HasRotation && !HasScaling && !HasMirror && !HasTranslation;
+	public bool IsPureRotation => HasRotation && !HasScaling && !HasMirror && !HasTranslation;
+	public bool IsPureScaling => !HasRotation && (HasScaling || HasMirror) && !HasTranslation;
+	public bool IsPureTranslation => !HasRotation && !HasScaling && !HasMirror && HasTranslation;
+	public bool EQ(Matrix3 m) => m != null && M.Zip(m.M).All(a => Math.Abs(a.First - a.Second) < 1e-6) && (T - m.T).Length < 1e-6;
+	/// <summary>The 3x3 part with its rows made unit length, no translation.</summary>
+	public Matrix3 ExtractRotation() { var x = Row(0).Normalized(); var y = Row(1).Normalized(); var z = Row(2).Normalized(); return new(x.X, x.Y, x.Z, y.X, y.Y, y.Z, z.X, z.Y, z.Z, 0, 0, 0); }
+	public Matrix3 WithoutScaling() { var r = ExtractRotation(); r.T = T; return r; }
+	/// <summary>The point transformed, dropping Z.</summary>
+	public Point2 Flatten(Point3 p) { var r = p * this; return new(r.X, r.Y); }
+	public void Transform(List<Vector3f> vecs) { for (int i = 0; i < vecs.Count; i++) vecs[i] = vecs[i] * this; }
+
+	/// <summary>a then b; a null side is the identity.</summary>
 	public static Matrix3 operator *(Matrix3 a, Matrix3 b)
 	{
-		var r = new Matrix3();
+		if (a == null) return b;
+		if (b == null) return a;
 		var x = Vector3.XAxis * a * b; var y = Vector3.YAxis * a * b; var z = Vector3.ZAxis * a * b;
-		r.M = new[] { x.X, x.Y, x.Z, y.X, y.Y, y.Z, z.X, z.Y, z.Z };
-		r.T = (default(Point3) * a * b) - default(Point3);
-		return r;
+		return new Matrix3 { M = [x.X, x.Y, x.Z, y.X, y.Y, y.Z, z.X, z.Y, z.Z], T = (default(Point3) * a * b) - default(Point3) };
 	}
-	/// <summary>The transform that takes the world axes onto cs.</summary>
-	public static Matrix3 From(CoordSystem cs)
-	{
-		var r = new Matrix3 { M = new[] { cs.VecX.X, cs.VecX.Y, cs.VecX.Z, cs.VecY.X, cs.VecY.Y, cs.VecY.Z, cs.VecZ.X, cs.VecZ.Y, cs.VecZ.Z } };
-		r.T = cs.Org - default(Point3);
-		return r;
-	}
-	public CoordSystem ToCS() => CoordSystem.World * this;
-	public override string ToString() => $"[{string.Join(",", M)}] + {T}";
+	/// <summary>The transform followed by a shift by v.</summary>
+	public static Matrix3 operator *(Matrix3 a, Vector3 v) => (a ?? Identity) * Translation(v);
+	public override string ToString() => string.Join(",", M.Append(T.X).Append(T.Y).Append(T.Z).Select(a => a.ToString(CultureInfo.InvariantCulture)));
 }
 
 public enum EAxis { X, Y, Z }

@@ -34,6 +34,22 @@ public class RIShape { }
 public class RILabel { }
 public class RIBitmap { }
 
-public class PartDwgPicture
+/// <summary>A picture of a part's flat for the report; the renderer's image is a blank one here.</summary>
+public class PartDwgPicture(Part part) : IPictureSource
 {
+	public Part Part => part;
+	public bool RenderAuxiliary { get; set; } = true;
+	public byte[] GetPicture(int width, int height) => new FigBitmap(width, height).ToPNG();
 }
+
+/// <summary>A picture of a bend cell for the report; the renderer's image is a blank one here.</summary>
+public abstract class BCellPicture : IPictureSource
+{
+	public byte[] GetPicture(int width, int height) => new FigBitmap(width, height).ToPNG();
+}
+
+public class BPartDepositPicture(BCellTech cell) : BCellPicture { public BCellTech Cell => cell; }
+public class BPartPickupPicture(BCellTech cell) : BCellPicture { public BCellTech Cell => cell; }
+public class BPartSeparatorPicture(BCellTech cell) : BCellPicture { public BCellTech Cell => cell; }
+public class BRegripStnPicture(BCellTech cell, int index) : BCellPicture { public BCellTech Cell => cell; public int Index => index; }
+public class BGripperPicture(BCComponent gripper) : BCellPicture { public BCComponent Gripper => gripper; }

@@ -1,0 +1,20 @@
+using System.Windows;
+
+namespace Flux.API
+{
+    partial class Sys
+    {
+        /// <summary>
+        /// Keeps the main window, bridges the engine's selection, configuration and workflow
+        /// events to the script events, then starts the engine.
+        /// </summary>
+        internal static void Init(Window win, ELib flags, string datapath)
+        {
+            sWin = win;
+            Hub.SelectionChanged += OnSelectionChanged;
+            Hub.ConfigChanged += OnConfigChanged;
+            Hub.TriggerExternal += TriggerExternal;
+            FX.Init(flags, datapath);
+        }
+    }
+}
