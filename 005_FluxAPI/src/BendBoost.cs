@@ -432,7 +432,7 @@ namespace Flux.API
             private static bool IsValidForOutput(KB40Memo stack) => stack.OutputXML == 1 || (stack.OutputXML == -1 && !stack.Error);
 
 
-            private static System.Text.Json.Nodes.JsonObject GenerateWW(Drawing2 dwg)
+            private static System.Text.Json.Nodes.JsonObject GenerateWW(Flux.Drawing2 dwg)
             {
                 if (dwg == null)
                 {
@@ -459,7 +459,7 @@ namespace Flux.API
                         .MinBy(line => Math.Abs(line.Area - targetArea));
                 }
 
-                System.Text.Json.Nodes.JsonObject GetPline(Pline p)
+                System.Text.Json.Nodes.JsonObject GetPline(Flux.Pline p)
                 {
                     var the = new System.Text.Json.Nodes.JsonObject();
                     if (!p.IsClosed)
@@ -491,15 +491,15 @@ namespace Flux.API
                     the["segments"] = jSegs;
                     return the;
 
-                    void tq(Point2 pt, ref System.Text.Json.Nodes.JsonArray a, Flux.Segment seg)
+                    void tq(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a, Flux.Segment seg)
                     {
                         ts("ARC", pt, seg.Radius, seg.IsCCW, ref a);
                     }
-                    void tr(Point2 pt, ref System.Text.Json.Nodes.JsonArray a)
+                    void tr(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a)
                     {
                         ts("LINE", pt, null, null, ref a);
                     }
-                    void ts(string type, Point2 pt, double? radius, bool? isCCW, ref System.Text.Json.Nodes.JsonArray a)
+                    void ts(string type, Flux.Point2 pt, double? radius, bool? isCCW, ref System.Text.Json.Nodes.JsonArray a)
                     {
                         var segp = tt(pt);
                         segp["type"] = type;
@@ -514,7 +514,7 @@ namespace Flux.API
                         a.Add(segp);
 
                     }
-                    System.Text.Json.Nodes.JsonObject tt(Point2 pt)
+                    System.Text.Json.Nodes.JsonObject tt(Flux.Point2 pt)
                     {
                         return new System.Text.Json.Nodes.JsonObject()
                         {
@@ -696,38 +696,38 @@ namespace Flux.API
 
         private Flux.Part ToolUpForFold(FoldMachine fmc, Flux.Part part)
         {
-            var df = EDoFlags.None;
+            var df = Flux.EDoFlags.None;
             part.Flags = part.Flags | GetGAPFlags(GeometryAdapt);
             if (part.Flags.HasFlag(Flux.Part.EFlags.Keep2D))
             {
-                df |= EDoFlags.Keep2d;
+                df |= Flux.EDoFlags.Keep2d;
             }
             if (part.Flags.HasFlag(Flux.Part.EFlags.Keep3D))
             {
-                df |= EDoFlags.Keep3d;
+                df |= Flux.EDoFlags.Keep3d;
             }
             if (part.Flags.HasFlag(Flux.Part.EFlags.IgnoreShape))
             {
-                df |= EDoFlags.IgnoreShape;
+                df |= Flux.EDoFlags.IgnoreShape;
             }
             var er = part.DoSwitchToFolding(df, fmc);
-            if (er != EResult.Ok)
+            if (er != Flux.EResult.Ok)
             {
                 
                 FBoost.E e = FBoost.E.CantSwitchToBending;
                 switch (er)
                 {
-                    case EResult.NoLicense:
+                    case Flux.EResult.NoLicense:
                         e = FBoost.E.NoLicense; break;
-                    case EResult.NoMcLicense:
+                    case Flux.EResult.NoMcLicense:
                         e = FBoost.E.NoMCLicense; break;
-                    case EResult.PartTooThin:
+                    case Flux.EResult.PartTooThin:
                         e = FBoost.E.PartTooThin; break;
-                    case EResult.PartTooThick:
+                    case Flux.EResult.PartTooThick:
                         e = FBoost.E.PartTooThick; break;
-                    case EResult.PartTooSmall:
+                    case Flux.EResult.PartTooSmall:
                         e = FBoost.E.PartTooSmall; break;
-                    case EResult.PartTooBig:
+                    case Flux.EResult.PartTooBig:
                         e = FBoost.E.PartTooBig; break;
                 }
                 Error(e, this.GeometryFile);
@@ -793,29 +793,29 @@ namespace Flux.API
             if (part.Model == null)
             {
                 var er = part.DoSwitchTo3D();
-                if (er != EResult.Ok)
+                if (er != Flux.EResult.Ok)
                 {
                     Error(er switch
                     {
-                        EResult.NoPunchesOnTop => FBoost.E.NoPunchesOnTop,
+                        Flux.EResult.NoPunchesOnTop => FBoost.E.NoPunchesOnTop,
                         _ => FBoost.E.CantSwitchToBending,
                     }, GeometryFile);
                     return null;
                 }
             }
-            BendMachine bmc = null;
+            Flux.BendMachine bmc = null;
             FoldMachine fmc = null;
-            MCIndex mcidx = null;
+            Flux.MCIndex mcidx = null;
             if (part.BendTech != null && string.IsNullOrEmpty(Workplace)) // All we need is update tools
             {
                 bmc = part.BendTech.BMachine;
             }
             else
             {
-                mcidx = MCIndex.Installed.FirstOrDefault(a => a.Matches(Workplace));
+                mcidx = Flux.MCIndex.Installed.FirstOrDefault(a => a.Matches(Workplace));
                 if (mcidx != null)
                 {
-                    bmc = BendMachine.Get(mcidx.Id);
+                    bmc = Flux.BendMachine.Get(mcidx.Id);
                 }
             }
             if (bmc == null)
@@ -833,7 +833,7 @@ namespace Flux.API
                 return null;
             }
             part.Settings.Bend.BendCalc = GetBendCalcFlag(BendDeductionCalculation);
-            if (Flux.BendTech.Make(part, bmc) != EResult.Ok)
+            if (Flux.BendTech.Make(part, bmc) != Flux.EResult.Ok)
             {
                 Error(FBoost.E.CantSwitchToBending, GeometryFile);
                 return null;
@@ -841,7 +841,7 @@ namespace Flux.API
 
             part.Flags = part.Flags | GetGAPFlags(GeometryAdapt);
             part.Info.Dict["BoostToolList"] = ToolList;
-            BendTooler.Process(part.BendTech, EDoFlags.UseOriginalToolRotation);
+            BendTooler.Process(part.BendTech, Flux.EDoFlags.UseOriginalToolRotation);
             return part;
         }
 
@@ -856,7 +856,7 @@ namespace Flux.API
                 var bend = part.BendTech;
                 foreach (IBSimStage s in bend.Stages)
                 {
-                    var op = s as BendOp;
+                    var op = s as Flux.BendOp;
                     for (var i = 0; i < 64; i++)
                     {
                         var m = (EBStatus)(1L << i);
@@ -951,18 +951,18 @@ namespace Flux.API
                     }
                     for (var i = 0; i < 64; i++)
                     {
-                        var m = (EFStatus)(1L << i);
+                        var m = (Flux.EFStatus)(1L << i);
                         if ((st.State & m) != 0)
                         {
                             if (!Enum.TryParse<FBoost.E>(m.ToString(), out var c))
                             {
                                 c = FBoost.E.Other;
                             }
-                            if ((m & EFStatus.WarningMask) != 0)
+                            if ((m & Flux.EFStatus.WarningMask) != 0)
                             {
                                 Warning(c, st.SeqNo + 1);
                             }
-                            else if ((m & EFStatus.ErrorMask) != 0) // ignore others
+                            else if ((m & Flux.EFStatus.ErrorMask) != 0) // ignore others
                             {
                                 Error(c, st.SeqNo + 1);
                             }
@@ -1005,7 +1005,7 @@ namespace Flux.API
                     Directory.CreateDirectory(outfolder);
                 }
 
-                BendMachine bm = null;
+                Flux.BendMachine bm = null;
                 foreach (var path in bendSolutionPaths)
                 {
                     var part = FX.TryLoadPart(path);
@@ -1059,7 +1059,7 @@ namespace Flux.API
                     return false;
                 }
 
-                var tso = new TSOBatch
+                var tso = new Flux.TSOBatch
                 {
                     Settings = { CopyPartsToInput = false },
                     Filename = $"{outfolder}\\boost.tso"

@@ -7,6 +7,7 @@ namespace Flux
 	public enum EResult
 	{
 		OK = 0,
+		Ok = OK,
 		InternalError = 1,
 		CodingError = 2,
 		TurnedOff = 3,
@@ -20,6 +21,7 @@ namespace Flux
 		BadFilename = 11,
 		Cancelled = 12,
 		NoMachines = 13,
+		NoMcLicense = 15,
 		VersionMismatch = 14,
 
 		NeedModel = 101,
@@ -52,6 +54,7 @@ namespace Flux
 		NeedSameMachine = 309,
 		PartTooComplex = 310,
 		NoValidBends = 311,
+		NoPunchesOnTop = 312,
 
 		NeedSurfaceModel = 401,
 		CantConvertToSheetMetal = 402,

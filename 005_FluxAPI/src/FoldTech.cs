@@ -10,5 +10,5 @@ public class FoldTech
    public override int    GetHashCode() => Q.GetHashCode();
    public override bool   Equals (object obj) => obj is FoldTech a && a.Q.Equals (Q);
 
-   public Flux.FoldCentering Centering => Q.Centering;
+   public FoldCentering Centering => FoldCentering.Wrap (Q.Centering);
 }

@@ -12,4 +12,8 @@ public class KB40Memo
 
    public bool Error     => Q.Error;
    public int  OutputXML => Q.OutputXML;
+   /// <summary>
+   /// Part rotation of the stack in degrees.
+   /// </summary>
+   public double BoostTheta => Q.BoostTheta;
 }

@@ -19,7 +19,7 @@ public class PartInfo
    public double   Thickness   { get => Q.Thickness;  set => Q.Thickness  = value; }
    public string   FileName    => Q.FileName;
    public Guid     Guid        => Q.Guid;
-   public Dictionary<string, object> Dict => Q.Dict;
+   public Dictionary<string, string> Dict => Q.Dict;
    public Flux.Attachment[] Attachments => Q.Attachments;
    public string   Author      => Q.Author;
    public string   Comments    => Q.Comments;

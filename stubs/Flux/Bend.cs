@@ -98,6 +98,8 @@ public class BendMachine : Machine
 	public string BGSystem { get; set; }
 	public bool BGY1NearY2 { get; set; }
 	public bool IsValdano { get; set; }
+	public bool IsNCAllowed { get; set; } = true;
+	public static new BendMachine Get(string id) => Machine.Get(id) as BendMachine;
 	public bool HasLCBV2 { get; set; }
 	public bool HasSSTable { get; set; }
 	public bool HasSwivelHemUnit { get; set; }
@@ -193,6 +195,8 @@ public class BendTech
 	public List<IBSimStage> Stages { get; } = new();
 	public List<FBoost.E> BoostErrors { get; } = new();
 	public int ErrorCount => BoostErrors.Count;
+	/// <summary>Tool-setup optimisation needs every op tooled.</summary>
+	public bool ReadyForTSO => Ops.Count > 0 && Ops.All(a => a.Mounts.Count > 0);
 
 	/// <summary>Gives the part a bend tech on the machine; NoBendlines when its flat has none.</summary>
 	public static Flux.EResult Make(Part part, BendMachine mc)
@@ -223,7 +227,7 @@ public class BendTech
 	public void GenAllOutputs(bool save)
 	{
 		var r = Hub.GenerateNC?.Invoke(Owner, Machine?.Post ?? "");
-		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.NC, OutputFile = Owner.Info.CodeFileName });
+		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName });
 	}
 
 	public DLDWriter GetDLDWriter() => new(this);
@@ -427,12 +431,49 @@ public class FoldTech
 	public FoldMachine FMachine { get; set; }
 	public FoldCentering Centering { get; } = new();
 	public KB40Pallet QPallet { get; } = new();
-	public List<BendOp> Ops { get; } = new();
+	public List<FoldOp> Ops { get; } = new();
 	public FoldTechSettings Settings { get; } = new();
 	public List<ProgOutput> Outputs { get; } = new();
 	public List<FBoost.E> BoostErrors { get; } = new();
 	public int ErrorCount => BoostErrors.Count;
 	public void GenAllOutputs(Func<ProgOutput, bool> accept) { }
+}
+
+/// <summary>One fold of a fold tech, with the check state of its simulation.</summary>
+public class FoldOp
+{
+	public int SeqNo { get; set; }
+	public bool IsSkipped { get; set; }
+	public EFStatus State { get; set; }
+}
+
+[Flags]
+public enum EFStatus : ulong
+{
+	OK = 0,
+	PartPartCrash = 1 << 0,
+	BladeCrash = 1 << 1,
+	RotorCrash = 1 << 2,
+	ManualExtract = 1 << 3,
+	WarnOffCenter = 1 << 4,
+	ErrorMask = PartPartCrash | BladeCrash | RotorCrash,
+	WarningMask = ManualExtract | WarnOffCenter,
+}
+
+[Flags]
+public enum EDoFlags : ulong
+{
+	None = 0,
+	Keep2d = 1,
+	Keep3d = 2,
+	IgnoreShape = 4,
+	UseOriginalToolRotation = 8,
+}
+
+/// <summary>Picks tools for a bend tech's ops. Tool selection is not done here: ops keep their mounts.</summary>
+public static class BendTooler
+{
+	public static void Process(BendTech tech, EDoFlags flags) { }
 }
 
 public class FoldCentering
@@ -445,6 +486,11 @@ public class KB40Memo
 	public bool Error { get; set; }
 	public int OutputXML { get; set; } = -1;
 	public KB40Pallet.Data.EFlags Flags { get; set; }
+	/// <summary>Part rotation in degrees, and the head's pickup rotation in radians.</summary>
+	public double BoostTheta { get; set; }
+	public double PickupTheta { get; set; }
+	public Pline PartOutline { get; set; }
+	public Point2 HeadPos { get; set; }
 }
 
 public class KB40Pallet
@@ -462,12 +508,14 @@ public class KB40Config
 	public Pline LowerVacuumOutline { get; set; }
 	public Pline UpperVacuumOutline { get; set; }
 	public Pline HeadOutline { get; set; }
+	public bool IsKB40V2 { get; set; }
+	public Point2 HeadRotCenter { get; set; }
 	public static Pline AdditionalVacuumOutline { get; set; }
 }
 
 public class ProgOutput
 {
-	public enum EKind { NC, LD, HD, Zip, KB24, KB40, HTML, SavedFX, SavedOut }
+	public enum EKind { LD, HD, Zip, KB24, KB40, HTML, SavedFX, SavedOut }
 	public EKind Kind { get; set; }
 	public string OutputFile { get; set; }
 }
@@ -536,6 +584,7 @@ public class MCIndex
 	public string NCExtension { get; set; }
 	public string NCName { get; set; }
 	public string Type { get; set; }
+	public static IEnumerable<MCIndex> Installed => Machine.Installed;
 	public bool Matches(string id) => string.Equals(id, Id, StringComparison.OrdinalIgnoreCase);
 	public override string ToString() => Id;
 

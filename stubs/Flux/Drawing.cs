@@ -115,6 +115,23 @@ public static class Geo
 	}
 }
 
+/// <summary>Boolean operations on closed outlines.</summary>
+public static class PlineBoolean
+{
+	public enum EOp { Or, And, Minus }
+	/// <summary>
+	/// Or: the outlines not lying inside another (their union where they are nested). And/Minus
+	/// are not done here and give the outlines unchanged.
+	/// </summary>
+	public static List<Pline> DoOperation(EOp op, IEnumerable<Pline> plines)
+	{
+		var list = plines.Where(a => a != null).ToList();
+		if (op != EOp.Or) return list;
+		static bool Inside(Bound2 a, Bound2 b) => a.Left >= b.Left && a.Right <= b.Right && a.Bottom >= b.Bottom && a.Top <= b.Top;
+		return list.Where(a => !list.Any(b => b != a && b.Area > a.Area && Inside(a.Bound, b.Bound))).ToList();
+	}
+}
+
 public class PlineIntersecter
 {
 	/// <summary>

@@ -112,6 +112,10 @@ public struct Bound2
 	}
 	public static Bound2 Empty => new(double.MaxValue, double.MaxValue, double.MinValue, double.MinValue);
 	public bool IsEmpty => Left > Right || Bottom > Top;
+	public double XMin => Left;
+	public double YMin => Bottom;
+	public DRange XSpan => new(Left, Right);
+	public DRange YSpan => new(Bottom, Top);
 	public double Width => IsEmpty ? 0 : Right - Left;
 	public double Height => IsEmpty ? 0 : Top - Bottom;
 	public Vector2 Size => new(Width, Height);

@@ -30,6 +30,7 @@ public class Material
 	public bool Standard { get; set; }
 	public BKFactor[] BendKFactor { get; set; } = [];
 	public override string ToString() => Name;
+	public Material Copy() => (Material)MemberwiseClone();
 
 	/// <summary>
 	/// K-factor for the radius to thickness ratio, interpolated in the table (rows by ratio);

@@ -74,7 +74,7 @@ public class Part
 	}
 
 	/// <summary>Gives the part its cut tech: one cut per closed outline of the flat.</summary>
-	public Flux.API.EResult DoCutTooling(EDoFlags flags)
+	public Flux.API.EResult DoCutTooling(Flux.API.EDoFlags flags)
 	{
 		if (Dwg == null) return Flux.API.EResult.NotFound;
 		var tech = new FlatTech(Dwg, CutTech?.Config ?? CutConfig.Current);
@@ -82,6 +82,17 @@ public class Part
 			tech.Add(new PlineCut { Entity = e, Config = tech.Config, Start = e.Pline.Segs[0].A, End = e.Pline.Segs[0].A });
 		CutTech = tech;
 		return Flux.API.EResult.NoError;
+	}
+
+	/// <summary>Gives the part a fold tech on the machine: one fold op per bend line of the flat.</summary>
+	public Flux.EResult DoSwitchToFolding(EDoFlags flags, FoldMachine mc)
+	{
+		if (Dwg == null) return Flux.EResult.NeedDrawing;
+		if (mc == null) return Flux.EResult.NoMachines;
+		var ft = new FoldTech { Owner = this, FMachine = mc };
+		foreach (var (bl, i) in Dwg.Bendlines.OrderBy(a => a.SeqNo).Numbered()) ft.Ops.Add(new FoldOp { SeqNo = i });
+		FoldTech = ft;
+		return Flux.EResult.Ok;
 	}
 
 	public Flux.EResult DoSwitchTo3D()
@@ -96,6 +107,11 @@ public class Part
 /// <summary>Settings kept with a part.</summary>
 public class PartSettings
 {
+	public class BendSettings
+	{
+		public Sheaf.EBendCalc BendCalc { get; set; }
+	}
+	public BendSettings Bend { get; } = new();
 }
 
 public class PartInfo
@@ -108,7 +124,15 @@ public class PartInfo
 	public double Thickness { get; set; }
 	public string FileName { get; set; }
 	public Guid Guid { get; set; } = Guid.NewGuid();
-	public Dictionary<string, object> Dict { get; set; } = new();
+	public Dictionary<string, string> Dict { get; set; } = new();
+	public int ProgNo { get; set; }
+	public EUnit Unit { get; set; }
+	public ELanguage BoostLanguage { get; set; }
+	public EUnit BoostUnit { get; set; }
+	Material mMaterial;
+	/// <summary>The part's own copy of its material from the database (a plain one when the database has none).</summary>
+	public Material Material => mMaterial != null && mMaterial.Name == MatlName ? mMaterial
+		: mMaterial = Flux.Material.Find(MatlName, false) is Material m ? (Material)m.Copy() : new Material { Name = MatlName };
 	public Attachment[] Attachments { get; set; } = [];
 	public string Author { get; set; }
 	public string Comments { get; set; }
@@ -157,6 +181,8 @@ public class Drawing2
 	public Part Owner { get; set; }
 	public IEnumerable<Pline> Plines => Entities.OfType<E2Pline>().Select(a => a.Pline);
 	public IEnumerable<E2Bendline> Bendlines => Entities.OfType<E2Bendline>();
+	/// <summary>Forming tools placed on the drawing; none unless given.</summary>
+	public List<Forming> FormInfos { get; set; }
 	public Bound2 Bound => Entities.Aggregate(Bound2.Empty, (b, e) => b + e.Bound);
 	public Vector2 Size => Bound.Size;
 	/// <summary>Closed outlines that lie inside no other closed outline.</summary>
@@ -317,4 +343,11 @@ public class Model3
 	public bool IsExtrudedF => mBound != null && Entities.Count == 0;
 	/// <summary>The plane the part lies on when bent: the first plane of the model.</summary>
 	public E3Plane Baseplane => Entities.OfType<E3Plane>().FirstOrDefault();
+	/// <summary>Writes the model's summary for the bend check (.out): its bound and entities.</summary>
+	public void GenOutFileForBoost(string file)
+	{
+		var b = Bound;
+		File.WriteAllLines(file, new[] { FormattableString.Invariant($"BOUND {b.Min.X} {b.Min.Y} {b.Min.Z} {b.Max.X} {b.Max.Y} {b.Max.Z}") }
+			.Concat(Entities.Select(e => $"{e.GetType().Name} {e.UID}")));
+	}
 }

@@ -42,7 +42,7 @@ public static class PartFile
 		pi.Density = (double?)info["density"] ?? 0;
 		if (info["dict"] is JsonObject dict)
 			foreach (var (k, v) in dict)
-				pi.Dict[k] = v is JsonValue jv && jv.TryGetValue<double>(out var d) ? d : (object)v?.ToString();
+				pi.Dict[k] = v?.ToString();
 		part.Flags = (Part.EFlags)((int?)doc["flags"] ?? 0);
 		part.Category = (Part.ECategory)((int?)doc["category"] ?? 0);
 
@@ -78,7 +78,7 @@ public static class PartFile
 		var pi = part.Info;
 		var dict = new JsonObject();
 		foreach (var (k, v) in pi.Dict)
-			dict[k] = v is double d ? d : v?.ToString();
+			dict[k] = v;
 		var doc = new JsonObject
 		{
 			["info"] = new JsonObject
