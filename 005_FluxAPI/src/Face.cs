@@ -1,7 +1,8 @@
 namespace Flux.API;
 
 /// <summary>
-/// Names used by the bend program writers (imported with using static).
+/// Faces of a part, for the bend program writers, which import it with using static; they use
+/// none of its members yet.
 /// </summary>
 public static class Face
 {

@@ -51,6 +51,7 @@ public static class FX
 {
 	public static string DataDir => Environment.GetEnvironmentVariable("FLUXSDK_DATA") ?? "";
 	public static string WadDir => Environment.GetEnvironmentVariable("FLUXSDK_WAD") ?? "";
+	/// <summary>Build number of this stand-in engine.</summary>
 	public const int BuildNo = 108;
 	public static string Version => $"1.0.{BuildNo}";
 	public static bool IsApi { get; set; }

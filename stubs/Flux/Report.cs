@@ -3,6 +3,7 @@
 // their values so that a reader can collect them.
 namespace Flux;
 
+/// <summary>Tags of the report framework, given by their text ids.</summary>
 public enum EGTag { }
 
 public enum ESemantics { ReadWrite, Read }
