@@ -120,7 +120,11 @@ public static class FX
 	public static List<(ECmd, object[])> Commands { get; } = new();
 	public static void IssueCmd(ECmd cmd, params object[] args) => Commands.Add((cmd, args));
 
-	/// <summary>Runs a console program without a window and waits for it; code is its exit code.</summary>
+	/// <summary>
+	/// Runs a console program without a window and waits for it; code is its exit code. A .exe that
+	/// is built as a .dll beside it is run through dotnet. Exit statuses are 8 bits outside
+	/// Windows, so they are read back as signed (a return of -1 arrives as 255).
+	/// </summary>
 	public static void RunHiddenCommandLineApp(string exe, string args, out int code, string cwd = null)
 	{
 		var psi = new System.Diagnostics.ProcessStartInfo(exe, args) { UseShellExecute = false, CreateNoWindow = true, WorkingDirectory = cwd ?? "" };
@@ -128,7 +132,7 @@ public static class FX
 			psi = new("dotnet", $"\"{Path.ChangeExtension(exe, ".dll")}\" {args}") { UseShellExecute = false, CreateNoWindow = true, WorkingDirectory = cwd ?? "" };
 		using var p = System.Diagnostics.Process.Start(psi);
 		p.WaitForExit();
-		code = p.ExitCode;
+		code = OperatingSystem.IsWindows() ? p.ExitCode : (sbyte)p.ExitCode;
 	}
 }
 
