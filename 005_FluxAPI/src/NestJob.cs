@@ -41,7 +41,7 @@ public class NestJob {
 	public NestJob(string name, string materialName, double thickness, CutMachine machine, EFilm surfaceFilm,
 		ETreatment surfaceTreatment) {
 		Q = new Flux.NestJob(name, new CutConfig(materialName, thickness, 
-			machine.Q2, surfaceFilm, surfaceTreatment).Q);
+			machine, surfaceFilm, surfaceTreatment).Q);
 	}
 
 	public NestJob(string name, CutConfig config) => Q = new Flux.NestJob(name, config.Q);
@@ -188,7 +188,7 @@ public class NestJob {
 	public string NCFileName => Path.GetFileName(Q.NCFilePath ?? "");
 
 	[Rep(6352)]
-	internal Sheaf.EVaporization Vaporize => Q.Config.SettingsLaserCAM.Vaporize;
+	internal Flux.EVaporization Vaporize => Q.Config.SettingsLaserCAM.Vaporize;
 	
 	[Rep(927)]
 	internal string UnitName => FX.DefaultUnit != EUnit.Metric ? "in." : "mm";
