@@ -1,3 +1,4 @@
+using Flux.API;
 using Dradetor.API.Internal;
 using System;
 using System.Collections.Generic;
