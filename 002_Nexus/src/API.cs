@@ -9,6 +9,9 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using Microsoft.VisualBasic;
 using Ext = Flux.API.Ext;
+using Part = Flux.API.Part;
+using Size2 = Nexus.Data.Size2;
+using Size3 = Nexus.Data.Size3;
 using System.Xml.Linq;
 
 namespace Nexus
@@ -98,8 +101,8 @@ namespace Nexus
 				var mdl = part.Model;
 
 				// A missing drawing or model is reported as a zero size.
-				response.Flat = dwg == null ? default : new Size2( dwg.Bound.Width, dwg.Bound.Height );
-				response.Model = mdl == null ? default : new Size3(mdl.Bound.Size.X, mdl.Bound.Size.Y, mdl.Bound.Size.Z);
+				response.Flat = dwg == null ? default : new Size2( (float)dwg.Bound.Width, (float)dwg.Bound.Height );
+				response.Model = mdl == null ? default : new Size3((float)mdl.Bound.Size.X, (float)mdl.Bound.Size.Y, (float)mdl.Bound.Size.Z);
 
 				var options2 = new JsonSerializerOptions { UnmappedMemberHandling = JsonUnmappedMemberHandling.Disallow, WriteIndented = true };
 				string jsonString = JsonSerializer.Serialize(response, options2);

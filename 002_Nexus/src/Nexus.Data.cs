@@ -1,4 +1,5 @@
 using System.Text.Json.Serialization;
+using Part = Nexus.Data.NestPart;
 namespace Nexus
 {
     namespace Data
