@@ -2,6 +2,7 @@
 // and the Lux drawing facade. The renderer is the host's and is not rebuilt: the scene graph is
 // kept, draw calls are recorded, and rendered figures are blank images of the asked size.
 using System.IO;
+using System.Text.Json;
 using Flux.API;
 
 namespace Flux;
@@ -17,11 +18,17 @@ public class VModel
 	public virtual VModel GetChildVM(int n) => null;
 	public virtual Matrix3 GetXFM() => null;
 	public void Redraw() => Scene?.Redraw();
-	/// <summary>Calls Draw on this model and its children, depth first.</summary>
+	/// <summary>
+	/// Calls Draw on this model and its children, depth first, each under its transform followed by
+	/// its parents'; the children join this model's scene.
+	/// </summary>
 	public void DrawTree()
 	{
+		var outer = Lux.Xfm;
+		Lux.Xfm = GetXFM() * outer;
 		Draw();
-		for (int i = 0; GetChildVM(i) is VModel c; i++) c.DrawTree();
+		for (int i = 0; GetChildVM(i) is VModel c; i++) { c.Scene = Scene; c.DrawTree(); }
+		Lux.Xfm = outer;
 	}
 }
 
@@ -97,20 +104,23 @@ public static class Lux
 	public static Scene UIScene { get; set; }
 	public static bool NoHLR { get; set; }
 	public static Color32 Color { get; set; }
-	/// <summary>What was drawn since the last Clear: the kind and its points.</summary>
+	/// <summary>What the last render drew (and what was drawn after it): the kind, colour and points in world space.</summary>
 	public static List<(string, Color32, Point3[])> Drawn { get; } = new();
+	/// <summary>The transform of the model being drawn.</summary>
+	internal static Matrix3 Xfm { get; set; }
 	static readonly List<Action<double>> sRenderers = new();
 
 	public static object CreatePanel() => LuxPanel.Create(false);
 	public static void StartContinuousRender(Action<double> done) => sRenderers.Add(done);
 	public static void StopContinuousRender(Action<double> done) => sRenderers.Remove(done);
-	public static void Draw(EDraw draw, IEnumerable<Point3> pts) => Drawn.Add((draw.ToString(), Color, pts.ToArray()));
-	public static void DrawBillboardCircle(Point3 pt, double radius) => Drawn.Add(("Circle", Color, [pt]));
-	public static void DrawBillboardText(string text, Point3 pt, float size) => Drawn.Add(($"Text:{text}", Color, [pt]));
-	public static void DrawMarker(EMarker2D marker, CoordSystem cs, double scale, bool hlr) => Drawn.Add((marker.ToString(), Color, [cs.Org]));
+	public static void Draw(EDraw draw, IEnumerable<Point3> pts) => Drawn.Add((draw.ToString(), Color, pts.Select(a => a * Xfm).ToArray()));
+	public static void DrawBillboardCircle(Point3 pt, double radius) => Drawn.Add(("Circle", Color, [pt * Xfm]));
+	public static void DrawBillboardText(string text, Point3 pt, float size) => Drawn.Add(($"Text:{text}", Color, [pt * Xfm]));
+	public static void DrawMarker(EMarker2D marker, CoordSystem cs, double scale, bool hlr) => Drawn.Add((marker.ToString(), Color, [(cs * Xfm).Org]));
 	/// <summary>Draws the scene's models (recorded) and gives a blank image of the size.</summary>
 	public static Figure RenderToFigure(Scene scene, NPoint2 size, bool hlr)
 	{
+		Drawn.Clear();
 		scene.Model?.DrawTree();
 		return new Figure(new FigBitmap(Math.Max(size.X, 1), Math.Max(size.Y, 1)));
 	}
@@ -138,8 +148,9 @@ public class Garnish
 
 public class Forming : Garnish
 {
-	static readonly List<Forming> sAll = new();
-	public static IEnumerable<Forming> All => sAll;
+	static List<Forming> sAll;
+	static string sLoadedFrom;
+	public static IEnumerable<Forming> All => Garnishes.Read("formings.json", ref sAll, ref sLoadedFrom);
 	public bool IsHighlighted { get; set; }
 	public bool IsEngraving { get; set; }
 	public string Layer { get; set; }
@@ -152,31 +163,59 @@ public class Forming : Garnish
 	public bool SimilarTo(Forming other, bool strict)
 		=> Math.Abs(Height - other.Height) < 0.1 && Math.Abs(Bound.Size.X - other.Bound.Size.X) < 0.1 && Math.Abs(Bound.Size.Y - other.Bound.Size.Y) < 0.1
 			&& (!strict || Layer == other.Layer);
-	public static void Add(Forming f) { if (!sAll.Contains(f)) sAll.Add(f); }
-	/// <summary>Writes the formings' names and ids to <data>/Garnish/formings.txt.</summary>
-	public static void Flush() => Garnishes.Write("formings.txt", sAll);
+	public static void Add(Forming f) { if (!All.Contains(f)) sAll.Add(f); }
+	/// <summary>Writes the formings to <data>/Garnish/formings.json.</summary>
+	public static void Flush() => Garnishes.Write("formings.json", All);
 }
 
 public class Component : Garnish
 {
-	static readonly List<Component> sAll = new();
-	public static IEnumerable<Component> All => sAll;
+	static List<Component> sAll;
+	static string sLoadedFrom;
+	public static IEnumerable<Component> All => Garnishes.Read("components.json", ref sAll, ref sLoadedFrom);
 	/// <summary>What identifies a component's shape: its size.</summary>
 	public record ShapeSummary(double X, double Y, double Z)
 	{
 		public bool Same(ShapeSummary o) => Math.Abs(X - o.X) < 0.1 && Math.Abs(Y - o.Y) < 0.1 && Math.Abs(Z - o.Z) < 0.1;
 	}
 	public ShapeSummary Summary => new(Bound.Size.X, Bound.Size.Y, Bound.Size.Z);
-	public static void Add(Component c) { if (!sAll.Contains(c)) sAll.Add(c); }
-	public static void Flush() => Garnishes.Write("components.txt", sAll);
+	public static void Add(Component c) { if (!All.Contains(c)) sAll.Add(c); }
+	public static void Flush() => Garnishes.Write("components.json", All);
 }
 
+/// <summary>The garnish libraries, one JSON file each in <data>/Garnish: ids, names and the surfaces' vertices.</summary>
 static class Garnishes
 {
+	record Entry(int ID, Guid GUID, string Name, string Filename, string Layer, bool IsEngraving, double[][][] Surfaces);
+
+	static string PathOf(string name) => Path.Combine(FX.DataDir, "Garnish", name);
+
+	/// <summary>The library of the data folder, read again when the folder changes.</summary>
+	public static List<T> Read<T>(string name, ref List<T> all, ref string loadedFrom) where T : Garnish, new()
+	{
+		if (all != null && loadedFrom == PathOf(name)) return all;
+		loadedFrom = PathOf(name);
+		all = new();
+		if (File.Exists(loadedFrom))
+			foreach (var e in JsonSerializer.Deserialize<Entry[]>(File.ReadAllText(loadedFrom)) ?? [])
+			{
+				var g = new T { ID = e.ID, GUID = e.GUID, Name = e.Name, Filename = e.Filename };
+				if (g is Forming f) { f.Layer = e.Layer; f.IsEngraving = e.IsEngraving; }
+				foreach (var s in e.Surfaces ?? [])
+				{
+					var m = new Mesh3();
+					m.Pts.AddRange(s.Select(p => new Point3(p[0], p[1], p[2])));
+					g.Surfaces.Add(m);
+				}
+				all.Add(g);
+			}
+		return all;
+	}
+
 	public static void Write(string name, IEnumerable<Garnish> all)
 	{
-		var dir = Path.Combine(FX.DataDir, "Garnish");
-		Directory.CreateDirectory(dir);
-		File.WriteAllLines(Path.Combine(dir, name), all.Select(a => $"{a.ID}\t{a.GUID}\t{a.Name}"));
+		Directory.CreateDirectory(Path.GetDirectoryName(PathOf(name)));
+		File.WriteAllText(PathOf(name), JsonSerializer.Serialize(all.Select(g => new Entry(g.ID, g.GUID, g.Name, g.Filename,
+			(g as Forming)?.Layer, (g as Forming)?.IsEngraving ?? false, g.Surfaces.Select(m => m.Pts.Select(p => new[] { p.X, p.Y, p.Z }).ToArray()).ToArray()))));
 	}
 }
