@@ -58,7 +58,7 @@ public class Viewpoint(double xRot, double zRot)
 {
 	public double XRot => xRot;
 	public double ZRot => zRot;
-	public static Viewpoint Isometric => new(-54.7356, 45);
+	public static Viewpoint Isometric { get; } = new(-54.7356, 45);
 	public override string ToString() => $"{xRot},{zRot}";
 }
 

@@ -23,5 +23,12 @@ public class ReportTests
 		Assert.Equal(("J7", "S355", 3.0, 0), (fields["Name"].GetValue(job), fields["MatlName"].GetValue(job), fields["Thickness"].GetValue(job), fields["SheetCount"].GetValue(job)));
 		Assert.Empty((Array)fields["UsedSheets"].GetValue(job));
 		Assert.Equal([(28, 150), (6278, 60)], RepField.Of(typeof(Flux.API.NestJob.SheetUsage)).Select(a => (a.Id, a.Width)));
+
+		// A part's row: its values, and its picture made by the renderer (blank here) at the asked size.
+		var (nestPart, _) = job.AddPart(Path.Combine(Path.GetTempPath(), "no such part.fx"), 1, 4, false);
+		object Value(string name) => part.Single(a => a.Name == name).GetValue(nestPart);
+		Assert.Equal(("no such part", 1, Flux.API.NestPart.EStatus.FileNotFound), (Value("Name"), Value("SerialNo"), Value("Status")));
+		var png = ((IPictureSource)Value("Picture")).GetPicture(40, 30);
+		Assert.Equal((40, 30), (png[19], png[23]));
 	}
 }

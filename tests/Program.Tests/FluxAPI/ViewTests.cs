@@ -24,6 +24,7 @@ public class ViewTests
 		Assert.Equal(Flux.Color32.Nil, Flux.Lux.Color);
 		Assert.Equal(scene, Lux.UIScene);
 		Assert.Equal((-30.0, 60.0, -10.0), (Lux.UIScene.Viewpoint.XRot, Lux.UIScene.Viewpoint.ZRot, Lux.UIScene.PanVector.X));
+		Assert.Equal(Viewpoint.Isometric, new Scene(new SimpleVM(() => { }), new Bound3(new Point3(0, 0, 0), new Point3(1, 1, 1))).Viewpoint);
 	}
 
 	[Fact]
