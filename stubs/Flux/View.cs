@@ -104,7 +104,7 @@ public static class Lux
 	public static Scene UIScene { get; set; }
 	public static bool NoHLR { get; set; }
 	public static Color32 Color { get; set; }
-	/// <summary>What the last render drew (and what was drawn after it): the kind, colour and points in world space.</summary>
+	/// <summary>What the last render drew, and what was drawn since: the kind, colour and world points.</summary>
 	public static List<(string, Color32, Point3[])> Drawn { get; } = new();
 	/// <summary>The transform of the model being drawn.</summary>
 	internal static Matrix3 Xfm { get; set; }
