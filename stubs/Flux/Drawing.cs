@@ -35,7 +35,7 @@ public class DwgBuilder
 	public void Save(string file, bool openForEditing) => DXFWriter.Save(Dwg, file, EUnit.MM, null);
 }
 
-/// <summary>Writes a drawing as a plain DXF entities section (lines, arcs as bulged polylines, texts).</summary>
+/// <summary>Writes a drawing as a plain DXF entities section (lines, arcs as bulged polylines, texts, bend lines as lines).</summary>
 public static class DXFWriter
 {
 	public static void Save(Drawing2 dwg, string file, EUnit unit, Dictionary<string, object> keys)
@@ -60,6 +60,10 @@ public static class DXFWriter
 			else if (e is E2Text t)
 			{
 				G(0, "TEXT"); G(8, e.Layer ?? "0"); G(10, N(t.Pt.X)); G(20, N(t.Pt.Y)); G(40, N(t.Size)); G(1, t.Text); G(50, t.Angle.ToString(CultureInfo.InvariantCulture));
+			}
+			else if (e is E2Bendline bl && bl.Pts.Length > 1)
+			{
+				G(0, "LINE"); G(8, e.Layer ?? "0"); G(10, N(bl.Pts[0].X)); G(20, N(bl.Pts[0].Y)); G(11, N(bl.Pts[^1].X)); G(21, N(bl.Pts[^1].Y));
 			}
 		}
 		G(0, "ENDSEC"); G(0, "EOF");

@@ -56,20 +56,22 @@ public class Part
 		Category = ECategory.SheetMetal;
 	}
 
-	/// <summary>The model is the flat raised by the thickness.</summary>
+	/// <summary>The model is the flat raised by the thickness (see Model3.Fold).</summary>
 	public void FoldTo3D()
 	{
 		if (Dwg == null) return;
-		var b = Dwg.Bound;
-		Model = new Model3 { Bound = new Bound3(new Point3(b.Left, b.Bottom, 0), new Point3(b.Right, b.Top, Info.Thickness)) };
+		Model = Model3.Fold(Dwg, Info.Thickness);
 	}
 
-	/// <summary>The flat is the model's footprint; keepModel keeps the model beside it.</summary>
+	/// <summary>
+	/// The flat is the one the model was folded from, else the model's footprint; keepModel keeps
+	/// the model beside it.
+	/// </summary>
 	public void UnfoldTo2D(bool keepModel)
 	{
 		if (Model == null) return;
 		var b = Model.Bound;
-		Dwg = Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
+		Dwg = Model.Unfold(this) ?? Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
 		if (!keepModel) Model = null;
 	}
 
@@ -307,15 +309,22 @@ public class Pline
 	public IEnumerable<Point2> Pts => Segs.Select(a => a.A).Concat(Segs.Count > 0 && !IsClosed ? [Segs[^1].B] : []);
 	public Bound2 Bound => new(Segs.SelectMany(a => a.IsCurved ? Enumerable.Range(0, 9).Select(i => a.GetPointAt(i / 8.0)) : [a.A, a.B]));
 	public double Length => Segs.Sum(a => a.Length);
-	/// <summary>Enclosed area (the shoelace formula over the segment ends); 0 when open.</summary>
+	/// <summary>
+	/// Enclosed area (the shoelace formula over the segment ends, with the circular segment of each
+	/// arc added on its bulge's side); 0 when open.
+	/// </summary>
 	public double Area
 	{
 		get
 		{
 			if (!IsClosed) return 0;
 			double s = 0;
-			foreach (var g in Segs) s += g.A.X * g.B.Y - g.B.X * g.A.Y;
-			return Math.Abs(s / 2);
+			foreach (var g in Segs)
+			{
+				var sweep = 4 * Math.Atan(Math.Abs(g.Bulge));
+				s += (g.A.X * g.B.Y - g.B.X * g.A.Y) / 2 + Math.Sign(g.Bulge) * g.Radius * g.Radius / 2 * (sweep - Math.Sin(sweep));
+			}
+			return Math.Abs(s);
 		}
 	}
 	public int Count => Segs.Count;
@@ -333,14 +342,14 @@ public class Pline
 	public static Pline Polygon(params Point2[] pts) => new(pts.Select((p, i) => new Segment(p, pts[(i + 1) % pts.Length])), true);
 }
 
-public class Model3
+public partial class Model3
 {
 	public List<Entity3> Entities { get; } = new();
 	Bound3? mBound;
 	/// <summary>The bound given, else that of the entities.</summary>
 	public Bound3 Bound { get => mBound ?? Entities.Aggregate(Bound3.Empty, (b, e) => b + e.Bound); set => mBound = value; }
 	/// <summary>True for a model that is its flat extruded by the thickness.</summary>
-	public bool IsExtrudedF => mBound != null && Entities.Count == 0;
+	public bool IsExtrudedF => mBound != null;
 	/// <summary>The plane the part lies on when bent: the first plane of the model.</summary>
 	public E3Plane Baseplane => Entities.OfType<E3Plane>().FirstOrDefault();
 	/// <summary>Writes the model's summary for the bend check (.out): its bound and entities.</summary>

@@ -6,14 +6,15 @@ namespace Program.Tests.FluxAPI;
 public class PartTests
 {
 	/// <summary>
-	/// Writes an FX file in the engine stand-in's JSON form: a 120 x 80 flat with one bend line
-	/// across it, or only a model bound when flat is false.
+	/// Writes an FX file in the engine stand-in's JSON form: a 120 x 80 flat with a hole of radius 5
+	/// and one bend line across it, or only a model bound when flat is false.
 	/// </summary>
 	internal static string WriteFX(bool flat = true)
 	{
 		var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "Bracket.fx");
 		File.WriteAllText(file, ("{'info':{'name':'Bracket','material':'Steel','thickness':2},'flags':1,'category':1,"
 			+ (flat ? "'dwg':[{'type':'pline','closed':true,'segs':[[0,0,120,0,0],[120,0,120,80,0],[120,80,0,80,0],[0,80,0,0,0]]},"
+				+ "{'type':'pline','closed':true,'segs':[[55,55,65,55,1],[65,55,55,55,1]]},"
 				+ "{'type':'bendline','pts':[[0,30],[120,30]],'angle':90,'radius':2,'kFactor':0.4}]}"
 			: "'model':{'bound':[10,20,0,60,45,3]}}")).Replace('\'', '"'));
 		return file;
@@ -34,7 +35,7 @@ public class PartTests
 		Part.Load(copy).SaveFX(stm);
 		stm.Position = 0;
 		var back = Part.LoadFX(stm);
-		Assert.Equal((3.0, part.Info.Guid, 2), (back.Info.Thickness, back.Info.Guid, back.Dwg.Entities.Count()));
+		Assert.Equal((3.0, part.Info.Guid, 3), (back.Info.Thickness, back.Info.Guid, back.Dwg.Entities.Count()));
 		Assert.Equal(90, Assert.Single(back.Dwg.Entities.OfType<E2Bendline>()).Angle);
 
 		Library.LoadMetadata(copy);
