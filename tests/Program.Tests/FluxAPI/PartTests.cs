@@ -26,7 +26,7 @@ public class PartTests
 		var file = WriteFX();
 		var part = Part.Load(file);
 		Assert.Equal(("Bracket", "Steel", 2.0, file), (part.Info.Name, part.Info.MatlName, part.Info.Thickness, part.Info.FileName));
-		Assert.Equal((120.0, 80.0), (part.Dwg.Size.X, part.Dwg.Size.Y));
+		Assert.Equal("120 x 80", part.Info.FlatSize.ToS(1));
 
 		part.Info.Thickness = 3;
 		var copy = Path.ChangeExtension(file, ".copy.fx");
@@ -39,7 +39,8 @@ public class PartTests
 		Assert.Equal(90, Assert.Single(back.Dwg.Entities.OfType<E2Bendline>()).Angle);
 
 		Library.LoadMetadata(copy);
-		Assert.Equal("Bracket", ((Dictionary<string, object>)((Dictionary<string, object>)Library.LoadMetadata(File.OpenRead(copy)))["info"])["name"]);
+		using var meta = File.OpenRead(copy);
+		Assert.Equal("Bracket", ((Dictionary<string, object>)((Dictionary<string, object>)Library.LoadMetadata(meta))["info"])["name"]);
 	}
 
 	[Fact]
@@ -84,5 +85,9 @@ public class PartTests
 		var size = part.Model.Size;
 		Assert.Equal((50.0, 25.0, 1.5), (size.X, size.Y, size.Z));
 		Assert.Equal((10.0, 20.0, 0.0), (part.Model.Bound.Min.X, part.Model.Bound.Min.Y, part.Model.Bound.Min.Z));
+		var stm = new MemoryStream();
+		part.SaveFX(stm);
+		stm.Position = 0;
+		Assert.Equal(1.5, Part.LoadFX(stm).Model.Size.Z);
 	}
 }
