@@ -7,7 +7,8 @@ using Flux.API;
 
 namespace Flux;
 
-public interface IFXHook
+/// <summary>A plug-in's hook on part files: the engine calls it when a part is loaded, saved or coded.</summary>
+public interface IFXHook : IHook
 {
 	void OnCodeGenerated(Part part, string type, string path);
 	void OnFXLoaded(Part part);
@@ -16,7 +17,8 @@ public interface IFXHook
 	void OnFXSaving(Part part, Dictionary<string, byte[]> data);
 }
 
-public interface IAppHook
+/// <summary>A plug-in's hook on the application: the engine calls it at start and at exit.</summary>
+public interface IAppHook : IHook
 {
 	enum EStatus { Success, Failure, SilentFailure }
 	EStatus OnAppStart(out string? error);
@@ -69,10 +71,21 @@ public static class FX
 	/// <summary>Lines written through Out, in order.</summary>
 	public static List<(EOut, string)> OutLog { get; } = new();
 
-	/// <summary>Starts the engine on the data folder (the host has nothing else to start here).</summary>
+	/// <summary>
+	/// Starts the engine on the data folder and starts the plug-ins' app hooks, which are told again at
+	/// the process's exit (the host has nothing else to start here).
+	/// </summary>
 	public static void Init(ELib flags, string datapath)
 	{
 		if (!datapath.IsBlank()) Environment.SetEnvironmentVariable("FLUXSDK_DATA", datapath);
+		// A plug-in that fails its start stops the engine's start; only a Failure is reported.
+		foreach (var hook in Brick.All<IAppHook>())
+			if (hook.OnAppStart(out var error) is var status && status != IAppHook.EStatus.Success)
+			{
+				if (status == IAppHook.EStatus.Failure) Out(EOut.Error, "{0}", error);
+				return;
+			}
+		if (!Started) AppDomain.CurrentDomain.ProcessExit += (s, e) => { foreach (var hook in Brick.All<IAppHook>()) hook.OnAppExit(); };
 		Started = true;
 	}
 
@@ -315,13 +328,13 @@ public interface IHook
 }
 
 /// <summary>The engine's registry of plug-in classes ("bricks") by hook interface.</summary>
-public static class Brick
+public static partial class Brick
 {
 	public record Entry(Type Hook, string Moniker, int Priority, Type Type, bool Singleton);
 	static readonly List<Entry> sEntries = new();
 	public static bool Sealed { get; private set; }
 	public static IReadOnlyList<Entry> Entries => sEntries;
-	public static void Init() { sEntries.Clear(); Sealed = false; }
+	public static void Init() { sEntries.Clear(); sInstances.Clear(); Sealed = false; }
 	public static void Add(Type hook, string moniker, int priority, Type type, bool singleton)
 	{
 		if (Sealed) throw new InvalidOperationException("Brick registry is sealed");

@@ -1,6 +1,6 @@
 // Stand-in for the CAM engine (Flux): the part file. The engine's FX format is not known here, so
 // this stand-in keeps a part as one plain JSON document of its own: header info, flags, the flat
-// drawing's entities and the 3D model's bound.
+// drawing's entities, the 3D model's bound and the entries the plug-ins (IFXHook) add.
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -70,6 +70,10 @@ public static class PartFile
 		}
 		if (doc["model"] is JsonObject model && model["bound"] is JsonArray b)
 			part.Model = new Model3 { Bound = new Bound3(new Point3((double)b[0], (double)b[1], (double)b[2]), new Point3((double)b[3], (double)b[4], (double)b[5])) };
+		// The plug-ins' own entries come back to them, then they see the loaded part.
+		var data = (doc["extra"] as JsonObject ?? []).ToDictionary(a => a.Key, a => Convert.FromBase64String((string)a.Value));
+		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXLoading(part, data);
+		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXLoaded(part);
 		return part;
 	}
 
@@ -116,7 +120,13 @@ public static class PartFile
 			var b = part.Model.Bound;
 			doc["model"] = new JsonObject { ["bound"] = new JsonArray(b.Min.X, b.Min.Y, b.Min.Z, b.Max.X, b.Max.Y, b.Max.Z) };
 		}
-		using var w = new Utf8JsonWriter(stm, new JsonWriterOptions { Indented = true });
-		doc.WriteTo(w);
+		// Entries the plug-ins add while the part is saved go into the file with it.
+		var data = new Dictionary<string, byte[]>();
+		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXSaving(part, data);
+		if (data.Count > 0)
+			doc["extra"] = new JsonObject(data.Select(a => KeyValuePair.Create(a.Key, (JsonNode)Convert.ToBase64String(a.Value))));
+		using (var w = new Utf8JsonWriter(stm, new JsonWriterOptions { Indented = true }))
+			doc.WriteTo(w);
+		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXSaved(part);
 	}
 }
