@@ -13,7 +13,11 @@ namespace Flux.API
             get
             {
                 // An existing mutex with this name is taken to mean that an instance is running.
-                return System.Threading.Mutex.TryOpenExisting(sAppId, out _);
+                // The handle is closed again so that it does not keep the mutex alive.
+                if (!System.Threading.Mutex.TryOpenExisting(sAppId, out var mutex))
+                    return false;
+                mutex.Dispose();
+                return true;
             }
         }
 

@@ -1,0 +1,104 @@
+using System.IO.Pipes;
+using Flux.API;
+using Xunit;
+
+namespace Program.Tests.FluxAPI;
+
+[Collection("Flux engine")]
+public class ScriptFacadeTests
+{
+    [Fact]
+    public void ScriptSeesTheSelectionAndEngineEventsAsAPIObjects()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory().FullName, "bracket.fx");
+        File.WriteAllText(file, """{"info":{"name":"Bracket"}}""");
+        var part = Part.Load(file);
+        var senders = new List<object>();
+        EventHandler onSaved = (sender, e) => senders.Add(sender);
+        Sys.SettingsProfileSaved += onSaved;
+        try
+        {
+            Sys.Selection = new object[] { part, "note" };
+            var core = Assert.IsType<object[]>(Flux.BHub.Selection);
+            Flux.Hub.FireSettingsProfileSaved(core[0]);
+            Flux.Hub.FireSettingsProfileSaved(42);
+            Sys.Out(EOut.Info, "nest {A} done");
+
+            Assert.IsType<Flux.Part>(core[0]);
+            Assert.Equal(new object[] { part, "note" }, Assert.IsType<object[]>(Sys.Selection));
+            Assert.Equal(part, Assert.Single(senders));
+            Assert.Contains(Flux.FX.OutLog, a => a == (EOut.Info, "nest {A} done"));
+            Assert.Equal("/nc/PB1/Bracket.nc", Sys.ExpandPath("/nc/$MCID/$PARTNAME.nc", new() { ["$MCID"] = "PB1", ["$PARTNAME"] = "Bracket" }));
+        }
+        finally
+        {
+            Sys.SettingsProfileSaved -= onSaved;
+            Sys.Selection = null;
+        }
+    }
+
+    [Fact]
+    public void PathsNeedTheValuesOfTheirPlaceholdersAndAnEmptyBoostListKeepsTheLastOne()
+    {
+        var data = Directory.CreateTempSubdirectory().FullName;
+        Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
+
+        Sys.SetBoostMaterials(["St37", "AlMg3"]);
+        Sys.SetBoostMaterials([]);
+
+        Assert.Equal(["St37", "AlMg3"], File.ReadAllLines(Path.Combine(data, "Recent", "boost-materials.txt")));
+        Assert.Equal("/nc/plain.nc", Sys.ExpandPath("/nc/plain.nc", null!));
+        Assert.Equal("$MCID", Assert.Throws<ArgumentNullException>(() => Sys.ExpandPath("/nc/$Machine", new() { ["$MCID"] = " " })).ParamName);
+        Assert.Throws<KeyNotFoundException>(() => Sys.ExpandPath("/nc/$PARTNAME.nc", new() { ["$MCID"] = "PB1" }));
+    }
+
+    [Fact]
+    public void LanguageChangeIsAnnouncedOnlyWhenTheLanguageChanges()
+    {
+        var was = Settings.Language;
+        var other = was == ELanguage.DE ? ELanguage.EN : ELanguage.DE;
+        var changes = 0;
+        Action count = () => changes++;
+        Flux.FX.LanguageChanged += count;
+        try
+        {
+            Settings.Language = was;
+            Settings.Language = other;
+            Settings.Language = was;
+        }
+        finally
+        {
+            Flux.FX.LanguageChanged -= count;
+        }
+
+        Assert.Equal(2, changes);
+    }
+}
+
+public class ScriptSubmissionTests
+{
+    [Fact]
+    public void ScriptFileReachesTheRunningApplication()
+    {
+        using var running = new Mutex(false, "meta-flux");
+        using var host = new NamedPipeServerStream("meta-flux", PipeDirection.In);
+        var received = Task.Run(() =>
+        {
+            host.WaitForConnection();
+            return new StreamReader(host).ReadToEnd();
+        });
+
+        Assert.True(FluxApp.IsRunning);
+        FluxApp.SubmitScriptFile("/jobs/nest-all.lua", 5000);
+
+        Assert.True(received.Wait(5000));
+        Assert.Equal("-script[<sep>]/jobs/nest-all.lua", received.Result);
+    }
+
+    [Fact]
+    public void SubmissionTimesOutWhenNoApplicationListens()
+    {
+        Assert.False(FluxApp.IsRunning);
+        Assert.Throws<TimeoutException>(() => FluxApp.SubmitScriptFile("/jobs/nest-all.lua", 200));
+    }
+}
