@@ -70,6 +70,8 @@ public static class FX
 	public static event Action LanguageChanged;
 	/// <summary>Lines written through Out, in order.</summary>
 	public static List<(EOut, string)> OutLog { get; } = new();
+	/// <summary>Each Out as given (severity, format, arguments), for the API's output printer.</summary>
+	public static event Action<EOut, string, object[]> Printed;
 
 	/// <summary>
 	/// Starts the engine on the data folder and starts the plug-ins' app hooks, which are told again at
@@ -80,11 +82,12 @@ public static class FX
 		if (!datapath.IsBlank()) Environment.SetEnvironmentVariable("FLUXSDK_DATA", datapath);
 		// A plug-in that fails its start stops the engine's start; only a Failure is reported.
 		foreach (var hook in Brick.All<IAppHook>())
-			if (hook.OnAppStart(out var error) is var status && status != IAppHook.EStatus.Success)
-			{
-				if (status == IAppHook.EStatus.Failure) Out(EOut.Error, "{0}", error);
-				return;
-			}
+		{
+			var status = hook.OnAppStart(out var error);
+			if (status == IAppHook.EStatus.Success) continue;
+			if (status == IAppHook.EStatus.Failure) Out(EOut.Error, "{0}", error);
+			return;
+		}
 		if (!Started) AppDomain.CurrentDomain.ProcessExit += (s, e) => { foreach (var hook in Brick.All<IAppHook>()) hook.OnAppExit(); };
 		Started = true;
 	}
@@ -121,6 +124,7 @@ public static class FX
 		var text = string.Format(format, args);
 		lock (OutLog) OutLog.Add((severity, text));
 		Console.Error.WriteLine($"{severity}: {text}");
+		Printed?.Invoke(severity, format, args);
 	}
 
 	public static void Out(EOut severity, int idFormat, string args) => Out(severity, "{0} {1}", idFormat.XL(), args);
@@ -129,9 +133,13 @@ public static class FX
 	public static Dictionary<string, bool> Markers { get; } = new();
 	public static void SetMarker(string dir, bool on) => Markers[dir] = on;
 
-	/// <summary>Host commands are recorded; there is no host to run them.</summary>
+	/// <summary>Host commands are recorded; there is no host to run them beyond closing an editor.</summary>
 	public static List<(ECmd, object[])> Commands { get; } = new();
-	public static void IssueCmd(ECmd cmd, params object[] args) => Commands.Add((cmd, args));
+	public static void IssueCmd(ECmd cmd, params object[] args)
+	{
+		Commands.Add((cmd, args));
+		if (cmd == ECmd.CloseEditor) Hub.CloseEditor(args[0]);
+	}
 
 	/// <summary>
 	/// Runs a console program without a window and waits for it; code is its exit code. A .exe that
@@ -227,6 +235,7 @@ public static class Hub
 	/// <summary>Objects opened in an editor; there is no editor window here.</summary>
 	public static List<object> Edited { get; } = new();
 	public static void Edit(object obj) { Edited.Add(obj); EditorActivated?.Invoke(obj, EventArgs.Empty); }
+	public static void CloseEditor(object obj) { if (Edited.Remove(obj)) EditorClosed?.Invoke(obj, EventArgs.Empty); }
 	public static bool ConfigureMachine(string machineId, EventHandler onSourceInitialized) => false;
 }
 

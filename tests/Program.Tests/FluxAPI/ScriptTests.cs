@@ -14,25 +14,27 @@ public class ScriptFacadeTests
         File.WriteAllText(file, """{"info":{"name":"Bracket"}}""");
         var part = Part.Load(file);
         var senders = new List<object>();
-        EventHandler onSaved = (sender, e) => senders.Add(sender);
-        Sys.SettingsProfileSaved += onSaved;
+        EventHandler onEditor = (sender, e) => senders.Add(sender);
+        Sys.EditorActivated += onEditor;
+        Sys.EditorClosed += onEditor;
         try
         {
             Sys.Selection = new object[] { part, "note" };
-            var core = Assert.IsType<object[]>(Flux.BHub.Selection);
-            Flux.Hub.FireSettingsProfileSaved(core[0]);
-            Flux.Hub.FireSettingsProfileSaved(42);
+            Sys.OpenEditor(part);
+            Sys.CloseEditor(part);
+            Flux.Hub.Edit(42);
             Sys.Out(EOut.Info, "nest {A} done");
 
-            Assert.IsType<Flux.Part>(core[0]);
+            Assert.IsType<Flux.Part>(Assert.IsType<object[]>(Flux.BHub.Selection)[0]);
             Assert.Equal(new object[] { part, "note" }, Assert.IsType<object[]>(Sys.Selection));
-            Assert.Equal(part, Assert.Single(senders));
+            Assert.Equal([part, part], senders);
             Assert.Contains(Flux.FX.OutLog, a => a == (EOut.Info, "nest {A} done"));
             Assert.Equal("/nc/PB1/Bracket.nc", Sys.ExpandPath("/nc/$MCID/$PARTNAME.nc", new() { ["$MCID"] = "PB1", ["$PARTNAME"] = "Bracket" }));
         }
         finally
         {
-            Sys.SettingsProfileSaved -= onSaved;
+            Sys.EditorActivated -= onEditor;
+            Sys.EditorClosed -= onEditor;
             Sys.Selection = null;
         }
     }
