@@ -11,8 +11,8 @@ public class HookTests
     public void PluginFXHookIsRegisteredAndKeepsItsEntryInTheSavedPart()
     {
         var dir = Directory.CreateTempSubdirectory().FullName;
-        var file = Path.Combine(dir, "bracket.fx");
-        File.WriteAllText(file, """{"info":{"name":"Bracket"}}""");
+        var file = Path.Combine(dir, "probe.fx");
+        File.WriteAllText(file, """{"info":{"name":"HookProbe"}}""");
         StampHook.Calls.Clear();
 
         var warnings = WithPlugins(() =>
@@ -30,14 +30,13 @@ public class HookTests
     }
 
     [Fact]
-    public void PluginAppHookFailureStopsTheEngineStartWithItsMessage()
+    public void PluginAppHookFailureIsReportedAtEngineStart()
     {
         var dir = Directory.CreateTempSubdirectory().FullName;
-        GateHook.Answer = AppHook.EStatus.Failure;
 
         WithPlugins(() => Flux.FX.Init(ELib.SDK, dir));
 
-        Assert.Contains(Flux.FX.OutLog, a => a == (EOut.Error, "gate closed"));
+        Assert.Contains(Flux.FX.OutLog.ToArray(), a => a == (EOut.Error, "gate closed"));
     }
 
     /// <summary>
@@ -69,6 +68,7 @@ public class HookTests
     }
 }
 
+/// <summary>A plug-in that stamps the parts named HookProbe (other tests' parts pass untouched).</summary>
 [Brick]
 public class StampHook : FXHook
 {
@@ -80,25 +80,33 @@ public class StampHook : FXHook
             Calls.Add("loading " + Encoding.UTF8.GetString(stamp));
     }
 
-    public override void OnFXLoaded(Part part) => Calls.Add("loaded");
+    public override void OnFXLoaded(Part part)
+    {
+        if (part.Info.Name == "HookProbe")
+            Calls.Add("loaded");
+    }
 
     public override void OnFXSaving(Part part, Dictionary<string, byte[]> data)
     {
+        if (part.Info.Name != "HookProbe")
+            return;
         data["stamp"] = "QA"u8.ToArray();
         Calls.Add("saving");
     }
 
-    public override void OnFXSaved(Part part) => Calls.Add("saved");
+    public override void OnFXSaved(Part part)
+    {
+        if (part.Info.Name == "HookProbe")
+            Calls.Add("saved");
+    }
 }
 
 [Brick("gate")]
 public class GateHook : AppHook
 {
-    public static EStatus Answer;
-
     public override EStatus OnAppStart(out string? error)
     {
         error = "gate closed";
-        return Answer;
+        return EStatus.Failure;
     }
 }

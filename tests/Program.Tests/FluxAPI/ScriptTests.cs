@@ -28,7 +28,7 @@ public class ScriptFacadeTests
             Assert.IsType<Flux.Part>(Assert.IsType<object[]>(Flux.BHub.Selection)[0]);
             Assert.Equal(new object[] { part, "note" }, Assert.IsType<object[]>(Sys.Selection));
             Assert.Equal([part, part], senders);
-            Assert.Contains(Flux.FX.OutLog, a => a == (EOut.Info, "nest {A} done"));
+            Assert.Contains(Flux.FX.OutLog.ToArray(), a => a == (EOut.Info, "nest {A} done"));
             Assert.Equal("/nc/PB1/Bracket.nc", Sys.ExpandPath("/nc/$MCID/$PARTNAME.nc", new() { ["$MCID"] = "PB1", ["$PARTNAME"] = "Bracket" }));
         }
         finally
