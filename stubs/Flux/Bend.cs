@@ -227,9 +227,8 @@ public class BendTech
 	public void GenAllOutputs(bool save)
 	{
 		var r = Hub.GenerateNC?.Invoke(Owner, Machine?.Post ?? "");
-		if (r == null) return;
-		Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName });
-		foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, Owner.Info.CodeFileName);
+		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName });
+		if (r != null) foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, Owner.Info.CodeFileName);
 	}
 
 	public DLDWriter GetDLDWriter() => new(this);
