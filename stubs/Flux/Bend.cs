@@ -228,6 +228,7 @@ public class BendTech
 	{
 		var r = Hub.GenerateNC?.Invoke(Owner, Machine?.Post ?? "");
 		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName });
+		if (r != null) foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, Owner.Info.CodeFileName);
 	}
 
 	public DLDWriter GetDLDWriter() => new(this);
