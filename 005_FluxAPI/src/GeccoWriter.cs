@@ -114,7 +114,7 @@ namespace Flux.API
                 ,   k.Y.ToS(2)
                 ,   k.Z.ToS(2)
                 ,   p.X.ToS(2)
-                ,   p.X.ToS(2));
+                ,   p.Y.ToS(2));
             
             mZip.AddFile(j, s);
         }
@@ -123,7 +123,7 @@ namespace Flux.API
 
         private void WriteMasterdata()
         {
-            Fetch("coordinatesystem.xml");
+            Fetch("coordinatesystem");
         }
 
         //----------------------------------------------------------------------

@@ -107,7 +107,8 @@ public class BendMachine : Machine
 	public Dictionary<string, string> Extra { get; } = new();
 	public Dictionary<string, string> MaterialMap { get; } = new();
 	public Dictionary<string, string> ToolMap { get; } = new();
-	public BendAidDef[] BendAids { get; set; } = [];
+	/// <summary>The bend aid slots: left and right of this machine and of a tandem partner; none fitted.</summary>
+	public BendAidDef[] BendAids { get; set; } = [new(), new(), new(), new()];
 	public BendMCSettings Settings { get; } = new();
 	public SSConfig SSConfig { get; } = new();
 

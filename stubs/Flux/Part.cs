@@ -64,12 +64,15 @@ public class Part
 		Model = new Model3 { Bound = new Bound3(new Point3(b.Left, b.Bottom, 0), new Point3(b.Right, b.Top, Info.Thickness)) };
 	}
 
-	/// <summary>The flat is the model's footprint; keepModel keeps the model beside it.</summary>
+	/// <summary>
+	/// The flat is the model's footprint (a model extruded from the flat gives that flat back);
+	/// keepModel keeps the model beside it.
+	/// </summary>
 	public void UnfoldTo2D(bool keepModel)
 	{
 		if (Model == null) return;
 		var b = Model.Bound;
-		Dwg = Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
+		if (!Model.IsExtrudedF || Dwg == null) Dwg = Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
 		if (!keepModel) Model = null;
 	}
 

@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 
 namespace Flux;
 
-public static class PartFile
+public static partial class PartFile
 {
 	public static Part Load(string file)
 	{
@@ -70,6 +70,7 @@ public static class PartFile
 		}
 		if (doc["model"] is JsonObject model && model["bound"] is JsonArray b)
 			part.Model = new Model3 { Bound = new Bound3(new Point3((double)b[0], (double)b[1], (double)b[2]), new Point3((double)b[3], (double)b[4], (double)b[5])) };
+		if (doc["bend"] is JsonObject bend) ReadBend(part, bend);
 		return part;
 	}
 
@@ -116,6 +117,7 @@ public static class PartFile
 			var b = part.Model.Bound;
 			doc["model"] = new JsonObject { ["bound"] = new JsonArray(b.Min.X, b.Min.Y, b.Min.Z, b.Max.X, b.Max.Y, b.Max.Z) };
 		}
+		if (part.BendTech != null) doc["bend"] = WriteBend(part.BendTech);
 		using var w = new Utf8JsonWriter(stm, new JsonWriterOptions { Indented = true });
 		doc.WriteTo(w);
 	}
