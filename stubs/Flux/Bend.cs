@@ -176,7 +176,7 @@ public class BendTechSettings
 /// The bending of a part on one machine: one op per bend line of the flat, in the lines' sequence
 /// order, all in one setup.
 /// </summary>
-public class BendTech
+public partial class BendTech
 {
 	public Part Owner { get; set; }
 	public BendMachine Machine { get; set; }
@@ -224,11 +224,18 @@ public class BendTech
 		return Flux.EResult.OK;
 	}
 
-	/// <summary>Runs the machine's post-processor on the part and lists the code file it wrote.</summary>
+	/// <summary>
+	/// Runs the machine's post-processor on the part, writes what it gives back (text or bytes; a
+	/// post that wrote its file itself gives 0) to the part's code file, then writes the bend report.
+	/// </summary>
 	public void GenAllOutputs(bool save)
 	{
+		var file = Owner.Info.CodeFileName;
 		var r = Hub.GenerateNC?.Invoke(Owner, Machine?.Post ?? "");
-		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName });
+		if (r is string text) File.WriteAllText(file, text);
+		else if (r is byte[] data) File.WriteAllBytes(file, data);
+		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = file });
+		Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.HTML, OutputFile = WriteReport() });
 	}
 
 	public DLDWriter GetDLDWriter() => new(this);
@@ -471,10 +478,22 @@ public enum EDoFlags : ulong
 	UseOriginalToolRotation = 8,
 }
 
-/// <summary>Picks tools for a bend tech's ops. Tool selection is not done here: ops keep their mounts.</summary>
+/// <summary>
+/// Picks tools for a bend tech's ops and checks them. Tool selection is not done here: ops keep
+/// their mounts; the check finds the ops with no punch or no die and the bends longer than the table.
+/// </summary>
 public static class BendTooler
 {
-	public static void Process(BendTech tech, EDoFlags flags) { }
+	public static void Process(BendTech tech, EDoFlags flags)
+	{
+		tech.BoostErrors.Clear();
+		foreach (var op in tech.Ops)
+		{
+			if (op.UsedPunch == null) tech.BoostErrors.Add(FBoost.E.PunchMissing);
+			if (op.UsedDie == null) tech.BoostErrors.Add(FBoost.E.DieMissing);
+			if (tech.Machine.TableLength > 0 && op.BendLength > tech.Machine.TableLength) tech.BoostErrors.Add(FBoost.E.BendTooLong);
+		}
+	}
 }
 
 public class FoldCentering

@@ -65,14 +65,14 @@ public class Part
 	}
 
 	/// <summary>
-	/// The flat is the model's footprint (a model extruded from the flat gives that flat back);
-	/// keepModel keeps the model beside it.
+	/// The flat is the model's footprint; keepModel keeps the model beside it. A model extruded
+	/// from the part's flat is that flat already: the part stays as it is.
 	/// </summary>
 	public void UnfoldTo2D(bool keepModel)
 	{
-		if (Model == null) return;
+		if (Model == null || Model.IsExtrudedF && Dwg != null) return;
 		var b = Model.Bound;
-		if (!Model.IsExtrudedF || Dwg == null) Dwg = Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
+		Dwg = Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
 		if (!keepModel) Model = null;
 	}
 

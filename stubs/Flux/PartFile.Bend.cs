@@ -1,6 +1,7 @@
 // Stand-in for the CAM engine (Flux): the bend data of the part file. The stand-in's JSON "FX"
 // file keeps a part's bend tech under "bend": its machine (by id, read from the data folder), its
-// setups with their tool mounts and stations, and its ops with their backgauge data.
+// setups with their tool mounts and stations, its ops with their backgauge data, and the codes
+// its bend check found.
 using System.Text.Json.Nodes;
 using Flux.API;
 
@@ -47,6 +48,7 @@ public static partial class PartFile
 					.Concat(Enumerable.Range(0, 3).Select(_ => new BGData())).Take(Math.Max(3, bg.Count)).ToArray();
 			bt.Ops.Add(op);
 		}
+		bt.BoostErrors.AddRange((bend["errors"] as JsonArray ?? []).Select(a => Enum.Parse<FBoost.E>((string)a)));
 		part.BendTech = bt;
 	}
 
@@ -75,6 +77,7 @@ public static partial class PartFile
 				["mounts"] = I(o.Mounts.Select(m => o.Setup?.Mounts.IndexOf(m) ?? -1)), ["punchMounts"] = I(o.PunchMounts),
 				["bg"] = new JsonArray(o.BGData.Select(b => (JsonNode)new JsonObject { ["pos"] = P(b.Position), ["retract"] = P(b.Retraction), ["surface"] = b.Surface }).ToArray()),
 			}).ToArray()),
+			["errors"] = new JsonArray(bt.BoostErrors.Select(a => (JsonNode)a.ToString()).ToArray()),
 		};
 	}
 

@@ -1,0 +1,97 @@
+using System.Xml.Linq;
+using Flux.API;
+using Xunit;
+using static Flux.API.BendBoost;
+
+namespace Program.Tests.FluxAPI;
+
+[Collection ("Flux engine")]
+public class BendBoostTests
+{
+	[Fact]
+	public void AutoComputeRemakesTheBendsAndForcedOutputsCarryThem ()
+	{
+		var data = BendShop.Start ();
+		var bb = new BendBoost { GeometryFile = BendShop.MakePartFile (data), Workplace = BendShop.Brake, Material = "Alu" };
+		Assert.True (bb.DoAutoCompute ());
+		Assert.Equal ("Alu", bb.Part.Info.MatlName);
+		Assert.Equal ([90.0, 120.0], bb.Part.BendTech.Ops.Select (a => a.IntAngle));
+		// The remade bends have no tools yet.
+		Assert.Equal ([FBoost.E.PunchMissing, FBoost.E.DieMissing, FBoost.E.PunchMissing, FBoost.E.DieMissing], bb.Messages.Select (a => a.E));
+
+		var outDir = Directory.CreateDirectory (Path.Combine (data, "out")).FullName;
+		bb.GenerateOutputs (false, true, outDir);
+		Assert.Equal ([EOutputKind.NC, EOutputKind.Report, EOutputKind.FX, EOutputKind.OUT], bb.Outputs.Select (a => a.FileType));
+		var nc = XDocument.Load (bb.Outputs[0].FilePath);
+		Assert.Equal (["90", "-120"], nc.Descendants ().Where (a => a.Name.LocalName == "BendAngle").Select (a => (string) a.Attribute ("value")));
+		Assert.Contains ("<td>120</td><td>3</td><td>200</td>", File.ReadAllText (bb.Outputs[1].FilePath));
+		Assert.StartsWith ("BOUND 0 0 0 300 200 2", File.ReadAllText (bb.Outputs[3].FilePath));
+
+		// The saved part keeps its check codes; they translate to their text in every language.
+		var msgs = GetMessagesFromFX (bb.Outputs[2].FilePath);
+		Assert.Equal (bb.Messages.Select (a => a.E), msgs.Select (a => a.E));
+		var tm = TranslateMessage (msgs[1]);
+		Assert.Equal ((int) FBoost.E.DieMissing, tm.ErrorID);
+		Assert.Equal ("DieMissing", tm.Msg["EN"]);
+	}
+
+	[Fact]
+	public void UpdatedSolutionWithoutErrorsWritesItsOutputsUnforced ()
+	{
+		var data = BendShop.Start ();
+		using var stm = File.OpenRead (BendShop.MakePartFile (data));
+		// A part read from a stream has no file name: the geometry file names the outputs.
+		var bb = new BendBoost (stm) { GeometryFile = "Bracket.fx" };
+		Assert.True (bb.UpdateBendSolution ());
+		Assert.Empty (bb.Messages);
+		bb.GenerateOutputs (false, false, data);
+		var nc = XDocument.Load (bb.Outputs.First (a => a.FileType == EOutputKind.NC).FilePath);
+		Assert.Contains (nc.Descendants (), a => a.Name.LocalName == "ToolName" && (string) a.Attribute ("value") == "P88");
+	}
+
+	[Fact]
+	public void BatchTSOIsRefusedWithoutItsPermit ()
+	{
+		var data = BendShop.Start ();
+		var bb = new BendBoost ();
+		Assert.False (bb.BatchTSO (false, [BendShop.MakePartFile (data)], data));
+		Assert.Equal (FBoost.E.NoLicense, Assert.Single (bb.Messages).E);
+	}
+
+	[Fact]
+	public void JupiduCorrectionsGoIntoTheNewPartFile ()
+	{
+		var data = BendShop.Start ();
+		var file = BendShop.MakePartFile (data);
+		var jupidu = Path.Combine (data, "Bracket.jupidu");
+		var newfile = Path.Combine (data, "Bracket-corrected.fx");
+		var bb = new BendBoost ();
+		Assert.False (bb.DoApplyJupiduCorrections (false, file, jupidu, newfile));
+		Assert.Equal (FBoost.E.FileMissing, Assert.Single (bb.Messages).E);
+
+		File.WriteAllText (jupidu, "bend 1 +0.5");
+		Assert.True (bb.DoApplyJupiduCorrections (false, file, jupidu, newfile));
+		var part = Part.Load (newfile);
+		Assert.Equal ("bend 1 +0.5", part.Info.Dict["Jupidu"]);
+		Assert.Equal (2, part.BendTech.BendCount);
+	}
+
+	[Fact]
+	public void KB40JsonPlacesTheHeadOnThePart ()
+	{
+		var part = new Flux.Part ();
+		part.Dwg = Flux.Drawing2.Rectangle (0, 0, 300, 200, part);
+		var ft = new Flux.FoldTech { Owner = part };
+		ft.QPallet.Config.HeadOutline = Flux.Pline.Polygon (new (-50, -20), new (50, -20), new (50, 20), new (-50, 20));
+		ft.QPallet.Config.UpperVacuumOutline = Flux.Pline.Polygon (new (-40, -10), new (40, -10), new (40, 10), new (-40, 10));
+		ft.Centering.KB40Stacks.Add (new Flux.KB40Memo { Flags = Flux.KB40Pallet.Data.EFlags.Upper, PartOutline = part.Dwg.OuterPline, HeadPos = new (150, 100) });
+		part.FoldTech = ft;
+
+		var json = System.Text.Json.Nodes.JsonNode.Parse (KB40Writer.GetJson (new Part (part).FoldTech))!;
+		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
+		Assert.Equal ((150.0, 100.0), ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!));
+		var contour = json["nextWorkplaceLoadingDeviceComponents"]![0]!["shape"]!["regions"]![0]!["outerContour"]!["segments"]!.AsArray ();
+		Assert.Equal (4, contour.Count);
+		Assert.Contains (contour, a => (double) a!["x"]! == 50 && (double) a["y"]! == 20);
+	}
+}
