@@ -107,7 +107,7 @@ public class BendCellSettings
 }
 
 /// <summary>The bend cell of a bend tech.</summary>
-public class BCellTech
+public partial class BCellTech
 {
 	/// <summary>The .ein writer the API installs.</summary>
 	public static Func<Part, string> EINWriter { get; set; }

@@ -1,7 +1,8 @@
 // Stand-in for the CAM engine (Flux): the bend data of the part file. The stand-in's JSON "FX"
 // file keeps a part's bend tech under "bend": its machine (by id, read from the data folder), its
 // setups with their tool mounts and stations, its ops with their backgauge data, and the codes
-// its bend check found.
+// its bend check found; and its bend cell (gripper, pallets, regrip stations), whose cycle is
+// worked out again on reading.
 using System.Text.Json.Nodes;
 using Flux.API;
 
@@ -50,6 +51,44 @@ public static partial class PartFile
 		}
 		bt.BoostErrors.AddRange((bend["errors"] as JsonArray ?? []).Select(a => Enum.Parse<FBoost.E>((string)a)));
 		part.BendTech = bt;
+		if (bend["cell"] is JsonObject cell) ReadCell(bt, cell);
+	}
+
+	/// <summary>
+	/// The cell's gripper is found by name among the data folder's grippers (a jaw gripper when no
+	/// cup gripper has that name); its pallets and regrip stations are kept in the file.
+	/// </summary>
+	static void ReadCell(BendTech bt, JsonObject c)
+	{
+		var name = (string)c["gripper"];
+		var cell = new BCellTech { Tech = bt, Payload = (float?)c["payload"] ?? 0 };
+		cell.GripperBC = new BCComponent { Item = (BGripper)BCupGrip.Get(name) ?? new BGripper { Name = name }, Center = P2(c["gripperAt"]) };
+		cell.Components.AddRange((c["components"] as JsonArray ?? []).OfType<JsonObject>().Select(a => new BCComponent
+		{
+			Item = (string)a["kind"] == "regrip" ? new BRegripStn { Name = (string)a["name"], YPins = (a["yPins"] as JsonArray ?? []).Select(b => (double)b).ToArray() } : new BCItem { Name = (string)a["name"] },
+			Center = P2(a["center"]), Corner = P2(a["corner"]), IsTurned90 = (bool?)a["turned90"] ?? false, HasSeparatorSheet = (bool?)a["separator"] ?? false,
+		}));
+		cell.Pickup = new BCPickup { Tech = bt, Shelf = cell.Components.ElementAtOrDefault((int?)c["pickup"] ?? -1) };
+		cell.Deposits.Add(new BCDeposit { Tech = bt, Shelf = cell.Components.ElementAtOrDefault((int?)c["deposit"] ?? -1) });
+		cell.DPlan.CTotalParts = (int?)c["parts"] ?? 0;
+		bt.Cell = cell;
+		cell.Simulate();
+	}
+
+	static JsonObject WriteCell(BCellTech cell)
+	{
+		JsonArray P(Point2 p) => new(p.X, p.Y);
+		return new JsonObject
+		{
+			["gripper"] = cell.Gripper?.Name, ["gripperAt"] = P(cell.GripperBC?.Center ?? default), ["payload"] = cell.Payload, ["parts"] = cell.DPlan.CTotalParts,
+			["components"] = new JsonArray(cell.Components.Select(a => (JsonNode)new JsonObject
+			{
+				["name"] = a.Item?.Name, ["kind"] = a.Item is BRegripStn ? "regrip" : "pallet", ["center"] = P(a.Center), ["corner"] = P(a.Corner),
+				["turned90"] = a.IsTurned90, ["separator"] = a.HasSeparatorSheet,
+				["yPins"] = new JsonArray(((a.Item as BRegripStn)?.YPins ?? []).Select(b => (JsonNode)b).ToArray()),
+			}).ToArray()),
+			["pickup"] = cell.Components.IndexOf(cell.Pickup?.Shelf), ["deposit"] = cell.Components.IndexOf(cell.Deposits.FirstOrDefault()?.Shelf),
+		};
 	}
 
 	static JsonObject WriteBend(BendTech bt)
@@ -78,9 +117,11 @@ public static partial class PartFile
 				["bg"] = new JsonArray(o.BGData.Select(b => (JsonNode)new JsonObject { ["pos"] = P(b.Position), ["retract"] = P(b.Retraction), ["surface"] = b.Surface }).ToArray()),
 			}).ToArray()),
 			["errors"] = new JsonArray(bt.BoostErrors.Select(a => (JsonNode)a.ToString()).ToArray()),
+			["cell"] = bt.Cell == null ? null : WriteCell(bt.Cell),
 		};
 	}
 
 	static int[] Ints(JsonNode a) => (a as JsonArray ?? []).Select(b => (int)b).ToArray();
+	static Point2 P2(JsonNode a) => a is JsonArray p ? new Point2((double)p[0], (double)p[1]) : default;
 	static Point3 P3(JsonNode a) => a is JsonArray p ? new Point3((double)p[0], (double)p[1], (double)p[2]) : default;
 }
