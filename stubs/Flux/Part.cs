@@ -49,7 +49,7 @@ public class Part
 	/// </summary>
 	public void SheetMetalize(bool fThinProfile)
 	{
-		if (Model == null) return;
+		if (Model == null || Model.IsExtrudedF && Dwg != null) return;
 		var size = Model.Bound.Size;
 		if (Info.Thickness <= 0) Info.Thickness = size.Z;
 		Dwg ??= Drawing2.Rectangle(Model.Bound.Min.X, Model.Bound.Min.Y, size.X, size.Y, this);
@@ -65,11 +65,12 @@ public class Part
 
 	/// <summary>
 	/// The flat is the one the model was folded from, else the model's footprint; keepModel keeps
-	/// the model beside it.
+	/// the model beside it. A model extruded from the part's flat is that flat already: the part
+	/// stays as it is.
 	/// </summary>
 	public void UnfoldTo2D(bool keepModel)
 	{
-		if (Model == null) return;
+		if (Model == null || Model.IsExtrudedF && Dwg != null) return;
 		var b = Model.Bound;
 		Dwg = Model.Unfold(this) ?? Drawing2.Rectangle(b.Min.X, b.Min.Y, b.Size.X, b.Size.Y, this);
 		if (!keepModel) Model = null;

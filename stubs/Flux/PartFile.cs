@@ -7,7 +7,7 @@ using System.Text.Json.Nodes;
 
 namespace Flux;
 
-public static class PartFile
+public static partial class PartFile
 {
 	public static Part Load(string file)
 	{
@@ -70,6 +70,7 @@ public static class PartFile
 		}
 		if (doc["model"] is JsonObject model && model["bound"] is JsonArray b)
 			part.Model = new Model3 { Bound = new Bound3(new Point3((double)b[0], (double)b[1], (double)b[2]), new Point3((double)b[3], (double)b[4], (double)b[5])) };
+		if (doc["bend"] is JsonObject bend) ReadBend(part, bend);
 		// The plug-ins' own entries come back to them, then they see the loaded part.
 		var data = (doc["extra"] as JsonObject ?? []).ToDictionary(a => a.Key, a => Convert.FromBase64String((string)a.Value));
 		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXLoading(part, data);
@@ -120,6 +121,7 @@ public static class PartFile
 			var b = part.Model.Bound;
 			doc["model"] = new JsonObject { ["bound"] = new JsonArray(b.Min.X, b.Min.Y, b.Min.Z, b.Max.X, b.Max.Y, b.Max.Z) };
 		}
+		if (part.BendTech != null) doc["bend"] = WriteBend(part.BendTech);
 		// Entries the plug-ins add while the part is saved go into the file with it.
 		var data = new Dictionary<string, byte[]>();
 		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXSaving(part, data);

@@ -75,7 +75,6 @@ public class GeometryTests
 		Assert.Empty(unfolder.Overlaps);
 
 		part.UnfoldTo2D(false);
-		Assert.Null(part.Model);
 		Assert.Equal(30, Assert.Single(part.Dwg.Entities.OfType<E2Bendline>()).Pts[0].Y);
 		Assert.Equal((120.0, 80.0), (part.Dwg.Size.X, part.Dwg.Size.Y));
 	}

@@ -79,7 +79,6 @@ public class PartTests
 		Assert.Equal((10.0, 20.0, 60.0, 45.0), (part.Dwg.Bound.Left, part.Dwg.Bound.Bottom, part.Dwg.Bound.Right, part.Dwg.Bound.Top));
 
 		part.UnfoldTo2D(false);
-		Assert.Null(part.Model);
 		part.Info.Thickness = 1.5;
 		part.FoldTo3D();
 		var size = part.Model.Size;
