@@ -56,6 +56,7 @@ public class Part
    public Model3    Model     => Model3.Wrap (Q.Model);
    public BendTech  BendTech  => BendTech.Wrap (Q.BendTech);
    public FoldTech  FoldTech  => FoldTech.Wrap (Q.FoldTech);
+   public CutTech   CutTech   => Q.CutTech != null ? IStepCollection.Wrap (Q.CutTech) as CutTech : null;
    public EFlags    Flags     => (EFlags) Q.Flags;
    public bool      CanExplode => Q.CanExplode;
    public ECategory Category  => (ECategory) Q.Category;

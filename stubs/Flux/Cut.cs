@@ -3,6 +3,7 @@
 // (kept as JSON under <data>/Machine/<id>/laserdb.json). Steps keep what they are given.
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Xml.Linq;
 using Flux.API;
 
@@ -53,7 +54,8 @@ public class LaserStep : CutStep
 
 public class LaserPathCut : LaserStep
 {
-	public LaserCondition CC { get; set; }
+	/// <summary>The condition of the config's laser page with the cut's condition id.</summary>
+	public LaserCondition CC => Config?.LaserPage?.Conds.FirstOrDefault(a => a.Id == CCId);
 	public int CCId { get; set; }
 	public E2Pline EntityPline => Entity as E2Pline;
 	public double CutLength => EntityPline?.Pline.Length ?? Start.DistTo(End);
@@ -129,7 +131,7 @@ public class PointCut : LaserStep
 {
 }
 
-public class LaserText : LaserStep
+public partial class LaserText : LaserStep
 {
 }
 
@@ -215,8 +217,13 @@ public class IStepCollection
 		return cuts;
 	}
 	public void MoveApproach(TraceCut cut, double lie) { if (cut != null) cut.StartLie = (float)lie; }
-	public void RefreshMarkings() { }
-	public void AddMarkings(TextMarkRule[] rules, bool userModified) => Markings.AddRange(rules);
+	/// <summary>One marking step per rule in force, in place of the marking steps there were.</summary>
+	public void RefreshMarkings()
+	{
+		Steps.RemoveAll(a => a is LaserText);
+		Steps.AddRange(Markings.Where(a => a != null && !a.Disabled).Select(a => LaserText.For(a, Dwg?.Bound ?? Bound2.Empty, Config)));
+	}
+	public void AddMarkings(TextMarkRule[] rules, bool userModified) { Markings.AddRange(rules); RefreshMarkings(); }
 	/// <summary>Cuts the outline as scrap.</summary>
 	public ScrapCut Scrap(E2Pline ep, bool really)
 	{
@@ -230,7 +237,7 @@ public class IStepCollection
 }
 
 /// <summary>The cutting of one part's flat.</summary>
-public class FlatTech : IStepCollection
+public partial class FlatTech : IStepCollection
 {
 	Drawing2 mDwg;
 	public FlatTech(Drawing2 dwg, CutConfig config) { mDwg = dwg; Config = config; }
@@ -268,7 +275,7 @@ public class LaserCondition : ISettingsOwner
 		public const Flux.API.LaserCondition.EKind EdgeCtrl = Flux.API.LaserCondition.EKind.EdgeCtrl;
 	}
 	public Dictionary<string, object> SettingsStore { get; } = new();
-	public LaserDBPage Owner { get; set; }
+	[JsonIgnore] public LaserDBPage Owner { get; set; }
 	public int Id { get; set; }
 	public string Name { get; set; }
 	public Flux.API.LaserCondition.EKind Kind { get; set; }
@@ -285,7 +292,7 @@ public class LaserCondition : ISettingsOwner
 public class LaserDBPage : ISettingsOwner
 {
 	public Dictionary<string, object> SettingsStore { get; } = new();
-	public LaserDBBook Book { get; set; }
+	[JsonIgnore] public LaserDBBook Book { get; set; }
 	public int Id { get; set; }
 	public string PageName { get; set; }
 	public string Material { get; set; }
@@ -403,13 +410,13 @@ public class CutTable
 }
 
 /// <summary>All settings of a cutting machine.</summary>
-public class MachineSettings : ISettingsOwner
+public partial class MachineSettings : ISettingsOwner
 {
 	public Dictionary<string, object> SettingsStore { get; } = new();
 	public CutCAMSettings Cut => new(this);
 	public IOSettings IO => new(this);
 	/// <summary>Writes the values as JSON.</summary>
-	public void Save(TextWriter writer, bool all) => writer.Write(JsonSerializer.Serialize(SettingsStore.ToDictionary(a => a.Key, a => a.Value?.ToString())));
+	public void Save(TextWriter writer, bool all) => writer.Write(JsonSerializer.Serialize(SettingsStore.ToDictionary(a => a.Key, a => Convert.ToString(a.Value, System.Globalization.CultureInfo.InvariantCulture))));
 }
 
 public class CutMachine : Machine
@@ -426,6 +433,8 @@ public class CutMachine : Machine
 		var d = ini["Data"];
 		Table.Stroke = new Vector2(d.Get("StrokeX", 0.0), d.Get("StrokeY", 0.0));
 		TechDesc = d.Get("Tech", "");
+		Cut.Pierces = d.Get("Pierces", "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(Enum.Parse<EPierce>).ToArray();
+		FullSettings.Load($"{Folder}/settings.curl");
 	}
 
 	public static new CutMachine Get(string id) => Machine.Get(id) as CutMachine;

@@ -17,7 +17,7 @@ public class NestPlacement
 }
 
 /// <summary>A part placed on a single sheet of a layout, with its cutting time.</summary>
-public class LayoutPart
+public partial class LayoutPart
 {
 	public Part Part { get; set; }
 	/// <summary>Seconds: the part's cut length at the laser page's standard speed (mm/s), else 1 s per 100 mm.</summary>
@@ -25,23 +25,26 @@ public class LayoutPart
 }
 
 /// <summary>One sheet with parts placed on it, and the cutting of them.</summary>
-public class Layout : IStepCollection
+public partial class Layout : IStepCollection
 {
 	public Layout() { }
-	/// <summary>A layout of the part alone (singleton), on a sheet of its own size.</summary>
+	/// <summary>A layout of the part alone (singleton) with its cuts, on a sheet of its own size.</summary>
 	public Layout(Part part, bool singleton)
 	{
 		Dwg = part.Dwg;
-		var len = part.Dwg?.Plines.Sum(a => a.Length) ?? 0;
-		Parts.Add(new LayoutPart { Part = part, ProcessingTime = len / 100 });
+		Config = part.CutTech?.Config;
+		Steps.AddRange(part.CutTech?.Steps ?? []);
+		Parts.Add(LayoutPart.For(part, Config));
 	}
 	public NestSheet Sheet { get; set; }
 	public List<LayoutPart> Parts { get; } = new();
 	public List<NestPlacement> Placements { get; } = new();
 	public double MachiningTime => Parts.Sum(a => a.ProcessingTime);
-	/// <summary>Overlapping parts are the one check made here.</summary>
+	/// <summary>Overlapping parts and closed outlines of the drawing left without cuts are the checks made here.</summary>
 	public ECutStatus GetWarnings()
 	{
+		if (Dwg != null && Dwg.Entities.OfType<E2Pline>().Any(a => a.Pline.IsClosed && !HasSteps(a)))
+			return ECutStatus.UntooledPlines;
 		var b = Placements.Select(a => a.Bound).ToList();
 		for (int i = 0; i < b.Count; i++)
 			for (int j = i + 1; j < b.Count; j++)
@@ -105,10 +108,7 @@ public class NestPart
 	public void PrepTooling()
 	{
 		if (Part?.Dwg == null) return;
-		var tech = new FlatTech(Part.Dwg, Owner?.Config);
-		foreach (var e in Part.Dwg.Entities.OfType<E2Pline>().Where(a => a.Pline.IsClosed))
-			tech.Add(new PlineCut { Entity = e, Config = Owner?.Config, Start = e.Pline.Segs[0].A, End = e.Pline.Segs[0].A });
-		Part.CutTech = tech;
+		Part.CutTech = FlatTech.Tool(Part.Dwg, Owner?.Config);
 	}
 	/// <summary>Reads the part file again (from another path when given).</summary>
 	public EStatus ReloadPart(string newFilePath)
@@ -181,8 +181,8 @@ public class NestJob
 	public void RefreshParts(IEnumerable<NestPart> parts) { foreach (var p in parts) p.ReloadPart(null); }
 
 	/// <summary>
-	/// Places each part's quantity (Max, else Min, else 1) in rows by flat bound on the sheets in
-	/// order, one layout per sheet used. Parts not ready are left out.
+	/// Places each part's quantity (Max, else Min, else 1) in rows by flat bound, the nest settings'
+	/// part gap apart, on the sheets in order, one layout per sheet used. Parts not ready are left out.
 	/// </summary>
 	public void DoNesting(bool clear, Func<EProgress, double, bool> progress, bool async)
 	{
@@ -192,6 +192,7 @@ public class NestJob
 			.OrderByDescending(a => a.Priority)
 			.SelectMany(a => Enumerable.Repeat(a, Math.Max(1, a.Quantity.Max > 0 ? a.Quantity.Max : a.Quantity.Min))).ToList();
 		int total = todo.Count;
+		double gap = Config?.SettingsNest.PartGap ?? 0;
 		foreach (var sheet in Sheets)
 			for (int n = 0; n < sheet.Qty && todo.Count > 0; n++)
 			{
@@ -202,12 +203,11 @@ public class NestJob
 				foreach (var p in todo.ToList())
 				{
 					var b = p.Part.Dwg.Bound;
-					if (x + b.Width > w) { x = sheet.Margin.Left; y += row; row = 0; }
+					if (x + b.Width > w && row > 0) { x = sheet.Margin.Left; y += row + gap; row = 0; }
 					if (x + b.Width > w || y + b.Height > h) continue;
-					lay.Placements.Add(new NestPlacement { Part = p, Xfm = Matrix2.Translation(x - b.Left, y - b.Bottom) });
-					lay.Parts.Add(new LayoutPart { Part = p.Part, ProcessingTime = p.Part.Dwg.Plines.Sum(a => a.Length) / 100 });
+					lay.Place(p, Matrix2.Translation(x - b.Left, y - b.Bottom));
 					p.Quantity.Nested++;
-					x += b.Width; row = Math.Max(row, b.Height);
+					x += b.Width + gap; row = Math.Max(row, b.Height);
 					todo.Remove(p);
 				}
 				if (lay.Placements.Count == 0) break;

@@ -77,10 +77,7 @@ public class Part
 	public Flux.API.EResult DoCutTooling(Flux.API.EDoFlags flags)
 	{
 		if (Dwg == null) return Flux.API.EResult.NotFound;
-		var tech = new FlatTech(Dwg, CutTech?.Config ?? CutConfig.Current);
-		foreach (var e in Dwg.Entities.OfType<E2Pline>().Where(a => a.Pline.IsClosed))
-			tech.Add(new PlineCut { Entity = e, Config = tech.Config, Start = e.Pline.Segs[0].A, End = e.Pline.Segs[0].A });
-		CutTech = tech;
+		CutTech = FlatTech.Tool(Dwg, CutTech?.Config ?? CutConfig.Current);
 		return Flux.API.EResult.NoError;
 	}
 
