@@ -291,7 +291,7 @@ public class LaserCondition : ISettingsOwner
 /// <summary>A page of the laser database: the conditions for one material, thickness and gas.</summary>
 public class LaserDBPage : ISettingsOwner
 {
-	public Dictionary<string, object> SettingsStore { get; } = new();
+	public Dictionary<string, object> SettingsStore { get; private set; } = new();
 	[JsonIgnore] public LaserDBBook Book { get; set; }
 	public int Id { get; set; }
 	public string PageName { get; set; }
@@ -329,6 +329,7 @@ public class LaserDBPage : ISettingsOwner
 		p.Id = id; p.Book = owner; p.PageName = pageName; p.Material = mat?.Name; p.Thickness = thickness; p.SurfaceTreatment = treatment;
 		p.Film = film; p.GasType = gasType; p.ProcType = procType; p.FocalLength = focalLength; p.Lense = lense; p.ProcOptions = procOptions;
 		p.Conds = Conds.ToList();
+		p.SettingsStore = new(SettingsStore);
 		owner?.Pages.Add(p);
 		return p;
 	}

@@ -80,6 +80,22 @@ public class CutTests
 	}
 
 	[Fact]
+	public void PageWithOtherOptionsIsAPageOfItsOwn()
+	{
+		var db = Shop.Machine.LaserDB;
+		var page = db.Pages.First();
+		var filmed = page.WithOptions(3, db, "S235 2mm film", Material.Find("S235"), 2, ETreatment.None, EFilm.OneSide, EGasTypes.N2,
+			ELaserProcessTypes.Standard, 5, "L1", ELaserProcessOptions.None);
+		filmed.Settings.WirejointWidth = 0.7f;
+
+		Assert.Equal(0, page.Settings.WirejointWidth);
+		var cfg = Shop.Config(EFilm.OneSide);
+		Assert.Equal((filmed, EGasTypes.N2), (cfg.LaserPage, cfg.LaserPage.Gas));
+		Assert.Equal(page.Conds, cfg.LaserPage.Conds);
+		Assert.Equal(0.7f, cfg.LaserPage.Settings.WirejointWidth);
+	}
+
+	[Fact]
 	public void SavedMachineSettingsAreReadAgain()
 	{
 		Shop.Machine.SettingsCAM.WirejointWidth = 0.4f;
