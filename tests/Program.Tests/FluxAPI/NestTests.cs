@@ -37,7 +37,7 @@ public class NestTests
 	}
 
 	[Fact]
-	public void PartGapAndSheetSizeDecideWhatFits()
+	public void PartGapAndSheetMarginsDecideWhatFits()
 	{
 		var job = ThreePlates(out var part);
 		job.SettingsNesting.PartGap = 20;
@@ -45,8 +45,10 @@ public class NestTests
 		// 100 + 20 + 100 no longer fits in 210: one plate a sheet.
 		Assert.Equal(3, job.SheetCount);
 
+		// A sheet added without a margin takes the layout settings' one: 5 mm leave no room for a plate on 105 x 60.
 		job.RemoveSheet(job.Sheets.Single());
-		job.AddSheetSize(new Size2(90, 90), Margin2.Zero, 1);
+		job.SettingsLayout.Sheet.SheetMargin = new Margin2(5);
+		Assert.Equal(5, job.AddSheetSize(new Size2(105, 60), 1).Margin.Left);
 		job.DoNesting(p => { });
 		Assert.Equal((0, 0, 0.0), (job.PartCount, part.Nested, job.Usage));
 	}
