@@ -57,20 +57,30 @@ public partial class LaserText
 	}
 }
 
+public abstract partial class SettingsView
+{
+	/// <summary>
+	/// The value of a settings key ("View.Member") in the member's type: numbers, texts, flags and
+	/// margins; null for a member no view has or a value kept in no plain form.
+	/// </summary>
+	public static object Parse(string key, string value)
+	{
+		var dot = key.IndexOf('.');
+		var type = dot < 0 || value == null ? null : typeof(SettingsView).Assembly.GetType("Flux." + key[..dot])?.GetProperty(key[(dot + 1)..])?.PropertyType;
+		if (type == null) return null;
+		if (type.IsEnum) return Enum.Parse(type, value);
+		if (type == typeof(Margin2)) return new Margin2(value);
+		return typeof(IConvertible).IsAssignableFrom(type) ? Convert.ChangeType(value, type, CultureInfo.InvariantCulture) : null;
+	}
+}
+
 public partial class MachineSettings
 {
-	/// <summary>Reads the values Save wrote (numbers, texts, flags, margins); others keep their defaults.</summary>
+	/// <summary>Reads the values Save wrote; those kept in no plain form keep their defaults.</summary>
 	public void Load(string file)
 	{
 		if (!File.Exists(file)) return;
 		foreach (var (k, v) in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
-		{
-			var dot = k.IndexOf('.');
-			var type = dot < 0 || v == null ? null : typeof(MachineSettings).Assembly.GetType("Flux." + k[..dot])?.GetProperty(k[(dot + 1)..])?.PropertyType;
-			if (type == null) continue;
-			if (type.IsEnum) SettingsStore[k] = Enum.Parse(type, v);
-			else if (type == typeof(Margin2)) SettingsStore[k] = new Margin2(v);
-			else if (typeof(IConvertible).IsAssignableFrom(type)) SettingsStore[k] = Convert.ChangeType(v, type, CultureInfo.InvariantCulture);
-		}
+			if (SettingsView.Parse(k, v) is { } o) SettingsStore[k] = o;
 	}
 }

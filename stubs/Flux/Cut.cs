@@ -506,7 +506,7 @@ public class CutConfig : ISettingsOwner
 		var file = Path.Combine(ProfileDir, name + ".json");
 		if (!File.Exists(file)) return;
 		foreach (var (k, v) in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)))
-			SettingsStore[k] = v.ValueKind == JsonValueKind.Number ? v.GetSingle() : v.ToString();
+			if (SettingsView.Parse(k, v.ToString()) is { } o) SettingsStore[k] = o;
 		SettingsProfileName = name;
 	}
 	public void ResetSettingsProfile() { SettingsStore.Clear(); SettingsProfileName = null; }

@@ -15,7 +15,7 @@ public interface ISettingsOwner
 	Dictionary<string, object> SettingsStore { get; }
 }
 
-public abstract class SettingsView
+public abstract partial class SettingsView
 {
 	protected readonly Dictionary<string, object> Store;
 	protected SettingsView() : this(new Dictionary<string, object>()) { }

@@ -111,6 +111,23 @@ public class CutTests
 	}
 
 	[Fact]
+	public void SettingsProfileSetsTypedValuesUntilReset()
+	{
+		Directory.CreateDirectory(Path.Combine(Shop.Data, "Profiles"));
+		File.WriteAllText(Path.Combine(Shop.Data, "Profiles", "thin.json"),
+			"""{"LaserCAMSettings.AppLength": 2.5, "LaserCAMSettings.InnerCCW": true, "CutCAMSettings.MaxMicrojoints": 3, "LaserCAMSettings.Pierce": "Gentle"}""");
+		Assert.Equal(["thin"], CutConfig.GetSettingsProfiles());
+
+		var cfg = Shop.Config();
+		cfg.LoadSettingsProfile("thin");
+		var copy = cfg.Clone();
+		Assert.Equal(("thin", 2.5f, true, (short)3, EPierce.Gentle), (cfg.SettingsProfileName, cfg.StdAppLength, cfg.SettingsLaserCAM.InnerCCW, cfg.Settings.MaxMicrojoints, cfg.GetPierceType()));
+		cfg.ResetSettingsProfile();
+		Assert.Equal((null, 0f, false), (cfg.SettingsProfileName, cfg.StdAppLength, cfg.SettingsLaserCAM.InnerCCW));
+		Assert.Equal(2.5f, copy.StdAppLength);
+	}
+
+	[Fact]
 	public void FlatGetsOneTraceCutPerClosedOutline()
 	{
 		var cfg = Shop.Config();
