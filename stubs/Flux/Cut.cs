@@ -3,6 +3,7 @@
 // (kept as JSON under <data>/Machine/<id>/laserdb.json). Steps keep what they are given.
 using System.IO;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using System.Xml.Linq;
 using Flux.API;
 
@@ -53,7 +54,8 @@ public class LaserStep : CutStep
 
 public class LaserPathCut : LaserStep
 {
-	public LaserCondition CC { get; set; }
+	/// <summary>The condition of the config's laser page with the cut's condition id.</summary>
+	public LaserCondition CC => Config?.LaserPage?.Conds.FirstOrDefault(a => a.Id == CCId);
 	public int CCId { get; set; }
 	public E2Pline EntityPline => Entity as E2Pline;
 	public double CutLength => EntityPline?.Pline.Length ?? Start.DistTo(End);
@@ -129,7 +131,7 @@ public class PointCut : LaserStep
 {
 }
 
-public class LaserText : LaserStep
+public partial class LaserText : LaserStep
 {
 }
 
@@ -215,8 +217,13 @@ public class IStepCollection
 		return cuts;
 	}
 	public void MoveApproach(TraceCut cut, double lie) { if (cut != null) cut.StartLie = (float)lie; }
-	public void RefreshMarkings() { }
-	public void AddMarkings(TextMarkRule[] rules, bool userModified) => Markings.AddRange(rules);
+	/// <summary>One marking step per rule in force, in place of the marking steps there were.</summary>
+	public void RefreshMarkings()
+	{
+		Steps.RemoveAll(a => a is LaserText);
+		Steps.AddRange(Markings.Where(a => a != null && !a.Disabled).Select(a => LaserText.For(a, Dwg?.Bound ?? Bound2.Empty, Config)));
+	}
+	public void AddMarkings(TextMarkRule[] rules, bool userModified) { Markings.AddRange(rules); RefreshMarkings(); }
 	/// <summary>Cuts the outline as scrap.</summary>
 	public ScrapCut Scrap(E2Pline ep, bool really)
 	{
@@ -230,7 +237,7 @@ public class IStepCollection
 }
 
 /// <summary>The cutting of one part's flat.</summary>
-public class FlatTech : IStepCollection
+public partial class FlatTech : IStepCollection
 {
 	Drawing2 mDwg;
 	public FlatTech(Drawing2 dwg, CutConfig config) { mDwg = dwg; Config = config; }
@@ -268,7 +275,7 @@ public class LaserCondition : ISettingsOwner
 		public const Flux.API.LaserCondition.EKind EdgeCtrl = Flux.API.LaserCondition.EKind.EdgeCtrl;
 	}
 	public Dictionary<string, object> SettingsStore { get; } = new();
-	public LaserDBPage Owner { get; set; }
+	[JsonIgnore] public LaserDBPage Owner { get; set; }
 	public int Id { get; set; }
 	public string Name { get; set; }
 	public Flux.API.LaserCondition.EKind Kind { get; set; }
@@ -284,8 +291,8 @@ public class LaserCondition : ISettingsOwner
 /// <summary>A page of the laser database: the conditions for one material, thickness and gas.</summary>
 public class LaserDBPage : ISettingsOwner
 {
-	public Dictionary<string, object> SettingsStore { get; } = new();
-	public LaserDBBook Book { get; set; }
+	public Dictionary<string, object> SettingsStore { get; private set; } = new();
+	[JsonIgnore] public LaserDBBook Book { get; set; }
 	public int Id { get; set; }
 	public string PageName { get; set; }
 	public string Material { get; set; }
@@ -322,6 +329,7 @@ public class LaserDBPage : ISettingsOwner
 		p.Id = id; p.Book = owner; p.PageName = pageName; p.Material = mat?.Name; p.Thickness = thickness; p.SurfaceTreatment = treatment;
 		p.Film = film; p.GasType = gasType; p.ProcType = procType; p.FocalLength = focalLength; p.Lense = lense; p.ProcOptions = procOptions;
 		p.Conds = Conds.ToList();
+		p.SettingsStore = new(SettingsStore);
 		owner?.Pages.Add(p);
 		return p;
 	}
@@ -403,13 +411,13 @@ public class CutTable
 }
 
 /// <summary>All settings of a cutting machine.</summary>
-public class MachineSettings : ISettingsOwner
+public partial class MachineSettings : ISettingsOwner
 {
 	public Dictionary<string, object> SettingsStore { get; } = new();
 	public CutCAMSettings Cut => new(this);
 	public IOSettings IO => new(this);
 	/// <summary>Writes the values as JSON.</summary>
-	public void Save(TextWriter writer, bool all) => writer.Write(JsonSerializer.Serialize(SettingsStore.ToDictionary(a => a.Key, a => a.Value?.ToString())));
+	public void Save(TextWriter writer, bool all) => writer.Write(JsonSerializer.Serialize(SettingsStore.ToDictionary(a => a.Key, a => Convert.ToString(a.Value, System.Globalization.CultureInfo.InvariantCulture))));
 }
 
 public class CutMachine : Machine
@@ -426,6 +434,8 @@ public class CutMachine : Machine
 		var d = ini["Data"];
 		Table.Stroke = new Vector2(d.Get("StrokeX", 0.0), d.Get("StrokeY", 0.0));
 		TechDesc = d.Get("Tech", "");
+		Cut.Pierces = d.Get("Pierces", "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(Enum.Parse<EPierce>).ToArray();
+		FullSettings.Load($"{Folder}/settings.curl");
 	}
 
 	public static new CutMachine Get(string id) => Machine.Get(id) as CutMachine;
@@ -496,7 +506,7 @@ public class CutConfig : ISettingsOwner
 		var file = Path.Combine(ProfileDir, name + ".json");
 		if (!File.Exists(file)) return;
 		foreach (var (k, v) in JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file)))
-			SettingsStore[k] = v.ValueKind == JsonValueKind.Number ? v.GetSingle() : v.ToString();
+			if (SettingsView.Parse(k, v.ToString()) is { } o) SettingsStore[k] = o;
 		SettingsProfileName = name;
 	}
 	public void ResetSettingsProfile() { SettingsStore.Clear(); SettingsProfileName = null; }
