@@ -51,11 +51,19 @@ namespace KeyUtilities
             // later information write.
             rwlLog.AcquireWriterLock(-1);
 
-            Directory.CreateDirectory(LogFolderName);
-
-            // The stream is opened outside the try, so a failure to create the folder or open the
-            // file throws to the caller while the lock is still held.
-            StreamWriter logStream = new StreamWriter(InformationLogFileName, true);
+            StreamWriter logStream;
+            try
+            {
+                Directory.CreateDirectory(LogFolderName);
+                logStream = new StreamWriter(InformationLogFileName, true);
+            }
+            catch
+            {
+                // A failure to create the folder or open the file throws to the caller, after the
+                // lock is released.
+                rwlLog.ReleaseLock();
+                throw;
+            }
 
             try
             {
@@ -81,9 +89,17 @@ namespace KeyUtilities
         {
             rwlError.AcquireWriterLock(-1);
 
-            Directory.CreateDirectory(LogFolderName);
-
-            StreamWriter errorStream = new StreamWriter(ErrorLogFileName, true);
+            StreamWriter errorStream;
+            try
+            {
+                Directory.CreateDirectory(LogFolderName);
+                errorStream = new StreamWriter(ErrorLogFileName, true);
+            }
+            catch
+            {
+                rwlError.ReleaseLock();
+                throw;
+            }
 
             try
             {

@@ -138,7 +138,7 @@ namespace Licensing2
         {
             if (this.keyFile == null)
             {
-                this.keyFile = new LicenseFile(new WIBUKEYLib.WibuKey(), Convert.ToInt32(CommonConfig.Get(CommonConfig.GetKeyLocation() + Constants.KEY_CONFIGFOLDER, Constants.KEY_FIRM_CODE)));
+                this.keyFile = new LicenseFile(new WIBUKEYLib.WibuKey());
             }
             this.encryptedRows = new byte[LastRow + 1][];
             for (int row = FirstRow; row <= LastRow; row++)

@@ -8,8 +8,9 @@ namespace Licensing3
 {
 	/// <summary>
 	/// The licence held in the dongle. Rows are read from the key's memory one at a time, blocks
-	/// are decrypted by the key under a select code, and licence entries are the key's user codes
-	/// under the firm code. Every call that the driver fails ends in a HardwareException.
+	/// are decrypted by the key under a select code, and licence entries are the key's user codes;
+	/// sessions are opened with firm code 0. Every call that the driver fails ends in a
+	/// HardwareException.
 	/// </summary>
 	internal sealed class LicenseFile
 	{
@@ -19,12 +20,10 @@ namespace Licensing3
 		private const int RowLength = 1000;
 		private readonly NativeApiBase driver;
 		private readonly ResourceHandle resource;
-		private readonly int firmCode;
 
-		internal LicenseFile(NativeApiBase driver, int firmCode)
+		internal LicenseFile(NativeApiBase driver)
 		{
 			this.driver = driver;
-			this.firmCode = firmCode;
 			this.resource = driver.AccessResource(0, IntPtr.Zero);
 			this.CheckDriver();
 		}
@@ -77,7 +76,7 @@ namespace Licensing3
 		internal byte[] Decrypt(int selectCode, byte[] data)
 		{
 			byte[] result = new byte[data.Length];
-			SessionHandle session = this.driver.OpenSession(this.resource, 0, selectCode, this.firmCode, 0, IntPtr.Zero);
+			SessionHandle session = this.driver.OpenSession(this.resource, 0, selectCode, 0, 0, IntPtr.Zero);
 			this.CheckDriver();
 			GCHandle input = GCHandle.Alloc(data, GCHandleType.Pinned);
 			GCHandle output = GCHandle.Alloc(result, GCHandleType.Pinned);
@@ -100,7 +99,7 @@ namespace Licensing3
 		/// </summary>
 		internal bool ContainsEntry(int entryIndex)
 		{
-			SessionHandle session = this.driver.OpenSession(this.resource, 0, IntPtr.Zero, this.firmCode, entryIndex, IntPtr.Zero);
+			SessionHandle session = this.driver.OpenSession(this.resource, 0, IntPtr.Zero, 0, entryIndex, IntPtr.Zero);
 			bool found = this.driver.GetLastError() == 0;
 			if (found)
 			{

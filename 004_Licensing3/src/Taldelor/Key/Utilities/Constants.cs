@@ -30,7 +30,6 @@ namespace Taldelor.Key.Utilities
         public const string KEY_ENABLE_VERSION_LOGGING = "EnableVersionLogging";
         public const string KEY_VERSION_INFO_FILE = "Version.log";
         public const string KEY_CONFIG_FILE = "/Activation.key";
-        public const string KEY_FIRM_CODE = "FirmCode";
         public const string KEY_SERVER_NAME = "ServerName";
         public const string KEY_SERVER_PORT = "ServerPort";
 
