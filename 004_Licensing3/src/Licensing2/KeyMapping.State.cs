@@ -22,7 +22,7 @@ namespace Licensing2
         private const int FirstRow = 0;
         private const int LastRow = 124;
         private readonly System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
-        private LicenseFile keyFile;
+        private readonly LicenseFile keyFile;
         private byte[][] encryptedRows;
         private byte[][] decodedRows;
         private string expiryText;
@@ -34,7 +34,7 @@ namespace Licensing2
 
         internal KeyMapping()
         {
-            this.Reload();
+            this.keyFile = new LicenseFile(new WIBUKEYLib.WibuKey());
             // Every decoder takes its select codes from the row numbers it decodes.
             this.moduleBits = new BitStreamDecoder(this.keyFile, this.encoding, this, Enumerable.Range(this.Option1(), this.Option2() - this.Option1() + 1));
             this.expiryChecker = new ExpiryChecker(this.keyFile, this.encoding, this, Enumerable.Range(1, LastRow));
@@ -120,7 +120,7 @@ namespace Licensing2
         public void Activate()
         {
             this.Reload();
-            if (this.expiryChecker != null && this.expiryChecker.TryValidate(this.encryptedRows, this.decodedRows, out this.expiryText))
+            if (this.expiryChecker.TryValidate(this.encryptedRows, this.decodedRows, out this.expiryText))
             {
                 ExceptionThrower.ThrowLicenseExpired(CommonStrings.GetExtendedMessage(CommonStrings.KEY_FORMAT));
             }
@@ -132,14 +132,10 @@ namespace Licensing2
         }
 
         /// <summary>
-        /// Opens the key and reads every row; decoded rows start empty again.
+        /// Reads every row from the key; decoded rows start empty again.
         /// </summary>
         public void Reload()
         {
-            if (this.keyFile == null)
-            {
-                this.keyFile = new LicenseFile(new WIBUKEYLib.WibuKey());
-            }
             this.encryptedRows = new byte[LastRow + 1][];
             for (int row = FirstRow; row <= LastRow; row++)
             {

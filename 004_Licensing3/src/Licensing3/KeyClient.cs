@@ -78,7 +78,7 @@ namespace Licensing3
 		/// </summary>
 		private void Lock(ClientInfo client, int year, ICollection<int> protections)
 		{
-			XmlDocument request = CreateRequest(StringTable.GetString1690(), client ?? new ClientInfo());
+			XmlDocument request = CreateRequest(StringTable.GetString1690(), client);
 			request.DocumentElement.SetAttribute(StringTable.GetString1702(), CommonStrings.FromList(protections));
 			request.DocumentElement.SetAttribute(StringTable.GetString1605(), year.ToString());
 
