@@ -17,6 +17,7 @@ public class JobTests
 		Assert.All (job.Parts, p => Assert.True (p.Feasible));
 		var part = Part.ByName (job.Parts.First ().Name);
 		Assert.Equal ((200f, 100f), part.FlatSize);
+		Assert.Equal ((75d, 40d), new RectPlacer (part).FindPlacement (new Flux.API.Bound2 (0, 0, 50, 20)));
 		Assert.Equal ([shop.Laser.ID, shop.Brake.ID], part.Toolings.Select (x => x.MachineID));
 		Assert.Equal ($"{shop.Mat.Name} 2", Assert.IsType<CutTooling> (part.Toolings [0]).LTTPage);
 		Assert.True (part.Toolings [1].Status.IsOK);
