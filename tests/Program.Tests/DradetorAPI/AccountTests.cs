@@ -1,3 +1,4 @@
+using System.Reflection;
 using Dradetor.API;
 using Dradetor.API.CAD;
 using Xunit;
@@ -112,5 +113,10 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void DatabaseHasTheSchemaOfThisBuild () => Assert.Equal (Lib.CurrentSchema, Lib.DatabaseSchema);
+	public void DatabaseHasTheSchemaOfThisBuild ()
+	{
+		// Lib.Init runs this check after InitLibs, whose signature names WPF's Window.
+		typeof (Lib).GetMethod ("ValidateSchema", BindingFlags.NonPublic | BindingFlags.Static)!.Invoke (null, null);
+		Assert.Equal (Lib.CurrentSchema, Lib.DatabaseSchema);
+	}
 }
