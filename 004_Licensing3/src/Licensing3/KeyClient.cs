@@ -25,7 +25,6 @@ namespace Licensing3
 		private int validYear;
 		private int validMonth;
 		private string keyName;
-		private int sessionLimit;
 
 		/// <summary>
 		/// Sends the request and returns the restored reply. The server answers once and then
@@ -95,7 +94,6 @@ namespace Licensing3
 			validYear = Convert.ToInt32(data.GetAttribute(StringTable.GetString1605()));
 			validMonth = Convert.ToInt32(data.GetAttribute(StringTable.GetString23()));
 			keyName = data.GetAttribute(StringTable.GetString1606());
-			sessionLimit = Convert.ToInt32(data.GetAttribute(StringTable.GetString1607()));
 
 			registry = new LicenseRegistry();
 			foreach (XmlElement group in data.GetElementsByTagName(StringTable.GetString1610()))
@@ -120,11 +118,6 @@ namespace Licensing3
 		public string Name()
 		{
 			return keyName;
-		}
-
-		public int SessionLimit()
-		{
-			return sessionLimit;
 		}
 
 		public IKeyRecord ActiveRecord()
