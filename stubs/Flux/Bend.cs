@@ -37,13 +37,18 @@ public class Machine
 			if (sCache.TryGetValue(id, out var mc)) return mc;
 			var dir = $"{FX.DataDir}/Machine/{id}";
 			if (!Directory.Exists(dir)) return null;
-			using var ini = new IniFile($"{dir}/options.ini", "");
-			var data = ini["Data"];
-			mc = data.Get("Type", "Bend") switch { "Cut" => new CutMachine(), "Fold" => new FoldMachine(), _ => new BendMachine() };
-			mc.Id = id;
-			mc.Load(ini);
-			return sCache[id] = mc;
+			return sCache[id] = Read(id, dir);
 		}
+	}
+
+	static Machine Read(string id, string dir)
+	{
+		using var ini = new IniFile($"{dir}/options.ini", "");
+		var data = ini["Data"];
+		Machine mc = data.Get("Type", "Bend") switch { "Cut" => new CutMachine(), "Fold" => new FoldMachine(), _ => new BendMachine() };
+		mc.Id = id;
+		mc.Load(ini);
+		return mc;
 	}
 
 	protected virtual void Load(IniFile ini)
@@ -58,7 +63,7 @@ public class Machine
 		: [];
 	/// <summary>Machines whose definitions ship in the models folder.</summary>
 	public static IEnumerable<MCIndex> Available => Directory.Exists($"{FX.WadDir}/machine")
-		? Directory.GetDirectories($"{FX.WadDir}/machine").Select(a => new MCIndex { Id = Path.GetFileName(a), Name = Path.GetFileName(a) })
+		? Directory.GetDirectories($"{FX.WadDir}/machine").Select(a => MCIndex.For(Read(Path.GetFileName(a), a)))
 		: [];
 
 	/// <summary>Copies the machine's definition from the models folder into the data folder.</summary>

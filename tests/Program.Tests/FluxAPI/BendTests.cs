@@ -37,6 +37,7 @@ public class BendTests
 
 		var index = Assert.IsType<BMCIndex> (Assert.Single (Machine.Installed));
 		Assert.Equal ((BendShop.Brake, 100.0), (index.Id, index.Tonnage));
+		Assert.Equal (BendShop.Brake, Assert.IsType<BMCIndex> (Assert.Single (Machine.Available)).Id);
 
 		// A machine's files go out with GetConfig and come back with SetConfig.
 		var cfg = Path.Combine (data, "cfg");
