@@ -172,7 +172,6 @@ public struct Color32
 	public uint Value => (uint)(A << 24 | R << 16 | G << 8 | B);
 	public static Color32 Nil => default;
 	public static Color32 Transparent => new(255, 255, 255, 0);
-	public static Color32 Black => new(0, 0, 0);
 	public static Color32 White => new(255, 255, 255);
 	public static Color32 Yellow => new(255, 255, 0);
 	public override string ToString() => $"#{Value:X8}";

@@ -222,8 +222,6 @@ public static class Hub
 	public static void FireSelectionChanged(object sender) => SelectionChanged?.Invoke(sender, EventArgs.Empty);
 	public static void FireConfigChanged() => ConfigChanged?.Invoke();
 	public static void FireTrigger(object o, ETrigger trigger) => TriggerExternal?.Invoke(o, trigger);
-	public static void FireSettingsProfileSaved(object sender) => SettingsProfileSaved?.Invoke(sender, EventArgs.Empty);
-	public static void FireSettingsProfileDeleted(object sender) => SettingsProfileDeleted?.Invoke(sender, EventArgs.Empty);
 
 	static EUnit sUIUnit = EUnit.MM;
 	public static EUnit GetUIUnit() => sUIUnit;
