@@ -337,16 +337,15 @@ public static partial class Brick
 	public record Entry(Type Hook, string Moniker, int Priority, Type Type, bool Singleton);
 	static readonly List<Entry> sEntries = new();
 	public static bool Sealed { get; private set; }
-	public static IReadOnlyList<Entry> Entries => sEntries;
-	public static void Init() { sEntries.Clear(); sInstances.Clear(); Sealed = false; }
+	public static void Init() { lock (sEntries) sEntries.Clear(); lock (sInstances) sInstances.Clear(); Sealed = false; }
 	public static void Add(Type hook, string moniker, int priority, Type type, bool singleton)
 	{
 		if (Sealed) throw new InvalidOperationException("Brick registry is sealed");
-		sEntries.Add(new(hook, moniker, priority, type, singleton));
+		lock (sEntries) sEntries.Add(new(hook, moniker, priority, type, singleton));
 	}
 	public static void Seal() => Sealed = true;
-	/// <summary>Registered classes of a hook, highest priority first.</summary>
-	public static IEnumerable<Entry> Of(Type hook) => sEntries.Where(a => a.Hook == hook).OrderByDescending(a => a.Priority);
+	/// <summary>Registered classes of a hook, highest priority first (a copy: parts load on other threads while plug-ins register).</summary>
+	public static IEnumerable<Entry> Of(Type hook) { lock (sEntries) return sEntries.Where(a => a.Hook == hook).OrderByDescending(a => a.Priority).ToList(); }
 }
 
 /// <summary>An ini file: sections of key = value lines, written back on Dispose when changed.</summary>
