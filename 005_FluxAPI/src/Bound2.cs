@@ -17,6 +17,5 @@ namespace Flux.API
         public double Height => Q.Height;
         public Size2 Size => new Size2(Q.Size);
         public Point2 Center => new Point2(Q.Center);
-        public bool IsEmpty => Q.IsEmpty;
     }
 }

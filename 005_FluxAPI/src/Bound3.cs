@@ -10,6 +10,5 @@ namespace Flux.API
         public Point3 Max => new Point3(Q.Max);
         public Size3 Size => new Size3(Q.Size);
         public Point3 Center => new Point3(Q.Center);
-        public bool IsEmpty => Q.IsEmpty;
     }
 }

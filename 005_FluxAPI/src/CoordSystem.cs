@@ -10,9 +10,5 @@ namespace Flux.API
         public CoordSystem(Point3 org, Vector3 vecX, Vector3 vecY) => Q = new Flux.CoordSystem(org.Q, vecX.Q, vecY.Q);
         public override string ToString() => Q.ToString();
         public static CoordSystem World => new CoordSystem(Flux.CoordSystem.World);
-        public Point3 Org => new Point3(Q.Org);
-        public Vector3 VecX => new Vector3(Q.VecX);
-        public Vector3 VecY => new Vector3(Q.VecY);
-        public Vector3 VecZ => new Vector3(Q.VecZ);
     }
 }

@@ -40,7 +40,6 @@ public static class Ext
    public static int    RoundN (this double d) => (int) Math.Round (d);
    public static float  Clamp (this float f, float min, float max) => Math.Clamp (f, min, max);
    public static double R2D (this double rad) => rad * 180 / Math.PI;
-   public static double D2R (this double deg) => deg * Math.PI / 180;
 
    public static string ToS (this double d, int decimals = 3) => Math.Round (d, decimals).ToString (CultureInfo.InvariantCulture);
    public static string ToS (this float f, int decimals = 3)  => ((double) f).ToS (decimals);

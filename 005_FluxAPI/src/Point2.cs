@@ -8,6 +8,5 @@ namespace Flux.API
         public override string ToString() => Q.ToString();
         public double X => Q.X;
         public double Y => Q.Y;
-        public double DistTo(Point2 pt) => Q.DistTo(pt.Q);
     }
 }

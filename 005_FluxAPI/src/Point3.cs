@@ -9,7 +9,6 @@ namespace Flux.API
         public double X => Q.X;
         public double Y => Q.Y;
         public double Z => Q.Z;
-        public double DistTo(Point3 pt) => Q.DistTo(pt.Q);
         public static Point3 operator +(Point3 p, Vector3 v) => new Point3(p.Q + v.Q);
         public static Vector3 operator -(Point3 a, Point3 b) => new Vector3(a.Q - b.Q);
     }

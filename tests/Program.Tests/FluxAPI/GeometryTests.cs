@@ -6,7 +6,7 @@ namespace Program.Tests.FluxAPI;
 public class GeometryTests
 {
 	static void Near(Point3 expected, Point3 actual)
-		=> Assert.True(expected.DistTo(actual) < 1e-9, $"{expected} != {actual}");
+		=> Assert.True(Math.Abs(expected.X - actual.X) + Math.Abs(expected.Y - actual.Y) + Math.Abs(expected.Z - actual.Z) < 1e-9, $"{expected} != {actual}");
 
 	[Fact]
 	public void TransformsMapPointsBetweenCoordSystems()
@@ -17,7 +17,6 @@ public class GeometryTests
 		Near(new Point3(2, 4, 6), new Point3(0, 0, 0) * (Matrix3.Translation(1, 2, 3) * Matrix3.Scaling(2)));
 
 		var cs = new CoordSystem(new Point3(5, 0, 0), Vector3.YAxis, -Vector3.XAxis);
-		Near(new Point3(0, 0, 1), new Point3(0, 0, 0) + cs.VecZ);
 		Near(new Point3(0, 0, 1), new Point3(0, 0, 0) + Vector3.XAxis * Vector3.YAxis);
 		var to = Matrix3.Between(CoordSystem.World, cs);
 		var moved = new Point3(1, 2, 3) * to;
