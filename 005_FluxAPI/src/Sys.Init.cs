@@ -6,7 +6,8 @@ namespace Flux.API
     {
         /// <summary>
         /// Keeps the main window, bridges the engine's selection, configuration and workflow
-        /// events to the script events, then starts the engine.
+        /// events to the script events, hands the engine's output to the output printer, then
+        /// starts the engine.
         /// </summary>
         internal static void Init(Window win, ELib flags, string datapath)
         {
@@ -14,6 +15,7 @@ namespace Flux.API
             Hub.SelectionChanged += OnSelectionChanged;
             Hub.ConfigChanged += OnConfigChanged;
             Hub.TriggerExternal += TriggerExternal;
+            FX.Printed += OutPrint;
             FX.Init(flags, datapath);
         }
     }

@@ -70,6 +70,8 @@ public static class FX
 	public static event Action LanguageChanged;
 	/// <summary>Lines written through Out, in order.</summary>
 	public static List<(EOut, string)> OutLog { get; } = new();
+	/// <summary>Each Out as given (severity, format, arguments), for the API's output printer.</summary>
+	public static event Action<EOut, string, object[]> Printed;
 
 	/// <summary>
 	/// Starts the engine on the data folder and starts the plug-ins' app hooks, which are told again at
@@ -122,6 +124,7 @@ public static class FX
 		var text = string.Format(format, args);
 		lock (OutLog) OutLog.Add((severity, text));
 		Console.Error.WriteLine($"{severity}: {text}");
+		Printed?.Invoke(severity, format, args);
 	}
 
 	public static void Out(EOut severity, int idFormat, string args) => Out(severity, "{0} {1}", idFormat.XL(), args);
