@@ -34,7 +34,7 @@ namespace Licensing3
 		{
 			string keyLocation = CommonConfig.GetKeyLocation();
 			string server = CommonConfig.Get(keyLocation + Constants.KEY_CONFIGFOLDER, Constants.KEY_SERVER_NAME);
-			int port = Convert.ToInt32(CommonConfig.Get(keyLocation + Constants.KEY_CONFIGFOLDER, Constants.KEY_SERVER_PORT));
+			int port = Convert.ToInt32(CommonConfig.Get(keyLocation + StringTable.GetString1657(), StringTable.GetString1716()));
 			try
 			{
 				using (TcpClient connection = new TcpClient(server, port))

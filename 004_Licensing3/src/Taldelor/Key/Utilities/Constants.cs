@@ -1,3 +1,5 @@
+using App.Strings;
+
 namespace Taldelor.Key.Utilities
 {
     /// <summary>
@@ -31,7 +33,6 @@ namespace Taldelor.Key.Utilities
         public const string KEY_VERSION_INFO_FILE = "Version.log";
         public const string KEY_CONFIG_FILE = "/Activation.key";
         public const string KEY_SERVER_NAME = "ServerName";
-        public const string KEY_SERVER_PORT = "ServerPort";
 
         /// <summary>
         /// Key types, compared against the upper-cased KeyType setting.
@@ -41,9 +42,9 @@ namespace Taldelor.Key.Utilities
         public const string KEY_TYPE_UNLINK = "UNLINK";
 
         /// <summary>
-        /// Name given to the assembly exchange of IVerifiable.
+        /// Name given to the assembly exchange of IVerifiable, the one the other verifiers compare.
         /// </summary>
-        public const string DESCRIPTION_LKEY = "Taldelor Key";
+        public static string DESCRIPTION_LKEY => StringTable.GetString1601();
 
         #endregion
 
