@@ -166,12 +166,14 @@ public static class DB
 				{
 					var names = list.Cast<object> ().Select ((x, i) =>
 					{
-						cmd.Parameters.AddWithValue ($"$p{n}_{i}", ToDb (x));
+						if (!cmd.Parameters.Contains ($"$p{n}_{i}"))
+							cmd.Parameters.AddWithValue ($"$p{n}_{i}", ToDb (x));
 						return $"$p{n}_{i}";
 					}).ToList ();
 					return names.Count == 0 ? "NULL" : string.Join (",", names);
 				}
-				cmd.Parameters.AddWithValue ($"$p{n}", ToDb (args [n]));
+				if (!cmd.Parameters.Contains ($"$p{n}"))
+					cmd.Parameters.AddWithValue ($"$p{n}", ToDb (args [n]));
 				return $"$p{n}";
 			});
 			return fn (cmd);

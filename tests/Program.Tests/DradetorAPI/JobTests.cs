@@ -24,7 +24,7 @@ public class JobTests
 		Assert.Equal (job, Job.ByID (job.ID));
 		Assert.Equal (job, Job.ByName (job.Name));
 		Assert.Equal (job, Job.ByJobRef (job.JobRef));
-		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0}", job.JobRef)));
+		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0} OR Name={0}", job.JobRef)));
 		Assert.False (job.NestCompleted);
 		Assert.Throws<APIException> (() => Repo.ImportJob ("missing.csv"));
 		var bad = Path.Combine (Directory.CreateTempSubdirectory ().FullName, "bad.csv");
