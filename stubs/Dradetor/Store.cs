@@ -119,6 +119,8 @@ public static class DB
 	static SqliteConnection? sConn;
 	static readonly object sLock = new ();
 	static readonly Dictionary<string, string []> sColumns = [];
+	/// <summary>The records handed out, one per row</summary>
+	static readonly Dictionary<(string, int), WeakReference<Row>> sRows = [];
 
 	/// <summary>The logged in user</summary>
 	public static User? User { get; private set; }
@@ -313,14 +315,16 @@ public static class DB
 		return null;
 	}
 
-	/// <summary>Makes the record; a Kind column names the class</summary>
+	/// <summary>Makes the record, or fills the one already handed out for the row; a Kind column names the class</summary>
 	static object Read (Type t, DbDataReader rdr)
 	{
 		var cols = Enumerable.Range (0, rdr.FieldCount).Select (rdr.GetName).ToList ();
 		var k = cols.IndexOf ("Kind");
 		if (k >= 0 && !rdr.IsDBNull (k))
 			t = typeof (Row).Assembly.GetType ("Dradetor." + rdr.GetString (k)) ?? t;
-		var obj = Activator.CreateInstance (t, true)!;
+		var key = (Table (t), rdr.GetInt32 (cols.IndexOf ("ID")));
+		if (!sRows.TryGetValue (key, out var had) || !had.TryGetTarget (out var obj) || obj.GetType () != t)
+			sRows [key] = new (obj = (Row)Activator.CreateInstance (t, true)!);
 		for (int i = 0; i < cols.Count; i++)
 			if (Prop (t, cols [i]) is { } p)
 				p.SetValue (obj, FromDb (rdr.GetValue (i), p.PropertyType));

@@ -56,6 +56,30 @@ public class JobTests
 	}
 
 	[Fact]
+	public void SavedJobAndPartKeepTheirEdits ()
+	{
+		var job = new Job (Store.New ("Ref"));
+		var hinge = Store.New ("Hinge");
+		job.AddPart (new Part (hinge, "hinge.step"), 3);
+		job.Save ();
+
+		var edit = Job.ByID (job.ID);
+		edit.Items [0].Qty = 5;
+		edit.JobRef = Store.New ("Ref");
+		edit.AddPart (new Part (Store.New ("Lid"), "lid.step"));
+		edit.Save ();
+		var part = Part.ByName (hinge);
+		Assert.Empty (part.Toolings);
+		part.RM = "S2";
+		part.Save ();
+
+		var back = Job.ByID (job.ID);
+		Assert.Equal (edit.JobRef, back.JobRef);
+		Assert.Equal ([5, 1], back.Items.Select (x => x.Qty));
+		Assert.Equal ("S2", Part.ByName (hinge).RM);
+	}
+
+	[Fact]
 	public void PlannerOffersBendingFirstCommitsAndNests ()
 	{
 		var shop = Shop.Make ();
