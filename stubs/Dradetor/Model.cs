@@ -212,7 +212,7 @@ public class Customer : Vault<Customer>
 	/// <summary>Adds the customer of that name unless there is one</summary>
 	public static bool Add (string name) => Get (name) is not null || Add (new Customer { Name = name });
 	/// <summary>Named by a job item</summary>
-	public bool IsInUse () => DB.Query<long> ("SELECT COUNT(*) FROM JobItems WHERE Customer={0}", Name) > 0;
+	public bool IsInUse () => DB.Query<long> ("SELECT COUNT(*) FROM JobItems WHERE Customer={0} COLLATE NOCASE", Name) > 0;
 }
 
 public class Material : Vault<Material>

@@ -53,7 +53,7 @@ public class AccountTests
 		Assert.Throws<APIException> (() => Customer.Add (new Customer (name)));
 
 		var job = new Job (Store.New ("Ref"));
-		job.AddPart (new Part (Store.New ("Bracket"), "bracket.dxf")).Customer = name;
+		job.AddPart (new Part (Store.New ("Bracket"), "bracket.dxf")).Customer = name.ToUpper ();
 		job.Save ();
 		Assert.Throws<APIException> (() => Customer.Delete (cust));
 
