@@ -209,7 +209,7 @@ namespace Dradetor
 				var st = new ItemStatus { ID = ji.ID, Ordered = ji.Qty };
 				if (Works ("StateID={1}") > 0) st.Completed = ji.Qty;
 				else if (Works ("Process=1 AND BatchID>0") > 0) st.InCutQ = ji.Qty;
-				else if (Works ("Process=2") > 0) st.InBendQ = ji.Qty;
+				else if (Works ("Process=2") > 0 && Works ("Process=1 AND BatchID=0") == 0) st.InBendQ = ji.Qty;
 				if (part?.StateID.IsError () ?? false) st.Error = ji.Qty;
 				items.Add (st);
 			}

@@ -92,6 +92,7 @@ public class JobTests
 		Assert.Throws<APIException> (() => planner.Commit (plans [0]));
 		planner.Commit (plans [1]);
 		Assert.Empty (planner.GetFeasiblePlans ());
+		Assert.False (shop.Job.NestCompleted);
 
 		var nest = plans [1].MakeNestJob ();
 		var ns = nest.AddSheet (Sheet.All.First (x => x.RM == shop.RM.Name));
