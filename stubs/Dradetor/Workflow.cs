@@ -27,6 +27,8 @@ namespace Dradetor
 	public class Workflow
 	{
 		const S Any = S.Unknown;
+		/// <summary>To the state the document has: a layout keeps its own through nesting</summary>
+		const S Kept = (S)(-1);
 		static readonly Transition [] sAll =
 		[
 			new (T.Released, typeof (Part), S.PartOK, S.READY), new (T.Retracted, typeof (Part), S.READY, S.PartOK),
@@ -36,10 +38,13 @@ namespace Dradetor
 			new (T.RunLayout, typeof (Layout), S.READY, S.RUNNING), new (T.RecallLayout, typeof (Layout), S.READY, S.WAITING),
 			new (T.RecallLayout, typeof (Layout), S.RUNNING, S.WAITING), new (T.MarkLayoutCompleted, typeof (Layout), S.RUNNING, S.COMPLETED),
 			new (T.MarkComplete, typeof (Layout), S.RUNNING, S.COMPLETED), new (T.CutLayout, typeof (Layout), S.RUNNING, S.READY),
-			new (T.BeginNest, typeof (Document), Any, S.Nesting), new (T.BeginUnnest, typeof (Document), S.Nesting, S.PartOK),
+			new (T.BeginNest, typeof (Part), Any, S.Nesting), new (T.BeginNest, typeof (Layout), Any, Kept),
+			new (T.BeginUnnest, typeof (Part), S.Nesting, S.PartOK),
 			new (T.Complete, typeof (Job), Any, S.COMPLETED),
 		];
 		readonly Dictionary<T, List<Func<TArgs, bool>>> mCallbacks = [];
+		/// <summary>The state each part had when its nest began, given back when it is unnested</summary>
+		readonly Dictionary<Id, S> mBeforeNest = [];
 
 		public void AddCallback (T id, Func<TArgs, bool> fn)
 		{
@@ -61,7 +66,11 @@ namespace Dradetor
 				return fns.Any (f => f (args));
 			if (Find (args) is not { } t)
 				return false;
-			args.Doc.StateID = t.To;
+			if (t.To == Kept)
+				return true;
+			if (t.To == S.Nesting)
+				mBeforeNest.TryAdd (args.Doc.ID, args.Doc.StateID);
+			args.Doc.StateID = t.ID == T.BeginUnnest && mBeforeNest.Remove (args.Doc.ID, out var had) ? had : t.To;
 			DB.Save (args.Doc);
 			return true;
 		}

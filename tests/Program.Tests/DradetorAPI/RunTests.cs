@@ -58,12 +58,14 @@ public class RunTests
 		var lyt = shop.Nest ();
 
 		var bend = BendRun.GetForJobItems ([shop.Job.Items [0].ID]).Single ();
+		Assert.True (bend.Commands [0].Exec ());
 		var part = bend.Part.Q;
 		Assert.True (new TArgs (T.OnReadyToNest, part).Set (bend).Apply ());
 		Assert.Equal (ERunState.Printed, bend.State);
 		Assert.Contains (bend, BendRun.Get (ERunState.Printed));
 		Assert.False (new TArgs (T.OnReadyToNest, part).Set (bend).Apply ());
 		Assert.True (new TArgs (T.OnReadyUncut, part).Set (bend).Apply ());
+		Assert.Equal (EState.Ready, Part.ByID (part.ID).StateID);
 		Assert.Equal (ERunState.Ready, BendRun.GetForJobItems ([shop.Job.Items [0].ID]).Single ().State);
 
 		var cut = CutRun.GetForLyts ([lyt.ID]).Single ();
@@ -72,6 +74,7 @@ public class RunTests
 		cut.Items [0].Q.SetState ((S)ERunState.Ready, E.None);
 		Assert.True (new TArgs (T.OnReadyCutTag, lyt.Q).Set (cut).Apply ());
 		Assert.Equal (ERunState.Printed, cut.State);
+		Assert.Equal (EState.Waiting, Layout.ByID (lyt.ID).StateID);
 		Assert.Equal ([ERunState.Printed, ERunState.Waiting], CutRun.GetForLyts ([lyt.ID]).Single ().Items.Select (x => x.State));
 	}
 }
