@@ -72,6 +72,10 @@ namespace Dradetor
 				mBeforeNest.TryAdd (args.Doc.ID, args.Doc.StateID);
 			args.Doc.StateID = t.ID == T.BeginUnnest && mBeforeNest.Remove (args.Doc.ID, out var had) ? had : t.To;
 			DB.Save (args.Doc);
+			// A layout's cut run and its pieces follow it
+			if (args.Doc is Layout)
+				DB.Fetch<Work> ("Process=1 AND (SELECT ID FROM Works WHERE Process=1 AND BatchID=0 AND ItemType={0} AND ItemID={1}) IN (ID, BatchID)",
+								EItem.Lyt, args.Doc.ID).ForEach (w => w.SetState (t.To, E.None));
 			return true;
 		}
 		Transition? Find (TArgs a) => sAll.FirstOrDefault (x => x.ID == a.TId && x.Doc.IsInstanceOfType (a.Doc) &&

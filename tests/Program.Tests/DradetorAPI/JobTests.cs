@@ -116,6 +116,17 @@ public class JobTests
 	}
 
 	[Fact]
+	public void SendLayoutsCompletesAJobWhoseLayoutsRun ()
+	{
+		var shop = Shop.Make ();
+		var cut = CutRun.GetForLyts ([shop.Nest ().ID]).Single ();
+		Assert.True (cut.Commands.Get (ECommand.ReleaseLayout)!.Exec ());
+		Assert.True (cut.Commands.Get (ECommand.RunLayout)!.Exec ());
+		Assert.True (shop.Job.SendLayouts (markComplete: true));
+		Assert.Equal (EState.Completed, Job.ByID (shop.Job.ID).StateID);
+	}
+
+	[Fact]
 	public void LayoutIsFoundReportedAndRendered ()
 	{
 		var shop = Shop.Make ();
