@@ -24,7 +24,7 @@ public class JobTests
 		Assert.Equal (job, Job.ByID (job.ID));
 		Assert.Equal (job, Job.ByName (job.Name));
 		Assert.Equal (job, Job.ByJobRef (job.JobRef));
-		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0}", job.JobRef)));
+		Assert.Equal (job, Assert.Single (Job.Query ("JobRef={0} OR Name={0}", job.JobRef)));
 		Assert.False (job.NestCompleted);
 		Assert.Throws<APIException> (() => Repo.ImportJob ("missing.csv"));
 		var bad = Path.Combine (Directory.CreateTempSubdirectory ().FullName, "bad.csv");
@@ -56,6 +56,30 @@ public class JobTests
 	}
 
 	[Fact]
+	public void SavedJobAndPartKeepTheirEdits ()
+	{
+		var job = new Job (Store.New ("Ref"));
+		var hinge = Store.New ("Hinge");
+		job.AddPart (new Part (hinge, "hinge.step"), 3);
+		job.Save ();
+
+		var edit = Job.ByID (job.ID);
+		edit.Items [0].Qty = 5;
+		edit.JobRef = Store.New ("Ref");
+		edit.AddPart (new Part (Store.New ("Lid"), "lid.step"));
+		edit.Save ();
+		var part = Part.ByName (hinge);
+		Assert.Empty (part.Toolings);
+		part.RM = "S2";
+		part.Save ();
+
+		var back = Job.ByID (job.ID);
+		Assert.Equal (edit.JobRef, back.JobRef);
+		Assert.Equal ([5, 1], back.Items.Select (x => x.Qty));
+		Assert.Equal ("S2", Part.ByName (hinge).RM);
+	}
+
+	[Fact]
 	public void PlannerOffersBendingFirstCommitsAndNests ()
 	{
 		var shop = Shop.Make ();
@@ -68,6 +92,7 @@ public class JobTests
 		Assert.Throws<APIException> (() => planner.Commit (plans [0]));
 		planner.Commit (plans [1]);
 		Assert.Empty (planner.GetFeasiblePlans ());
+		Assert.False (shop.Job.NestCompleted);
 
 		var nest = plans [1].MakeNestJob ();
 		var ns = nest.AddSheet (Sheet.All.First (x => x.RM == shop.RM.Name));
@@ -88,6 +113,17 @@ public class JobTests
 		Assert.True (shop.Job.SendLayouts ());
 		Assert.Equal (EState.Ready, Layout.ByID (lyt.ID).StateID);
 		Assert.False (shop.Job.SendLayouts ());
+	}
+
+	[Fact]
+	public void SendLayoutsCompletesAJobWhoseLayoutsRun ()
+	{
+		var shop = Shop.Make ();
+		var cut = CutRun.GetForLyts ([shop.Nest ().ID]).Single ();
+		Assert.True (cut.Commands.Get (ECommand.ReleaseLayout)!.Exec ());
+		Assert.True (cut.Commands.Get (ECommand.RunLayout)!.Exec ());
+		Assert.True (shop.Job.SendLayouts (markComplete: true));
+		Assert.Equal (EState.Completed, Job.ByID (shop.Job.ID).StateID);
 	}
 
 	[Fact]
