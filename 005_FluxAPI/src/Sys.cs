@@ -350,7 +350,7 @@ namespace Flux.API
 
         /// <summary>
         /// The lookup tables are built lazily on first use by scanning this assembly. A type's
-        /// static non-public one-parameter Wrap is keyed by that parameter's type, and its instance
+        /// static one-parameter Wrap is keyed by that parameter's type, and its instance
         /// field Q serves as the unwrapper.
         /// </summary>
         static object Wrap(object raw)
@@ -367,7 +367,7 @@ namespace Flux.API
                 sUnwrappers = new Dictionary<Type, FieldInfo>();
                 foreach (var t in typeof(Sys).Assembly.GetTypes())
                 {
-                    var wrap = t.GetMethod("Wrap", BindingFlags.Static | BindingFlags.NonPublic);
+                    var wrap = t.GetMethod("Wrap", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                     if (wrap != null && wrap.GetParameters().Length == 1)
                         sWrappers[wrap.GetParameters()[0].ParameterType] = wrap;
                     var unwrap = t.GetField("Q", BindingFlags.Instance | BindingFlags.NonPublic);

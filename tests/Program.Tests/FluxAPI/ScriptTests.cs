@@ -40,6 +40,23 @@ public class ScriptFacadeTests
     }
 
     [Fact]
+    public void ASelectedNestJobReachesTheScriptAsAnAPINestJob()
+    {
+        var job = new NestJob("plates", new CutConfig("S235", 2, null, EFilm.None, ETreatment.None));
+        try
+        {
+            Sys.Selection = job;
+
+            Assert.IsType<Flux.NestJob>(Flux.BHub.Selection);
+            Assert.Equal(job, Assert.IsType<NestJob>(Sys.Selection));
+        }
+        finally
+        {
+            Sys.Selection = null;
+        }
+    }
+
+    [Fact]
     public void PathsNeedTheValuesOfTheirPlaceholdersAndAnEmptyBoostListKeepsTheLastOne()
     {
         var data = Directory.CreateTempSubdirectory().FullName;
