@@ -1,6 +1,6 @@
 // Stand-in for the CAM engine (Flux): the material database. Kept as one JSON file in the data
 // folder (<data>/Material/materials.json), so a material added by one process is found by the
-// next one.
+// next one; the last id given out is kept beside it, so no id is given out twice.
 using System.IO;
 using System.Text.Json;
 using Flux.API;
@@ -74,8 +74,20 @@ public class Material
 		File.WriteAllText(FileName, JsonSerializer.Serialize(sAll, new JsonSerializerOptions { WriteIndented = true }));
 	}
 
-	/// <summary>A new material with the next free id, not yet in the database.</summary>
-	public static Material New() => new() { Id = All.Count == 0 ? 1 : All.Max(a => a.Id) + 1, Name = "" };
+	static string LastIdFileName => Path.Combine(FX.DataDir, "Material", "last-id.txt");
+
+	/// <summary>
+	/// A new material, not yet in the database, with an id no material of the data folder has had:
+	/// one past the last id given out and past every id in the database.
+	/// </summary>
+	public static Material New()
+	{
+		var last = File.Exists(LastIdFileName) ? int.Parse(File.ReadAllText(LastIdFileName)) : 0;
+		var id = Math.Max(last, All.Count == 0 ? 0 : All.Max(a => a.Id)) + 1;
+		Directory.CreateDirectory(Path.GetDirectoryName(LastIdFileName));
+		File.WriteAllText(LastIdFileName, id.ToString());
+		return new() { Id = id, Name = "" };
+	}
 
 	/// <summary>Adds the material (or replaces the one with its id) and saves the database.</summary>
 	public static void Add(Material m)

@@ -38,4 +38,20 @@ public class MaterialTests
 		Assert.Null(Material.Find("S355", false));
 		Assert.Empty(Material.All);
 	}
+
+	[Fact]
+	public void EachNewMaterialGetsAnIdNoOtherHasHad()
+	{
+		Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+		var first = Material.New();
+		var second = Material.New();
+		first.Name = "S235";
+		second.Name = "AlMg3";
+		Material.Add(first);
+		Material.Add(second);
+		Material.Remove(second);
+
+		Assert.Equal(["S235"], Material.All.Select(a => a.Name));
+		Assert.True(Material.New().Id > second.Id);
+	}
 }
