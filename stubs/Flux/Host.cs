@@ -3,6 +3,7 @@
 // FLUXSDK_DATA / FLUXSDK_WAD, licence checks always answer "no licence".
 using System.IO;
 using System.IO.Compression;
+using System.Text.Json;
 using Flux.API;
 
 namespace Flux;
@@ -94,8 +95,29 @@ public static class FX
 
 	public static void SetLanguage(ELanguage lang) => Env.Language = lang;
 	public static void FireLanguageChanged() => LanguageChanged?.Invoke();
-	public static void SaveSettings() => IO.Save();
-	public static void ReloadConfig() => IO.Load();
+
+	/// <summary>
+	/// Writes the IO settings to <data>/System/io.json, and the language, UI unit and user name to
+	/// <data>/System/env.json; ReloadConfig reads both back.
+	/// </summary>
+	public static void SaveSettings()
+	{
+		IO.Save();
+		File.WriteAllText(EnvFileName, JsonSerializer.Serialize(new EnvFile(Env.Language, Hub.GetUIUnit(), UserName)));
+	}
+
+	public static void ReloadConfig()
+	{
+		IO.Load();
+		if (!File.Exists(EnvFileName)) return;
+		var env = JsonSerializer.Deserialize<EnvFile>(File.ReadAllText(EnvFileName));
+		Env.Language = env.Language;
+		Hub.SetUIUnit(env.UIUnit);
+		UserName = env.UserName;
+	}
+
+	static string EnvFileName => Path.Combine(DataDir, "System", "env.json");
+	record EnvFile(ELanguage Language, EUnit UIUnit, string UserName);
 
 	public static Part LoadPart(string file, Part.EFXLoadFlags flags, Dictionary<string, object> extras = null)
 	{

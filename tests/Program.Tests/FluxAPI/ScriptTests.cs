@@ -92,6 +92,27 @@ public class ScriptFacadeTests
 
         Assert.Equal(2, changes);
     }
+
+    [Fact]
+    public void SavedSettingsAreReadBackFromTheDataFolder()
+    {
+        Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+        var was = (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit);
+        try
+        {
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = (ELanguage.DE, EUnit.Inch, "ann", EUnit.Inch);
+            Settings.Save();
+            // A later process starts on other values and reads the saved ones from the data folder.
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = (ELanguage.EN, EUnit.MM, "bob", EUnit.MM);
+            Settings.RefreshConfig();
+
+            Assert.Equal((ELanguage.DE, EUnit.Inch, "ann", EUnit.Inch), (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit));
+        }
+        finally
+        {
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = was;
+        }
+    }
 }
 
 public class ScriptSubmissionTests
