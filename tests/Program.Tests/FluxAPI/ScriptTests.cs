@@ -40,6 +40,23 @@ public class ScriptFacadeTests
     }
 
     [Fact]
+    public void ASelectedNestJobReachesTheScriptAsAnAPINestJob()
+    {
+        var job = new NestJob("plates", new CutConfig("S235", 2, null, EFilm.None, ETreatment.None));
+        try
+        {
+            Sys.Selection = job;
+
+            Assert.IsType<Flux.NestJob>(Flux.BHub.Selection);
+            Assert.Equal(job, Assert.IsType<NestJob>(Sys.Selection));
+        }
+        finally
+        {
+            Sys.Selection = null;
+        }
+    }
+
+    [Fact]
     public void PathsNeedTheValuesOfTheirPlaceholdersAndAnEmptyBoostListKeepsTheLastOne()
     {
         var data = Directory.CreateTempSubdirectory().FullName;
@@ -74,6 +91,27 @@ public class ScriptFacadeTests
         }
 
         Assert.Equal(2, changes);
+    }
+
+    [Fact]
+    public void SavedSettingsAreReadBackFromTheDataFolder()
+    {
+        Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+        var was = (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit);
+        try
+        {
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = (ELanguage.DE, EUnit.Inch, "ann", EUnit.Inch);
+            Settings.Save();
+            // A later process starts on other values and reads the saved ones from the data folder.
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = (ELanguage.EN, EUnit.MM, "bob", EUnit.MM);
+            Settings.RefreshConfig();
+
+            Assert.Equal((ELanguage.DE, EUnit.Inch, "ann", EUnit.Inch), (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit));
+        }
+        finally
+        {
+            (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit) = was;
+        }
     }
 }
 
