@@ -95,7 +95,7 @@ public abstract class Curve3
 		return (Evaluate(Math.Min(t + h, Domain.Max)) - Evaluate(Math.Max(t - h, Domain.Min))).Normalized();
 	}
 	public Curve3 Flipped() => new Polyline3(Discretize(0.01).AsEnumerable().Reverse());
-	/// <summary>Points along the curve no further apart than the chord error allows.</summary>
+	/// <summary>Points along the curve no further apart than the chord error allows; a polyline's own points.</summary>
 	public List<Point3> Discretize(double error)
 	{
 		var pts = new List<Point3>();
@@ -104,6 +104,7 @@ public abstract class Curve3
 	}
 	public void Discretize(List<Point3> pts, double tolerance, bool addLast)
 	{
+		if (this is Polyline3 pl) { pts.AddRange(pl.Pts.SkipLast(addLast ? 0 : 1)); return; }
 		int n = Math.Clamp(ApproxLength / Math.Max(tolerance, 1e-6), 1, 1000) is var f ? (int)Math.Ceiling(f) : 1;
 		if (this is Line3) n = 1;
 		for (int i = 0; i < n + (addLast ? 1 : 0); i++)

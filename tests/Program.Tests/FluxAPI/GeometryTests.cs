@@ -54,6 +54,13 @@ public class GeometryTests
 	}
 
 	[Fact]
+	public void PolylineLengthRunsThroughItsCorners()
+	{
+		var polyline = new Polyline3([new(0, 0, 0), new(0, 0, 5), new(12, 0, 5)]);
+		Assert.Equal(17, polyline.Length, 9);
+	}
+
+	[Fact]
 	public void FoldedModelHasPlaneAndFlexAndUnfoldsToItsFlat()
 	{
 		var part = Part.Load(PartTests.WriteFX());
