@@ -139,21 +139,39 @@ public static class PlineBoolean
 public class PlineIntersecter
 {
 	/// <summary>
-	/// Indexes of the groups whose outlines overlap an outline of another group. Groups up to
-	/// containmentUpto may lie wholly inside another without counting.
+	/// Indexes of the groups whose outlines overlap an outline of another group (their edges cross,
+	/// or one lies inside the other). Groups up to containmentUpto may lie wholly inside another
+	/// without counting.
 	/// </summary>
 	public static IEnumerable<int> GetCollisions(List<List<Pline>> groups, int containmentUpto)
 	{
-		var bounds = groups.Select(g => g.Aggregate(Bound2.Empty, (b, p) => b + p.Bound)).ToList();
+		var pts = groups.Select(g => g.Select(Points).ToList()).ToList();
 		for (int i = 0; i < groups.Count; i++)
 			for (int j = 0; j < groups.Count; j++)
-				if (i != j && bounds[i].Overlaps(bounds[j]) && !(i < containmentUpto && Inside(bounds[i], bounds[j])))
+				if (i != j && pts[i].Any(a => pts[j].Any(b => Crosses(a, b) || Inside(a, b) || Inside(b, a)))
+					&& !(i < containmentUpto && pts[i].All(a => pts[j].Any(b => !Crosses(a, b) && Inside(a, b)))))
 				{
 					yield return i;
 					break;
 				}
 	}
-	static bool Inside(Bound2 a, Bound2 b) => a.Left >= b.Left && a.Right <= b.Right && a.Bottom >= b.Bottom && a.Top <= b.Top;
+	/// <summary>The outline's corners in order (an arc as eight chords); a closed one ends where it starts.</summary>
+	static List<Point2> Points(Pline p)
+		=> [.. p.Segs.SelectMany(a => a.IsCurved ? Enumerable.Range(0, 8).Select(i => a.GetPointAt(i / 8.0)) : [a.A]), .. p.Segs.Select(a => a.B).TakeLast(1)];
+	/// <summary>True when an edge of a crosses an edge of b.</summary>
+	static bool Crosses(List<Point2> a, List<Point2> b)
+	{
+		static int Side(Point2 o, Point2 p, Point2 q) => Math.Sign((p.X - o.X) * (q.Y - o.Y) - (p.Y - o.Y) * (q.X - o.X));
+		for (int i = 1; i < a.Count; i++)
+			for (int j = 1; j < b.Count; j++)
+				if (Side(a[i - 1], a[i], b[j - 1]) * Side(a[i - 1], a[i], b[j]) < 0 && Side(b[j - 1], b[j], a[i - 1]) * Side(b[j - 1], b[j], a[i]) < 0)
+					return true;
+		return false;
+	}
+	/// <summary>True when the first point of a lies inside b, a closed outline (even-odd rule).</summary>
+	static bool Inside(List<Point2> a, List<Point2> b)
+		=> a.Count > 0 && b.Count > 2 && b[0] == b[^1] && b.Zip(b.Skip(1)).Count(e => (e.First.Y > a[0].Y) != (e.Second.Y > a[0].Y)
+			&& a[0].X < e.First.X + (a[0].Y - e.First.Y) * (e.Second.X - e.First.X) / (e.Second.Y - e.First.Y)) % 2 == 1;
 }
 
 public class PlineUnlooper

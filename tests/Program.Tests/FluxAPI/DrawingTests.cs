@@ -53,6 +53,17 @@ public class DrawingTests
 	}
 
 	[Fact]
+	public void SquareInTheNotchOfAnLPlateDoesNotCollide()
+	{
+		var plate = new Pline(Flux.Pline.Polygon(new(0, 0), new(100, 0), new(100, 40), new(40, 40), new(40, 100), new(0, 100)));
+		var square = new Pline(Flux.Pline.Polygon(new(60, 60), new(90, 60), new(90, 90), new(60, 90)));
+		Assert.Empty(PlineIntersecter.GetCollisions([[plate], [square]]));
+		// Moved onto the plate's upright arm, it crosses the plate.
+		var onArm = new Pline(Flux.Pline.Polygon(new(20, 60), new(50, 60), new(50, 90), new(20, 90)));
+		Assert.Equal([0, 1], PlineIntersecter.GetCollisions([[plate], [onArm]]));
+	}
+
+	[Fact]
 	public void QRCodeFigureSpansItsModulesAndPadding()
 	{
 		var small = QRCode.GetFigure("Bracket", QRCode.ECC.M);
