@@ -585,7 +585,8 @@ public class BendOpGlob
 	public double PrebendAngle { get; set; }
 	public bool PreBending { get; set; }
 	public void AssignSetup(int setupNo, int stationNo) { mOp.Setup = mOp.Tech?.Setups.ElementAtOrDefault(setupNo) ?? mOp.Setup; }
-	public void UngroupBend() { }
+	/// <summary>Gives the op its own sequence number back, that of its place among the ops.</summary>
+	public void UngroupBend() { mOp.SeqNo = mOp.Index; }
 }
 
 /// <summary>Edits several ops together.</summary>

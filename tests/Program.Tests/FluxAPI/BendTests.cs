@@ -48,4 +48,13 @@ public class BendTests
 		Assert.True (Machine.Uninstall (BendShop.Brake));
 		Assert.Empty (Machine.Installed);
 	}
+
+	[Fact]
+	public void UngroupedBendGetsItsOwnSequenceNumberBack ()
+	{
+		var ops = Part.Load (BendShop.MakePartFile (BendShop.Start ())).BendTech.Ops;
+		new BendOpsGlob (ops).GroupBends (false);
+		new BendOpGlob (ops[1]).UngroupBend ();
+		Assert.Equal ([0, 1], ops.Select (a => a.SeqNo));
+	}
 }
