@@ -1,6 +1,7 @@
 // Stand-in for the CAM engine (Flux): the bending model. Machines are read from the data folder
 // (<data>/Machine/<id>/options.ini); a part's bend tech keeps its ops, setups and mounts as plain
-// records, made from the flat's bend lines. Tool selection and sequencing are not done here.
+// records, made from the flat's bend lines. Tools are picked from the machine's tools.ini (see
+// BendTooler); sequencing is not done here.
 using System.IO;
 using Flux.API;
 
@@ -485,19 +486,42 @@ public enum EDoFlags : ulong
 }
 
 /// <summary>
-/// Picks tools for a bend tech's ops and checks them. Tool selection is not done here: ops keep
-/// their mounts; the check finds the ops with no punch or no die and the bends longer than the table.
+/// Picks tools for a bend tech's ops and checks them. An op with no punch or no die gets one from
+/// the machine's tools.ini ([Tools] name = Punch or Die, tool angle, thinnest and thickest sheet):
+/// of the tools made for the part's thickness whose angle is not over the bend's, the one with
+/// the largest angle, mounted once in the setup along the longest bend at the table's NC centre.
+/// The check finds the ops still with no punch or no die and the bends longer than the table.
 /// </summary>
 public static class BendTooler
 {
 	public static void Process(BendTech tech, EDoFlags flags)
 	{
+		using var ini = new IniFile($"{tech.Machine.Folder}/tools.ini", "");
+		var tools = ini["Tools"].Values.Select(a => (Name: a.Key, Data: a.Value.Split(','))).ToList();
+		var thickness = tech.Owner.Info.Thickness;
 		tech.BoostErrors.Clear();
 		foreach (var op in tech.Ops)
 		{
+			if (op.UsedPunch == null) Mount(op, "Punch");
+			if (op.UsedDie == null) Mount(op, "Die");
 			if (op.UsedPunch == null) tech.BoostErrors.Add(FBoost.E.PunchMissing);
 			if (op.UsedDie == null) tech.BoostErrors.Add(FBoost.E.DieMissing);
 			if (tech.Machine.TableLength > 0 && op.BendLength > tech.Machine.TableLength) tech.BoostErrors.Add(FBoost.E.BendTooLong);
+		}
+
+		void Mount(BendOp op, string kind)
+		{
+			var tool = tools.Where(a => a.Data[0] == kind && a.Data[1].ToDouble() <= op.IntAngle && a.Data[2].ToDouble() <= thickness && thickness <= a.Data[3].ToDouble())
+				.OrderByDescending(a => a.Data[1].ToDouble()).FirstOrDefault();
+			if (tool.Name == null) return;
+			var mount = op.Setup.Mounts.FirstOrDefault(a => a.Tool.Name == tool.Name);
+			if (mount == null)
+			{
+				mount = new BendMount { Tool = kind == "Punch" ? new BPunch { Name = tool.Name } : new BDie { Name = tool.Name }, Length = tech.Ops.Max(a => a.BendLength), XPosition = tech.Machine.NCXCenter };
+				mount.Pieces.Add(new BToolPiece { Kind = BTool.EPiece.Body, Length = mount.Length, OrderNo = 1 });
+				op.Setup.Mounts.Add(mount);
+			}
+			op.Mounts.Add(mount);
 		}
 	}
 }

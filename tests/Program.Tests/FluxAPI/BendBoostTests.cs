@@ -12,11 +12,12 @@ public class BendBoostTests
 	public void AutoComputeRemakesTheBendsAndForcedOutputsCarryThem ()
 	{
 		var data = BendShop.Start ();
+		// A brake without tools: the remade bends stay untooled.
+		File.WriteAllText (Path.Combine (data, "Machine", BendShop.Brake, "tools.ini"), "");
 		var bb = new BendBoost { GeometryFile = BendShop.MakePartFile (data), Workplace = BendShop.Brake, Material = "Alu" };
 		Assert.True (bb.DoAutoCompute ());
 		Assert.Equal ("Alu", bb.Part.Info.MatlName);
 		Assert.Equal ([90.0, 120.0], bb.Part.BendTech.Ops.Select (a => a.IntAngle));
-		// The remade bends have no tools yet.
 		Assert.Equal ([FBoost.E.PunchMissing, FBoost.E.DieMissing, FBoost.E.PunchMissing, FBoost.E.DieMissing], bb.Messages.Select (a => a.E));
 
 		var outDir = Directory.CreateDirectory (Path.Combine (data, "out")).FullName;
@@ -33,6 +34,20 @@ public class BendBoostTests
 		var tm = TranslateMessage (msgs[1]);
 		Assert.Equal ((int) FBoost.E.DieMissing, tm.ErrorID);
 		Assert.Equal ("DieMissing", tm.Msg["EN"]);
+	}
+
+	[Fact]
+	public void AutoComputeToolsEachBendFromTheBrakesTools ()
+	{
+		// The bracket before any bend solution.
+		var part = Flux.Part.Load (BendShop.MakePartFile (BendShop.Start ()));
+		part.BendTech = null;
+		part.SaveFX (part.Info.FileName, ESaveFX.Default);
+		var bb = new BendBoost { GeometryFile = part.Info.FileName, Workplace = BendShop.Brake };
+		Assert.True (bb.DoAutoCompute ());
+		Assert.Empty (bb.Messages);
+		// The 2 mm sheet takes the 88° punch and the die for 1.5 to 3 mm.
+		Assert.All (bb.Part.BendTech.Ops, a => Assert.Equal (("P88", "V16"), (a.UsedPunch.Name, a.UsedDie.Name)));
 	}
 
 	[Fact]
