@@ -232,7 +232,8 @@ public partial class BendTech
 
 	/// <summary>
 	/// Runs the machine's post-processor on the part, writes what it gives back (text or bytes; a
-	/// post that wrote its file itself gives 0) to the part's code file, then writes the bend report.
+	/// post that wrote its file itself gives 0) to the part's code file; with a bend cell, writes
+	/// the cell's program beside it (.ein, through BCellTech.EINWriter); then writes the bend report.
 	/// </summary>
 	public void GenAllOutputs(bool save)
 	{
@@ -242,6 +243,11 @@ public partial class BendTech
 		else if (r is byte[] data) File.WriteAllBytes(file, data);
 		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = file });
 		if (r != null) foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, file);
+		if (Cell != null && BCellTech.EINWriter?.Invoke(Owner) is string ein)
+		{
+			File.WriteAllText(Path.ChangeExtension(file, ".ein"), ein);
+			Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Path.ChangeExtension(file, ".ein") });
+		}
 		Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.HTML, OutputFile = WriteReport() });
 	}
 

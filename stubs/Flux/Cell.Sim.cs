@@ -11,7 +11,8 @@ public partial class BCellTech
 {
 	/// <summary>
 	/// Builds the tech's cycle stages, checks the part and gripper against the robot's payload and
-	/// finds the cups that leak (those off the flat).
+	/// finds the cups that leak (those off the flat); a cup gripper's pickup config gives each cup's
+	/// type (the last type for cups beyond the types given) and state (1 used, 0 leaking).
 	/// </summary>
 	public void Simulate()
 	{
@@ -28,6 +29,8 @@ public partial class BCellTech
 		var flat = Tech.Owner.Dwg?.Bound ?? Bound2.Empty;
 		var leaky = (Gripper as BCupGrip)?.CupPos.Select(a => a * hold)
 			.Select(a => a.X < flat.Left || a.X > flat.Right || a.Y < flat.Bottom || a.Y > flat.Top).ToArray() ?? [];
+		if (Gripper is BCupGrip cups)
+			Pickup.GripConfig = new BCupGripConfig { CupType = cups.CupPos.Select((_, i) => cups.CupType.ElementAtOrDefault(Math.Min(i, cups.CupType.Length - 1))).ToArray(), CupState = leaky.Select(a => a ? 0 : 1).ToArray() };
 		Add(Pickup, EBPhase.eBLoadOp, null);
 		BendOp last = null;
 		foreach (var op in Tech.Ops)

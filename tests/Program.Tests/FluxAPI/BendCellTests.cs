@@ -65,6 +65,20 @@ public class BendCellTests
 	}
 
 	[Fact]
+	public void CupGripperCellWritesItsEINWithTheOutputs ()
+	{
+		var bb = new BendBoost (LoadCellPart ().Info.FileName);
+		var outDir = Directory.CreateTempSubdirectory ("fluxein").FullName;
+		bb.GenerateOutputs (false, true, outDir);
+		var ein = Assert.Single (bb.Outputs, a => a.FilePath.EndsWith (".ein"));
+		Assert.Equal (BendBoost.EOutputKind.NC, ein.FileType);
+		// Each cup with its type; the cup off the flat is not used.
+		var text = File.ReadAllText (ein.FilePath);
+		Assert.Contains ("| Cups 4                | 0-3     | S40         |   1 | -100.00  -50.00    0.00   0.00 |", text);
+		Assert.Contains ("|                       |         | S40         |   0 |  200.00   50.00    0.00   0.00 |", text);
+	}
+
+	[Fact]
 	public void OverweightPartIsReportedOnThePickup ()
 	{
 		var part = LoadCellPart ();
