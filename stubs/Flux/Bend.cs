@@ -136,8 +136,15 @@ public class BendMachine : Machine
 
 public class FoldMachine : Machine
 {
+	public string Post { get; set; }
 	public bool IsNCAllowed { get; set; } = true;
 	public static new FoldMachine Get(string id) => Machine.Get(id) as FoldMachine;
+
+	protected override void Load(IniFile ini)
+	{
+		base.Load(ini);
+		Post = ini["Data"].Get("Post", "");
+	}
 }
 
 public class BendMCSettings
@@ -446,7 +453,7 @@ public class FoldTechSettings
 	public OutputSettings Outputs { get; } = new();
 }
 
-public class FoldTech
+public partial class FoldTech
 {
 	public Part Owner { get; set; }
 	public FoldMachine FMachine { get; set; }
@@ -457,7 +464,21 @@ public class FoldTech
 	public List<ProgOutput> Outputs { get; } = new();
 	public List<FBoost.E> BoostErrors { get; } = new();
 	public int ErrorCount => BoostErrors.Count;
-	public void GenAllOutputs(Func<ProgOutput, bool> accept) { }
+
+	/// <summary>
+	/// Writes the outputs the caller accepts as BendTech.GenAllOutputs does: the machine's
+	/// post-processor's program to the part's code file, then the fold report.
+	/// </summary>
+	public void GenAllOutputs(Func<ProgOutput, bool> accept)
+	{
+		var nc = new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName };
+		var r = accept(nc) ? Hub.GenerateNC?.Invoke(Owner, FMachine?.Post ?? "") : null;
+		if (r is string text) File.WriteAllText(nc.OutputFile, text);
+		else if (r is byte[] data) File.WriteAllBytes(nc.OutputFile, data);
+		if (r != null) Outputs.Add(nc);
+		var report = new ProgOutput { Kind = ProgOutput.EKind.HTML };
+		if (accept(report)) { report.OutputFile = WriteReport(); Outputs.Add(report); }
+	}
 }
 
 /// <summary>One fold of a fold tech, with the check state of its simulation.</summary>

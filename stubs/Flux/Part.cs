@@ -84,13 +84,22 @@ public class Part
 		return Flux.API.EResult.NoError;
 	}
 
-	/// <summary>Gives the part a fold tech on the machine: one fold op per bend line of the flat.</summary>
+	/// <summary>
+	/// Gives the part a fold tech on the machine: one fold op per bend line of the flat, and the
+	/// flat centred, one stack picking its outer outline up at the middle of its bound. The machine's
+	/// head shapes are not known here: the head and its upper vacuum pad are that outline about
+	/// the pickup point.
+	/// </summary>
 	public Flux.EResult DoSwitchToFolding(EDoFlags flags, FoldMachine mc)
 	{
-		if (Dwg == null) return Flux.EResult.NeedDrawing;
+		if (Dwg?.OuterPline is not Pline outline) return Flux.EResult.NeedDrawing;
 		if (mc == null) return Flux.EResult.NoMachines;
 		var ft = new FoldTech { Owner = this, FMachine = mc };
 		foreach (var (bl, i) in Dwg.Bendlines.OrderBy(a => a.SeqNo).Numbered()) ft.Ops.Add(new FoldOp { SeqNo = i });
+		var c = Dwg.Bound.Center;
+		ft.Centering.KB40Stacks.Add(new KB40Memo { Flags = KB40Pallet.Data.EFlags.Upper, PartOutline = outline, HeadPos = c });
+		var m = Matrix2.Translation(-c.X, -c.Y);
+		ft.QPallet.Config.HeadOutline = ft.QPallet.Config.UpperVacuumOutline = new Pline(outline.Segs.Select(a => new Segment(a.A * m, a.B * m, a.Bulge)), true);
 		FoldTech = ft;
 		return Flux.EResult.Ok;
 	}
@@ -152,16 +161,16 @@ public class PartInfo
 	/// <summary>Name of the part's NC files without folder and extension.</summary>
 	public string CodeFileNameRoot => Path.GetFileNameWithoutExtension(FileName ?? Name ?? "part");
 	/// <summary>
-	/// The NC file of the part: in the bend tech's code folder (else beside the part file), with
-	/// the machine's NC extension.
+	/// The NC file of the part: in the bend (else fold) tech's code folder (else beside the part
+	/// file), with the machine's NC extension.
 	/// </summary>
 	public string CodeFileName
 	{
 		get
 		{
-			var dir = mPart.BendTech?.Settings.Outputs.BendCodeDestination;
+			var dir = mPart.BendTech?.Settings.Outputs.BendCodeDestination ?? mPart.FoldTech?.Settings.Outputs.FoldCodeDestination;
 			if (dir.IsBlank()) dir = Path.GetDirectoryName(FileName ?? "") ?? "";
-			var ext = mPart.BendTech?.Machine?.NCExtension;
+			var ext = mPart.BendTech?.Machine?.NCExtension ?? mPart.FoldTech?.FMachine?.NCExtension;
 			return Path.Combine(dir, CodeFileNameRoot + (ext.IsBlank() ? ".nc" : ext));
 		}
 	}

@@ -1,6 +1,7 @@
 // Stand-in for the CAM engine (Flux): the part file. The engine's FX format is not known here, so
 // this stand-in keeps a part as one plain JSON document of its own: header info, flags, the flat
-// drawing's entities, the 3D model's bound and the entries the plug-ins (IFXHook) add.
+// drawing's entities, the 3D model's bound, the fold tech's machine (the fold tech is made again on
+// reading) and the entries the plug-ins (IFXHook) add.
 using System.IO;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -71,6 +72,7 @@ public static partial class PartFile
 		if (doc["model"] is JsonObject model && model["bound"] is JsonArray b)
 			part.Model = new Model3 { Bound = new Bound3(new Point3((double)b[0], (double)b[1], (double)b[2]), new Point3((double)b[3], (double)b[4], (double)b[5])) };
 		if (doc["bend"] is JsonObject bend) ReadBend(part, bend);
+		if (doc["fold"] is JsonObject fold) part.DoSwitchToFolding(EDoFlags.None, FoldMachine.Get((string)fold["machine"]));
 		// The plug-ins' own entries come back to them, then they see the loaded part.
 		var data = (doc["extra"] as JsonObject ?? []).ToDictionary(a => a.Key, a => Convert.FromBase64String((string)a.Value));
 		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXLoading(part, data);
@@ -122,6 +124,7 @@ public static partial class PartFile
 			doc["model"] = new JsonObject { ["bound"] = new JsonArray(b.Min.X, b.Min.Y, b.Min.Z, b.Max.X, b.Max.Y, b.Max.Z) };
 		}
 		if (part.BendTech != null) doc["bend"] = WriteBend(part.BendTech);
+		if (part.FoldTech != null) doc["fold"] = new JsonObject { ["machine"] = part.FoldTech.FMachine?.Id };
 		// Entries the plug-ins add while the part is saved go into the file with it.
 		var data = new Dictionary<string, byte[]>();
 		foreach (var hook in Brick.All<IFXHook>()) hook.OnFXSaving(part, data);

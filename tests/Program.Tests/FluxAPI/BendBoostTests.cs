@@ -92,6 +92,25 @@ public class BendBoostTests
 	}
 
 	[Fact]
+	public void FoldWorkplaceCentresTheFlatAndWritesItsOutputs ()
+	{
+		var data = BendShop.Start ();
+		var fold = Directory.CreateDirectory (Path.Combine (data, "Machine", "Fold1")).FullName;
+		File.WriteAllText (Path.Combine (fold, "options.ini"), "[Data]\nType=Fold\nPost=lua\n");
+		var bb = new BendBoost { GeometryFile = PartTests.WriteFX (), Workplace = "Fold1" };
+		Assert.True (bb.DoAutoCompute ());
+		bb.GenerateOutputs (false, false, data);
+		Assert.Equal ([EOutputKind.NC, EOutputKind.Report, EOutputKind.FX, EOutputKind.OUT], bb.Outputs.Select (a => a.FileType));
+		Assert.Equal (data, Path.GetDirectoryName (bb.Outputs[0].FilePath));
+		Assert.NotNull (Part.Load (bb.Outputs[2].FilePath).FoldTech);
+
+		// One stack picks the 120 x 80 flat up at its centre.
+		var json = System.Text.Json.Nodes.JsonNode.Parse (KB40Writer.GetJson (bb.Part.FoldTech))!;
+		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
+		Assert.Equal ((60.0, 40.0), ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!));
+	}
+
+	[Fact]
 	public void KB40JsonPlacesTheHeadOnThePart ()
 	{
 		var part = new Flux.Part ();
