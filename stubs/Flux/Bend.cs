@@ -1,6 +1,7 @@
 // Stand-in for the CAM engine (Flux): the bending model. Machines are read from the data folder
 // (<data>/Machine/<id>/options.ini); a part's bend tech keeps its ops, setups and mounts as plain
-// records, made from the flat's bend lines. Tool selection and sequencing are not done here.
+// records, made from the flat's bend lines. Tools are picked from the machine's tools.ini (see
+// BendTooler); sequencing is not done here.
 using System.IO;
 using Flux.API;
 
@@ -135,8 +136,15 @@ public class BendMachine : Machine
 
 public class FoldMachine : Machine
 {
+	public string Post { get; set; }
 	public bool IsNCAllowed { get; set; } = true;
 	public static new FoldMachine Get(string id) => Machine.Get(id) as FoldMachine;
+
+	protected override void Load(IniFile ini)
+	{
+		base.Load(ini);
+		Post = ini["Data"].Get("Post", "");
+	}
 }
 
 public class BendMCSettings
@@ -231,7 +239,8 @@ public partial class BendTech
 
 	/// <summary>
 	/// Runs the machine's post-processor on the part, writes what it gives back (text or bytes; a
-	/// post that wrote its file itself gives 0) to the part's code file, then writes the bend report.
+	/// post that wrote its file itself gives 0) to the part's code file; with a bend cell, writes
+	/// the cell's program beside it (.ein, through BCellTech.EINWriter); then writes the bend report.
 	/// </summary>
 	public void GenAllOutputs(bool save)
 	{
@@ -241,6 +250,11 @@ public partial class BendTech
 		else if (r is byte[] data) File.WriteAllBytes(file, data);
 		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = file });
 		if (r != null) foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, file);
+		if (Cell != null && BCellTech.EINWriter?.Invoke(Owner) is string ein)
+		{
+			File.WriteAllText(Path.ChangeExtension(file, ".ein"), ein);
+			Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Path.ChangeExtension(file, ".ein") });
+		}
 		Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.HTML, OutputFile = WriteReport() });
 	}
 
@@ -439,7 +453,7 @@ public class FoldTechSettings
 	public OutputSettings Outputs { get; } = new();
 }
 
-public class FoldTech
+public partial class FoldTech
 {
 	public Part Owner { get; set; }
 	public FoldMachine FMachine { get; set; }
@@ -450,7 +464,21 @@ public class FoldTech
 	public List<ProgOutput> Outputs { get; } = new();
 	public List<FBoost.E> BoostErrors { get; } = new();
 	public int ErrorCount => BoostErrors.Count;
-	public void GenAllOutputs(Func<ProgOutput, bool> accept) { }
+
+	/// <summary>
+	/// Writes the outputs the caller accepts as BendTech.GenAllOutputs does: the machine's
+	/// post-processor's program to the part's code file, then the fold report.
+	/// </summary>
+	public void GenAllOutputs(Func<ProgOutput, bool> accept)
+	{
+		var nc = new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName };
+		var r = accept(nc) ? Hub.GenerateNC?.Invoke(Owner, FMachine?.Post ?? "") : null;
+		if (r is string text) File.WriteAllText(nc.OutputFile, text);
+		else if (r is byte[] data) File.WriteAllBytes(nc.OutputFile, data);
+		if (r != null) Outputs.Add(nc);
+		var report = new ProgOutput { Kind = ProgOutput.EKind.HTML };
+		if (accept(report)) { report.OutputFile = WriteReport(); Outputs.Add(report); }
+	}
 }
 
 /// <summary>One fold of a fold tech, with the check state of its simulation.</summary>
@@ -485,19 +513,42 @@ public enum EDoFlags : ulong
 }
 
 /// <summary>
-/// Picks tools for a bend tech's ops and checks them. Tool selection is not done here: ops keep
-/// their mounts; the check finds the ops with no punch or no die and the bends longer than the table.
+/// Picks tools for a bend tech's ops and checks them. An op with no punch or no die gets one from
+/// the machine's tools.ini ([Tools] name = Punch or Die, tool angle, thinnest and thickest sheet):
+/// of the tools made for the part's thickness whose angle is not over the bend's, the one with
+/// the largest angle, mounted once in the setup along the longest bend at the table's NC centre.
+/// The check finds the ops still with no punch or no die and the bends longer than the table.
 /// </summary>
 public static class BendTooler
 {
 	public static void Process(BendTech tech, EDoFlags flags)
 	{
+		using var ini = new IniFile($"{tech.Machine.Folder}/tools.ini", "");
+		var tools = ini["Tools"].Values.Select(a => (Name: a.Key, Data: a.Value.Split(','))).ToList();
+		var thickness = tech.Owner.Info.Thickness;
 		tech.BoostErrors.Clear();
 		foreach (var op in tech.Ops)
 		{
+			if (op.UsedPunch == null) Mount(op, "Punch");
+			if (op.UsedDie == null) Mount(op, "Die");
 			if (op.UsedPunch == null) tech.BoostErrors.Add(FBoost.E.PunchMissing);
 			if (op.UsedDie == null) tech.BoostErrors.Add(FBoost.E.DieMissing);
 			if (tech.Machine.TableLength > 0 && op.BendLength > tech.Machine.TableLength) tech.BoostErrors.Add(FBoost.E.BendTooLong);
+		}
+
+		void Mount(BendOp op, string kind)
+		{
+			var tool = tools.Where(a => a.Data[0] == kind && a.Data[1].ToDouble() <= op.IntAngle && a.Data[2].ToDouble() <= thickness && thickness <= a.Data[3].ToDouble())
+				.OrderByDescending(a => a.Data[1].ToDouble()).FirstOrDefault();
+			if (tool.Name == null) return;
+			var mount = op.Setup.Mounts.FirstOrDefault(a => a.Tool.Name == tool.Name);
+			if (mount == null)
+			{
+				mount = new BendMount { Tool = kind == "Punch" ? new BPunch { Name = tool.Name } : new BDie { Name = tool.Name }, Length = tech.Ops.Max(a => a.BendLength), XPosition = tech.Machine.NCXCenter };
+				mount.Pieces.Add(new BToolPiece { Kind = BTool.EPiece.Body, Length = mount.Length, OrderNo = 1 });
+				op.Setup.Mounts.Add(mount);
+			}
+			op.Mounts.Add(mount);
 		}
 	}
 }
@@ -585,7 +636,8 @@ public class BendOpGlob
 	public double PrebendAngle { get; set; }
 	public bool PreBending { get; set; }
 	public void AssignSetup(int setupNo, int stationNo) { mOp.Setup = mOp.Tech?.Setups.ElementAtOrDefault(setupNo) ?? mOp.Setup; }
-	public void UngroupBend() { }
+	/// <summary>Gives the op its own sequence number back, that of its place among the ops.</summary>
+	public void UngroupBend() { mOp.SeqNo = mOp.Index; }
 }
 
 /// <summary>Edits several ops together.</summary>

@@ -12,11 +12,12 @@ public class BendBoostTests
 	public void AutoComputeRemakesTheBendsAndForcedOutputsCarryThem ()
 	{
 		var data = BendShop.Start ();
+		// A brake without tools: the remade bends stay untooled.
+		File.WriteAllText (Path.Combine (data, "Machine", BendShop.Brake, "tools.ini"), "");
 		var bb = new BendBoost { GeometryFile = BendShop.MakePartFile (data), Workplace = BendShop.Brake, Material = "Alu" };
 		Assert.True (bb.DoAutoCompute ());
 		Assert.Equal ("Alu", bb.Part.Info.MatlName);
 		Assert.Equal ([90.0, 120.0], bb.Part.BendTech.Ops.Select (a => a.IntAngle));
-		// The remade bends have no tools yet.
 		Assert.Equal ([FBoost.E.PunchMissing, FBoost.E.DieMissing, FBoost.E.PunchMissing, FBoost.E.DieMissing], bb.Messages.Select (a => a.E));
 
 		var outDir = Directory.CreateDirectory (Path.Combine (data, "out")).FullName;
@@ -33,6 +34,20 @@ public class BendBoostTests
 		var tm = TranslateMessage (msgs[1]);
 		Assert.Equal ((int) FBoost.E.DieMissing, tm.ErrorID);
 		Assert.Equal ("DieMissing", tm.Msg["EN"]);
+	}
+
+	[Fact]
+	public void AutoComputeToolsEachBendFromTheBrakesTools ()
+	{
+		// The bracket before any bend solution.
+		var part = Flux.Part.Load (BendShop.MakePartFile (BendShop.Start ()));
+		part.BendTech = null;
+		part.SaveFX (part.Info.FileName, ESaveFX.Default);
+		var bb = new BendBoost { GeometryFile = part.Info.FileName, Workplace = BendShop.Brake };
+		Assert.True (bb.DoAutoCompute ());
+		Assert.Empty (bb.Messages);
+		// The 2 mm sheet takes the 88° punch and the die for 1.5 to 3 mm.
+		Assert.All (bb.Part.BendTech.Ops, a => Assert.Equal (("P88", "V16"), (a.UsedPunch.Name, a.UsedDie.Name)));
 	}
 
 	[Fact]
@@ -74,6 +89,25 @@ public class BendBoostTests
 		var part = Part.Load (newfile);
 		Assert.Equal ("bend 1 +0.5", part.Info.Dict["Jupidu"]);
 		Assert.Equal (2, part.BendTech.BendCount);
+	}
+
+	[Fact]
+	public void FoldWorkplaceCentresTheFlatAndWritesItsOutputs ()
+	{
+		var data = BendShop.Start ();
+		var fold = Directory.CreateDirectory (Path.Combine (data, "Machine", "Fold1")).FullName;
+		File.WriteAllText (Path.Combine (fold, "options.ini"), "[Data]\nType=Fold\nPost=lua\n");
+		var bb = new BendBoost { GeometryFile = PartTests.WriteFX (), Workplace = "Fold1" };
+		Assert.True (bb.DoAutoCompute ());
+		bb.GenerateOutputs (false, false, data);
+		Assert.Equal ([EOutputKind.NC, EOutputKind.Report, EOutputKind.FX, EOutputKind.OUT], bb.Outputs.Select (a => a.FileType));
+		Assert.Equal (data, Path.GetDirectoryName (bb.Outputs[0].FilePath));
+		Assert.NotNull (Part.Load (bb.Outputs[2].FilePath).FoldTech);
+
+		// One stack picks the 120 x 80 flat up at its centre.
+		var json = System.Text.Json.Nodes.JsonNode.Parse (KB40Writer.GetJson (bb.Part.FoldTech))!;
+		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
+		Assert.Equal ((60.0, 40.0), ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!));
 	}
 
 	[Fact]
