@@ -10,21 +10,23 @@ namespace Flux;
 public partial class BendTech
 {
 	/// <summary>Writes the report in the report folder (else beside the code file) and gives its path.</summary>
-	string WriteReport()
+	string WriteReport() => WriteReport(Owner, Settings.Outputs.BendRepDestination, Machine?.NCName,
+		"<tr><th>Bend</th><th>Angle</th><th>Radius</th><th>Length</th><th>Punch</th><th>Die</th></tr>",
+		Ops.Select(o => new object[] { o.Index + 1, o.IntAngle, o.Radius, o.BendLength, o.UsedPunch?.Name, o.UsedDie?.Name }), BoostErrors);
+
+	/// <summary>Writes one page of the part: its machine, a table of its ops and the codes of its check.</summary>
+	internal static string WriteReport<TError>(Part owner, string dir, string machine, string head, IEnumerable<object[]> rows, IEnumerable<TError> errors)
 	{
-		var info = Owner.Info;
-		var dir = Settings.Outputs.BendRepDestination;
+		var info = owner.Info;
 		if (dir.IsBlank()) dir = Path.GetDirectoryName(info.CodeFileName) ?? "";
 		var file = Path.Combine(dir, info.CodeFileNameRoot + ".html");
 		string E(object o) => WebUtility.HtmlEncode(Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture));
-		var rows = Ops.Select(o => $"<tr><td>{o.Index + 1}</td><td>{E(o.IntAngle)}</td><td>{E(o.Radius)}</td><td>{E(o.BendLength)}</td>"
-			+ $"<td>{E(o.UsedPunch?.Name)}</td><td>{E(o.UsedDie?.Name)}</td></tr>");
 		File.WriteAllLines(file, [
 			$"<html><head><title>{E(info.Name)}</title></head><body>",
-			$"<h1>{E(info.Name)}</h1><p>{E(info.MatlName)} {E(info.Thickness)} on {E(Machine?.NCName)}</p>",
-			"<table><tr><th>Bend</th><th>Angle</th><th>Radius</th><th>Length</th><th>Punch</th><th>Die</th></tr>",
-			.. rows, "</table>",
-			.. BoostErrors.Select(a => $"<p>{E(a)}</p>"),
+			$"<h1>{E(info.Name)}</h1><p>{E(info.MatlName)} {E(info.Thickness)} on {E(machine)}</p>",
+			"<table>" + head,
+			.. rows.Select(r => "<tr>" + string.Concat(r.Select(a => $"<td>{E(a)}</td>")) + "</tr>"), "</table>",
+			.. errors.Select(a => $"<p>{E(a)}</p>"),
 			"</body></html>"]);
 		return file;
 	}
@@ -33,20 +35,6 @@ public partial class BendTech
 public partial class FoldTech
 {
 	/// <summary>Writes the report in the report folder (else beside the code file) and gives its path.</summary>
-	string WriteReport()
-	{
-		var info = Owner.Info;
-		var dir = Settings.Outputs.FoldRepDestination;
-		if (dir.IsBlank()) dir = Path.GetDirectoryName(info.CodeFileName) ?? "";
-		var file = Path.Combine(dir, info.CodeFileNameRoot + ".html");
-		string E(object o) => WebUtility.HtmlEncode(Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture));
-		File.WriteAllLines(file, [
-			$"<html><head><title>{E(info.Name)}</title></head><body>",
-			$"<h1>{E(info.Name)}</h1><p>{E(info.MatlName)} {E(info.Thickness)} on {E(FMachine?.Name)}</p>",
-			"<table><tr><th>Fold</th><th>State</th></tr>",
-			.. Ops.Select(o => $"<tr><td>{o.SeqNo + 1}</td><td>{E(o.State)}</td></tr>"), "</table>",
-			.. BoostErrors.Select(a => $"<p>{E(a)}</p>"),
-			"</body></html>"]);
-		return file;
-	}
+	string WriteReport() => BendTech.WriteReport(Owner, Settings.Outputs.FoldRepDestination, FMachine?.Name,
+		"<tr><th>Fold</th><th>State</th></tr>", Ops.Select(o => new object[] { o.SeqNo + 1, o.State }), BoostErrors);
 }
