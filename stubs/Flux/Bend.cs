@@ -245,17 +245,25 @@ public partial class BendTech
 	public void GenAllOutputs(bool save)
 	{
 		var file = Owner.Info.CodeFileName;
-		var r = Hub.GenerateNC?.Invoke(Owner, Machine?.Post ?? "");
-		if (r is string text) File.WriteAllText(file, text);
-		else if (r is byte[] data) File.WriteAllBytes(file, data);
+		var r = WriteNC(Owner, Machine?.Post, file);
 		if (r != null) Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = file });
 		if (r != null) foreach (var hook in Brick.All<IFXHook>()) hook.OnCodeGenerated(Owner, Machine?.Post, file);
 		if (Cell != null && BCellTech.EINWriter?.Invoke(Owner) is string ein)
 		{
-			File.WriteAllText(Path.ChangeExtension(file, ".ein"), ein);
-			Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Path.ChangeExtension(file, ".ein") });
+			var einFile = Path.ChangeExtension(file, ".ein");
+			File.WriteAllText(einFile, ein);
+			Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = einFile });
 		}
 		Outputs.Add(new ProgOutput { Kind = ProgOutput.EKind.HTML, OutputFile = WriteReport() });
+	}
+
+	/// <summary>Runs the post-processor on the part, writes what it gives back (text or bytes) to the file and gives it.</summary>
+	internal static object WriteNC(Part owner, string post, string file)
+	{
+		var r = Hub.GenerateNC?.Invoke(owner, post ?? "");
+		if (r is string text) File.WriteAllText(file, text);
+		else if (r is byte[] data) File.WriteAllBytes(file, data);
+		return r;
 	}
 
 	public DLDWriter GetDLDWriter() => new(this);
@@ -472,10 +480,7 @@ public partial class FoldTech
 	public void GenAllOutputs(Func<ProgOutput, bool> accept)
 	{
 		var nc = new ProgOutput { Kind = ProgOutput.EKind.LD, OutputFile = Owner.Info.CodeFileName };
-		var r = accept(nc) ? Hub.GenerateNC?.Invoke(Owner, FMachine?.Post ?? "") : null;
-		if (r is string text) File.WriteAllText(nc.OutputFile, text);
-		else if (r is byte[] data) File.WriteAllBytes(nc.OutputFile, data);
-		if (r != null) Outputs.Add(nc);
+		if (accept(nc) && BendTech.WriteNC(Owner, FMachine?.Post, nc.OutputFile) != null) Outputs.Add(nc);
 		var report = new ProgOutput { Kind = ProgOutput.EKind.HTML };
 		if (accept(report)) { report.OutputFile = WriteReport(); Outputs.Add(report); }
 	}
