@@ -99,6 +99,7 @@ public abstract class Addin
             
         public void Save()
         {
+            if(mSettingsDict.IsBlank()) Load();
             var sb = new StringBuilder("[Header]\nVersion=1\n\n");
             AppendSection(sb,MatlMapKey);
             AppendSection(sb,MiscSettingsKey);
@@ -111,7 +112,8 @@ public abstract class Addin
         Dictionary<string, string> Get(string key) { Load(); mSettingsDict.TryGetValue(key,out var result); return result; }
         void Set(string key,Dictionary<string,string> value)
         {
-            // Setting null removes the section, and Save then fails in AppendSection for that key.
+            // Setting null removes the section, and Save then writes it empty.
+            Load();
             if(value == null) mSettingsDict.Remove(key); else mSettingsDict[key] = value;
         }
 
@@ -132,7 +134,8 @@ public abstract class Addin
         {
             sb.AppendLine($"[{key}]");
             // Keys are written sorted so the file has a stable order between saves.
-            mSettingsDict[key].OrderBy(x => x.Key).ForEach(x => sb.AppendLine($"{x.Key}={x.Value}"));
+            if(mSettingsDict.TryGetValue(key,out var section))
+                section.OrderBy(x => x.Key).ForEach(x => sb.AppendLine($"{x.Key}={x.Value}"));
             sb.AppendLine();
         }
     }

@@ -110,6 +110,14 @@ public class AccountTests
 		Assert.Equal (0.25, back.MiscSettings.ThicknessFudge);
 		Assert.True (back.MiscSettings.DoAppendConfigName);
 		Assert.Equal ("_", back.MiscSettings.ConfigSeparator);
+
+		// A section cleared before any read is saved empty, and the others are kept.
+		var next = new CadAddin (name).Settings;
+		next.CustomFields = null;
+		next.Save ();
+		var again = new CadAddin (name).Settings;
+		Assert.Equal ("CRS", again.MaterialMap ["Steel S235"]);
+		Assert.Empty (again.CustomFields);
 	}
 
 	[Fact]
