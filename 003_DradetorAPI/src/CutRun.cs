@@ -27,7 +27,7 @@ public class CutRun : Run
     {
     }
 
-    public Layout? Lyt => mLyt ??= new(DB.FetchOne<Dradetor.Layout>(Q.ItemID));
+    public Layout? Lyt => mLyt ??= Layout.Wrap(DB.FetchOne<Dradetor.Layout>(Q.ItemID));
     /// <summary>
     /// Built on first access and cleared by DoRefresh, so the item list is re-queried only when
     /// next read.
@@ -133,7 +133,7 @@ public class CutRun : Run
     {
         var db = new DBSet(load: false);
         db.Lyts.Load(coll.Select(x=>x.Q.ItemID));
-        coll.ForEach(x => x.mLyt = new Layout(db.Lyts[x.Q.ItemID]));
+        coll.ForEach(x => x.mLyt = Layout.Wrap(db.Lyts[x.Q.ItemID]));
     }
 
     /// <summary>
@@ -152,7 +152,7 @@ public class CutRun : Run
             // If several layout parts share a JobItem, only the first is used.
             var lp = lparts.FirstOrDefault(x => x.JobItemID == r.JobItem);
             if( lp != null )
-                r.mPart = new Part(db.Parts[lp.PartID]);
+                r.mPart = Part.Wrap(db.Parts[lp.PartID]);
         });
     }
 

@@ -29,6 +29,11 @@ public class RunTests
 		Assert.All (bends, x => Assert.Equal (ERunState.Ready, x.State));
 		Assert.Contains (bends [0], BendRun.Get (ERunState.Ready));
 		Assert.Equal (shop.Job.Parts.First (), bends [0].Part);
+
+		// A run whose layout record is gone has none (it is put back after).
+		Dradetor.DB.Delete (lyt.Q);
+		Assert.Null (CutRun.GetForLyts ([lyt.ID]).Single ().Lyt);
+		Dradetor.DB.Save (lyt.Q);
 	}
 
 	[Fact]
