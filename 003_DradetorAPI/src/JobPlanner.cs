@@ -141,9 +141,9 @@ namespace Dradetor.API
                         }
                         // Only a nonzero result from PlanCut counts as planned; otherwise the next
                         // job or machine is tried.
-                        if (Planning.PlanCut(stuff, mac.ID) != 0)
+                        if (Planning.PlanCut(stuff, mid) != 0)
                         {
-                            if(mJobMachine.TryAdd(dbj.ID, mac) is false)
+                            if(mJobMachine.TryAdd(dbj.ID, mac) is false && rotate)
                             {
                                 mJobMachine[dbj.ID] = mac;
                             }
