@@ -105,6 +105,7 @@ namespace Dradetor.API
             x.Refresh();
             x.NCFile = ncFile;
             var lttSave = Q.LTTPage;
+            var macSave = Q.MachineID;
             if (lttPage != null)
                 x.Item.LTTPage = lttPage;
             if (macId > 0)
@@ -139,6 +140,8 @@ namespace Dradetor.API
                 //Repair any changes
                 if (lttPage is not null)
                     Q.LTTPage = lttSave;
+                if (macId > 0)
+                    Q.MachineID = macSave;
             }
         }
 

@@ -147,6 +147,10 @@ public class JobTests
 		Assert.Contains ("LTTPage: Page X", File.ReadAllText (Path.Combine (dir, lyt.Name + ".txt")));
 		Assert.Contains (lyt.Name, File.ReadAllLines (Path.Combine (dir, lyt.Name + ".csv")) [1]);
 		Assert.Equal ($"{shop.Mat.Name} 2", Layout.ByID (lyt.ID).LTTPage);
+		// A machine given for the report alone is not kept on the layout.
+		lyt.GenerateReport (Path.Combine (dir, "prog.nc"), macId: shop.Brake.ID);
+		lyt.Save ();
+		Assert.Equal (shop.Laser.ID, Layout.ByID (lyt.ID).MachineID);
 
 		var png = lyt.GetThumbnail (64, 32);
 		Assert.Equal ([137, 80, 78, 71], png [..4]);
