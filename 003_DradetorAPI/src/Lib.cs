@@ -35,7 +35,14 @@ public class Lib
         BA.Init();
     }
 
-    public static string PraxisBuild => BA.PraxisBuild.TrimEnd('0', '.');
+    public static string PraxisBuild => TrimZeroParts(BA.PraxisBuild);
+
+    static string TrimZeroParts(string v)
+    {
+        while( v.EndsWith(".0", StringComparison.Ordinal) )
+            v = v.Substring(0, v.Length - 2);
+        return v;
+    }
 
     public static string CurrentSchema => BA.SchemaVersion;
 
