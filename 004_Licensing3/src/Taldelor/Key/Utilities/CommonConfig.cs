@@ -245,6 +245,9 @@ namespace Taldelor.Key.Utilities {
                     else
                     {
                         SettingFileLocker.UpgradeToWriterLock(-1);
+                        // Another thread may have filled the cache while the reader lock was released.
+                        if (SettingFileConfig.ContainsKey(file) == true)
+                            return SettingFileConfig[file].ContainsKey(setting) ? SettingFileConfig[file][setting] : defaultValue;
                         XmlDocument xmlDoc = new XmlDocument();
                         XmlTextReader xmlReader = new XmlTextReader(file);
                         // A null resolver stops external entities and DTDs from being fetched
