@@ -71,9 +71,8 @@ namespace Flux.API
 				var bsPlane		= Mdl.Baseplane;
 				var normMC	= bsPlane.HandleCS * posSheet[(Flux.E3Thick)bsPlane].XfmToMC;
 				var normWC	= normMC.VecZ;
-				// Only the Z component is negated, which mirrors the normal across the XY plane
-				// rather than reversing it entirely.
-				if (bsPlane.IsFlipped) normWC.Z *= -1; 	// i.e. negate
+				// Every component is negated, which reverses the normal entirely.
+				if (bsPlane.IsFlipped) { normWC.X *= -1; normWC.Y *= -1; normWC.Z *= -1; } 	// i.e. negate
 
 				return Q.PartRestXfm.ToCS().VecZ.Opposing(normWC);
 			}
