@@ -468,7 +468,7 @@ namespace Flux.API
                     }
                     var jSegs = new System.Text.Json.Nodes.JsonArray();
                     Flux.Point2? last = null;
-                    foreach (var seg in Enumerable.Reverse(p.Segs))
+                    foreach (var seg in p.Segs)
                     {
                         var c = new Flux.Point2(DoubleExtensions.Round(seg.B.X, 3), DoubleExtensions.Round(seg.B.Y, 3));
                         if (last != c)
@@ -1062,7 +1062,7 @@ namespace Flux.API
                 var tso = new Flux.TSOBatch
                 {
                     Settings = { CopyPartsToInput = false },
-                    Filename = $"{outfolder}\\boost.tso"
+                    Filename = Path.Combine(outfolder.IsBlank() ? Directory.GetCurrentDirectory() : outfolder, "boost.tso")
                 };
                 foreach (var part in parts)
                 {

@@ -127,5 +127,7 @@ public class BendBoostTests
 		var contour = json["nextWorkplaceLoadingDeviceComponents"]![0]!["shape"]!["regions"]![0]!["outerContour"]!["segments"]!.AsArray ();
 		Assert.Equal (4, contour.Count);
 		Assert.Contains (contour, a => (double) a!["x"]! == 50 && (double) a["y"]! == 20);
+		// The segments run the outline's own way round, each ending at its own end point.
+		Assert.Equal ([(50.0, -20.0), (50.0, 20.0), (-50.0, 20.0), (-50.0, -20.0)], contour.Select (a => ((double) a!["x"]!, (double) a["y"]!)));
 	}
 }
