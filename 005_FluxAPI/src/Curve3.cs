@@ -41,11 +41,16 @@ public class Curve3
    public Point3    End    => new Point3 (Q.End);
    public Point3    Start  => new Point3 (Q.Start);
    /// <summary>
-   /// The engine fills a new list built here, so the points it adds never reach the caller's pts
-   /// list.
+   /// The engine fills a new list built here, and the points it adds are then copied into the
+   /// caller's pts list.
    /// </summary>
    public void Discretize (List<Point3> pts, double fTolerance, bool iAddLast)
-      => Q.Discretize (pts.Select (a => a.Q).ToList(), fTolerance, iAddLast);
+   {
+      var list = pts.Select (a => a.Q).ToList();
+      int n = list.Count;
+      Q.Discretize (list, fTolerance, iAddLast);
+      pts.AddRange (list.Skip (n).Select (a => new Point3 (a)));
+   }
 
    public Vector3  EvalTangent (double t) => new Vector3 (Q.EvalTangent (t));
    public Point3   Evaluate    (double t) => new Point3 (Q.Evaluate (t));

@@ -58,6 +58,9 @@ public class GeometryTests
 	{
 		var polyline = new Polyline3([new(0, 0, 0), new(0, 0, 5), new(12, 0, 5)]);
 		Assert.Equal(17, polyline.Length, 9);
+		var pts = new List<Point3>();
+		polyline.Discretize(pts, 1, true);
+		Assert.Equal(3, pts.Count);
 	}
 
 	[Fact]
