@@ -23,6 +23,10 @@ public class GeometryTests
 		Near(new Point3(3, 1, 3), moved);
 		Near(new Point3(1, 2, 3), moved * to.GetInverse());
 		Assert.True((to * to.GetInverse()).IsIdentity);
+
+		var vecs = new List<Vector3f> { new(1, 0, 0) };
+		turn.Transform(vecs);
+		Assert.Equal((0, 1, 0), (Math.Round(vecs[0].X, 6), Math.Round(vecs[0].Y, 6), Math.Round(vecs[0].Z, 6)));
 	}
 
 	[Fact]
