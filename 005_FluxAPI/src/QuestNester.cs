@@ -28,7 +28,7 @@ public class QuestNester {
 	/// </summary>
 	public Task StartAsync(TimeSpan timeToRun) {
 		mTimer = new System.Timers.Timer { Interval = 200, AutoReset = true };
-		mTimer.Elapsed += async (a, b) => { if(mAR.TimeSinceLateStageComputingCommenced > timeToRun) { mTimer.Stop(); await mAR.StopAsync(); } };
+		mTimer.Elapsed += async (a, b) => { if(mAR.TimeSinceLateStageComputingCommenced > timeToRun) { ((System.Timers.Timer)a).Stop(); await mAR.StopAsync(); } };
 		return Task.Run(() => {
 			mTimer.Start();
 			// Start blocks until the run ends, so the timer is stopped and disposed only after
