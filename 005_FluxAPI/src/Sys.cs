@@ -396,7 +396,7 @@ namespace Flux.API
             // Calling Wrap here builds both tables, which are only ever created together.
             if (sUnwrappers is null)
                 Wrap(raw);
-            if (sUnwrappers.TryGetValue(raw.GetType(), out var field))
+            if (sUnwrappers.TryGetValue(raw.GetType(), out var field) && field != null)
                 return field.GetValue(raw);
             return raw;
         }

@@ -30,6 +30,10 @@ public class ScriptFacadeTests
             Assert.Equal([part, part], senders);
             Assert.Contains(Flux.FX.OutLog.ToArray(), a => a == (EOut.Info, "nest {A} done"));
             Assert.Equal("/nc/PB1/Bracket.nc", Sys.ExpandPath("/nc/$MCID/$PARTNAME.nc", new() { ["$MCID"] = "PB1", ["$PARTNAME"] = "Bracket" }));
+
+            // A value of the library's own type with no engine object inside passes through.
+            Sys.Selection = EOut.Info;
+            Assert.Equal(EOut.Info, Flux.BHub.Selection);
         }
         finally
         {
