@@ -98,9 +98,9 @@ namespace Flux.API {
 				// back-gauge Y1 maps to X1 and is written inside an XAxis block.
 				using (D.Block($"{name[0]}Axis")) {
 					Text("AxisName",name);
-					// On machines where Y1 sits near Y2, the second finger is written as a
-					// position relative to the first one; all other Y axes stay absolute.
-					if (axisname[0] == 'Y') { Enum("Positioning",(mMC.BGY1NearY2 && axisname.EndsWith("2")) ? "Relative" : "Absolute"); }
+					// On machines where Y1 sits near Y2, the second and third fingers are written
+					// as positions relative to another finger; Y1 stays absolute.
+					if (axisname[0] == 'Y') { Enum("Positioning",(mMC.BGY1NearY2 && (axisname.EndsWith("2") || axisname.EndsWith("3"))) ? "Relative" : "Absolute"); }
 					MM("LinearAxisPosition",value);
 					if (!relative.IsNaN()) MM("RelativeAxisPosition",relative);
 					MM("AxisCorrection",0);
@@ -244,7 +244,7 @@ namespace Flux.API {
 
 					AddAxis("Y1",p1.Y,d1.Retraction.Y,double.NaN,y1scale);
 					if (mergeXZ)
-						AddAxis("Y2",(p1.Y + p2.Y) / 2.0,0.0,double.NaN,y1scale);
+						AddAxis("Y2",(p1.Y + p2.Y) / 2.0 - (mMC.BGY1NearY2 ? p1.Y : 0),0.0,double.NaN,y1scale);
 					else {
 						double inY = p2.Y, outY = d2.Retraction.Y;
 						if (mMC.BGY1NearY2) {

@@ -39,6 +39,15 @@ public class NCTests
 		Assert.Equal (["90", "-120"], angles);
 		Assert.Contains (xml.Descendants (), a => a.Name.LocalName == "PunchLengthTolerance");
 		Assert.Contains (xml.Descendants (), a => a.Name.LocalName == "BendLength" && (string) a.Attribute ("value") == "300");
+
+		// With Y1 near Y2 the synchro gauge's third finger is written relative, as its offset from Y2.
+		part.BendTech.Machine.BGSystem = "T9Axis";
+		part.BendTech.Machine.BGY1NearY2 = true;
+		part.BendTech.Ops[0].BGData = [new () { Position = new (0, 300, 0) }, new () { Position = new (0, 320, 0) }, new () { Position = new (0, 350, 0) }];
+		try { xml = XDocument.Parse ((string) Flux.Hub.GenerateNC (part, "TrumpfDLD")); }
+		finally { Flux.Machine.Reload (BendShop.Brake); }
+		var y3 = xml.Descendants ().First (a => a.Name.LocalName == "AxisName" && (string) a.Attribute ("value") == "Y3").Parent!;
+		Assert.Equal (("Relative", "30"), ((string) y3.Elements ().First (a => a.Name.LocalName == "Positioning").Attribute ("value"), (string) y3.Elements ().First (a => a.Name.LocalName == "LinearAxisPosition").Attribute ("value")));
 	}
 
 	[Fact]
