@@ -79,6 +79,7 @@ namespace com.wibu.cps.Runtime
                 // If marshalling fails, the new allocation is released and the pointer is reset to
                 // zero.
                 Free();
+                throw;
             }
         }
 
