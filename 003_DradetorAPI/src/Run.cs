@@ -99,7 +99,7 @@ namespace Dradetor.API
             // Reuses the cached part's ID when there is one; otherwise it looks the part up
             // through its job item.
             var id = mPart is not null ? mPart.IID : DB.Query<Dradetor.Id>($"SELECT PartID FROM JobItems WHERE ID={{0}}", Q.JobItem);
-            return new Part(DB.FetchOne<Dradetor.Part>(id));
+            return Part.Wrap(DB.FetchOne<Dradetor.Part>(id));
         }
     }
     /// <summary>
@@ -138,7 +138,7 @@ namespace Dradetor.API
             }
         }
         protected override Part FetchPart()
-            => new Part(DB.FetchOne<Dradetor.Part>(Q.ItemID));
+            => Part.Wrap(DB.FetchOne<Dradetor.Part>(Q.ItemID));
         protected override void FillCommands()
         {
             // Returns when commands already exist or the run has no part.
@@ -191,7 +191,7 @@ namespace Dradetor.API
             var db = new DBSet(false);
             // Loads all the parts in one batch instead of fetching them per run.
             db.Parts.Load(coll.Select(x => x.Q.ItemID));
-            coll.ForEach(x => x.mPart = new Part(db.Parts[x.Q.ItemID]));
+            coll.ForEach(x => x.mPart = Part.Wrap(db.Parts[x.Q.ItemID]));
         }
 
         private class Cmd : TransitionCmd

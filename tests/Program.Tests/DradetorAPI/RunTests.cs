@@ -30,10 +30,14 @@ public class RunTests
 		Assert.Contains (bends [0], BendRun.Get (ERunState.Ready));
 		Assert.Equal (shop.Job.Parts.First (), bends [0].Part);
 
-		// A run whose layout record is gone has none (it is put back after).
+		// A run whose layout or part record is gone has none (each is put back after).
 		Dradetor.DB.Delete (lyt.Q);
 		Assert.Null (CutRun.GetForLyts ([lyt.ID]).Single ().Lyt);
 		Dradetor.DB.Save (lyt.Q);
+		var part = bends [0].Part;
+		Dradetor.DB.Delete (part.Q);
+		Assert.Null (BendRun.GetForJobItems (items) [0].Part);
+		Dradetor.DB.Save (part.Q);
 	}
 
 	[Fact]
