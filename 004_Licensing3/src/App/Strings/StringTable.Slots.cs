@@ -16,7 +16,7 @@ namespace App.Strings
     private static string DecodeAndCache(int slot, int start, int length) => StringTable.cache[slot];
 
     /// <summary>
-    /// Slots that the code reads but that have no accessor in StringTable.cs or StringTable.2.cs.
+    /// Slots that the code reads but that have no accessor in StringTable.cs or StringTable.Slots1118To1471.cs.
     /// Their start positions and lengths are not known, so each passes 0 and 0.
     /// </summary>
     public static string GetString4() => StringTable.cache[4] ?? StringTable.DecodeAndCache(4, 0, 0);
