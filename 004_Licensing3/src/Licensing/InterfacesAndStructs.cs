@@ -27,7 +27,7 @@ namespace Licensing
 
 		LicenseRegistry Fetch();
 
-		bool Contains(int A, LicenseRegistry a);
+		bool Contains(int moduleId, LicenseRegistry registry);
 	}
 
 	internal interface IIndexProvider
@@ -38,16 +38,16 @@ namespace Licensing
 
 		Dictionary<int, List<int>> Map();
 
-		List<int> ResolveIndices(byte[][] A, byte[][] a);
+		List<int> ResolveIndices(byte[][] encryptedRows, byte[][] decodedRows);
 
-		bool MatchesAt(byte[][] A, byte[][] a, int B);
+		bool MatchesAt(byte[][] encryptedRows, byte[][] decodedRows, int key);
 	}
 
 	internal interface IKeyValidator
 	{
-		bool TryValidate(byte[][] A, byte[][] a, out string B);
+		bool TryValidate(byte[][] encryptedRows, byte[][] decodedRows, out string expiryText);
 
-		int CountMismatches(byte[][] A, byte[][] a);
+		int CountMismatches(byte[][] encryptedRows, byte[][] decodedRows);
 	}
 
 	internal interface IFlagSet
@@ -89,9 +89,9 @@ namespace Licensing
 
 		Dictionary<int, int> Lookup();
 
-		List<int> FindKeys(byte[][] A, byte[][] a);
+		List<int> FindKeys(byte[][] encryptedRows, byte[][] decodedRows);
 
-		bool IsMatch(byte[][] A, byte[][] a, int B);
+		bool IsMatch(byte[][] encryptedRows, byte[][] decodedRows, int key);
 	}
 
 	internal interface ILicenseSource
@@ -100,7 +100,7 @@ namespace Licensing
 
 		int Revision();
 
-		IEnumerable<LicenseInfo> LoadEntries(byte[][] A, byte[][] a);
+		IEnumerable<LicenseInfo> LoadEntries(byte[][] encryptedRows, byte[][] decodedRows);
 	}
 
 	/// <summary>
@@ -307,9 +307,9 @@ namespace Licensing3
 	{
 		string ToText();
 
-		void Load(string A);
+		void Load(string text);
 
-		void Update(string A);
+		void Update(string text);
 	}
 
 	/// <summary>
@@ -354,29 +354,29 @@ namespace Licensing3
 
 		IKeyRecord ActiveRecord();
 
-		void Store(ClientInfo A, string a, int B, string b, ICollection<int> C);
+		void Store(ClientInfo client, string application, int year, string edition, ICollection<int> protections);
 
-		void StoreMapped(ClientInfo A, string a, int B, string b, BaseMapper C);
+		void StoreMapped(ClientInfo client, string application, int year, string edition, BaseMapper newMapper);
 
-		bool Contains(ClientInfo A, int a);
+		bool Contains(ClientInfo client, int module);
 
-		bool HasEntry(ClientInfo A, int a);
+		bool HasEntry(ClientInfo client, int module);
 
-		bool[] VerifyAll(ClientInfo A, int[] a);
+		bool[] VerifyAll(ClientInfo client, int[] modules);
 
-		bool[] VerifyEach(ClientInfo A, int[] a);
+		bool[] VerifyEach(ClientInfo client, int[] modules);
 
-		string Resolve(ClientInfo A, string a);
+		string Resolve(ClientInfo client, string table);
 
-		bool TryMatch(ClientInfo A, string a, object B);
+		bool TryMatch(ClientInfo client, string name, object parameters);
 
-		bool Exists(ClientInfo A, string a);
+		bool Exists(ClientInfo client, string custom);
 
-		bool Matches(ClientInfo A, string a, object B);
+		bool Matches(ClientInfo client, string type, object item);
 
-		void Import(ClientInfo A);
+		void Import(ClientInfo client);
 
-		void Export(ClientInfo A, string a);
+		void Export(ClientInfo client, string application);
 
 		void Reset();
 	}
@@ -393,7 +393,7 @@ namespace Licensing3
 
 		LicenseRegistry Snapshot();
 
-		bool Apply(int a, LicenseRegistry A);
+		bool Apply(int moduleId, LicenseRegistry registry);
 
 		void Activate();
 
