@@ -146,7 +146,7 @@ namespace Licensing
 
 		public SessionHandle Principal;
 
-		public W Context;
+		public SessionContext Context;
 
 		public NativeEntry Entry;
 

@@ -6,7 +6,7 @@ namespace Taldelor.Key.Utilities.Native
     /// Context pointer handed to the key driver with a session (the context argument of
     /// NativeApiBase.OpenSession), kept in NativeSessionData.
     /// </summary>
-    internal struct W
+    internal struct SessionContext
     {
         public IntPtr Context;
     }
