@@ -343,7 +343,7 @@ namespace Licensing
 		{
 			private const int BufferSize = 65536;
 			public System.Net.Sockets.Socket socket;
-			public byte[] buffer = new byte[65536];
+			public byte[] buffer = new byte[BufferSize];
 		}
 	}
 }
