@@ -20,9 +20,7 @@ namespace Taldelor.Key.Utilities
             document.XmlResolver = null;
             document.LoadXml(data);
             string key = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.GetString148()));
-            string restored = Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.GetString149()), key);
-            
-            return restored;
+            return Crypto.DecryptString(document.DocumentElement.GetAttribute(StringTable.GetString149()), key);
         }
 
         /// <summary>
