@@ -1009,7 +1009,7 @@ namespace Taldelor.Key.Utilities
             text = text.Replace("&gt;", ">");
             text = text.Replace("&apos;", "'");
             // Code point 34 is the double quote character.
-            text = text.Replace("&quot;", char.ConvertFromUtf32((int)34));
+            text = text.Replace("&quot;", char.ConvertFromUtf32(34));
         }
 
         #endregion
