@@ -26,6 +26,6 @@ namespace Flux.API
 		FlatBend, //	flat radiusing operation.
 		OpenHemPrebend, // open hem bend with prebend operation.
 		ClosedHemPrebend, // tight hem bend with prebend operation.
-		FormBend //	bending between press dies [UKB-30]
+		FormBend //	bending between press dies
 	}
 }
