@@ -15,10 +15,7 @@ namespace Flux.API
 		IgnoreOverbendCrash= 0x8L, // Default: cause unfolding error
 		DontMergeSetups= 0x10L, // Use this to get size/part optimized setups
 		  DontUseExistingSetups = 0x20L,
-		/// <summary>
-		/// The long cast has no effect on the value. This is bit 0x2000000.
-		/// </summary>
-		DropAllTooling= (long)0x2000000, // DROP_ALL_TOOLING
+		DropAllTooling= 0x2000000L, // DROP_ALL_TOOLING
 
 		HonorFlatSize= 0x100L,  // Overbend = same flat, but incurs predefined extra cost for the vacuum pads handling the previous bends
 		Honor3DSize= 0x200L,  // Not Honor FlatSize=  incurs minimal extra cost during the flat unfolding in case of overbends
@@ -263,12 +260,12 @@ namespace Flux.API
 		BGUnnecessary= 0x200000000000000,
 		ZBWExcess= 0x40000000000000,
 		CustomAirGap= 0x80000000000000,
-		Use3Rotations= (ulong)0x2000000000000000,
-		Use2Rotations= (ulong)0x1000000000000000,
+		Use3Rotations= 0x2000000000000000,
+		Use2Rotations= 0x1000000000000000,
 		FrontGrip= 0x4000000000000,
 		BottomGrip= 0x20000000,
-		RotorGrip= (ulong)0x8000000000000000,
-		ACBCrash= (ulong)0x400000000000000,
+		RotorGrip= 0x8000000000000000,
+		ACBCrash= 0x400000000000000,
 
 		ENWCrash= 0x20,
 		ENWPlateCrash= 0x40,
