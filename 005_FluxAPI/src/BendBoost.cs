@@ -461,10 +461,10 @@ namespace Flux.API
 
                 System.Text.Json.Nodes.JsonObject GetPline(Flux.Pline p)
                 {
-                    var the = new System.Text.Json.Nodes.JsonObject();
+                    var jPline = new System.Text.Json.Nodes.JsonObject();
                     if (!p.IsClosed)
                     {
-                        the["start"] = tt(p.Segs.First().A);
+                        jPline["start"] = GetPoint(p.Segs.First().A);
                     }
                     var jSegs = new System.Text.Json.Nodes.JsonArray();
                     Flux.Point2? last = null;
@@ -478,30 +478,30 @@ namespace Flux.API
                             {
                                 if (seg.AngularSpan > 180)
                                 {
-                                    tq(seg.GetPointAt(0.5), ref jSegs, seg);
+                                    AddArc(seg.GetPointAt(0.5), ref jSegs, seg);
                                 }
-                                tq(seg.B, ref jSegs, seg);
+                                AddArc(seg.B, ref jSegs, seg);
                             }
                             else
                             {
-                                tr(seg.B, ref jSegs);
+                                AddLine(seg.B, ref jSegs);
                             }
                         }
                     }
-                    the["segments"] = jSegs;
-                    return the;
+                    jPline["segments"] = jSegs;
+                    return jPline;
 
-                    void tq(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a, Flux.Segment seg)
+                    void AddArc(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a, Flux.Segment seg)
                     {
-                        ts("ARC", pt, seg.Radius, seg.IsCCW, ref a);
+                        AddSegment("ARC", pt, seg.Radius, seg.IsCCW, ref a);
                     }
-                    void tr(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a)
+                    void AddLine(Flux.Point2 pt, ref System.Text.Json.Nodes.JsonArray a)
                     {
-                        ts("LINE", pt, null, null, ref a);
+                        AddSegment("LINE", pt, null, null, ref a);
                     }
-                    void ts(string type, Flux.Point2 pt, double? radius, bool? isCCW, ref System.Text.Json.Nodes.JsonArray a)
+                    void AddSegment(string type, Flux.Point2 pt, double? radius, bool? isCCW, ref System.Text.Json.Nodes.JsonArray a)
                     {
-                        var segp = tt(pt);
+                        var segp = GetPoint(pt);
                         segp["type"] = type;
                         if (radius != null)
                         {
@@ -514,7 +514,7 @@ namespace Flux.API
                         a.Add(segp);
 
                     }
-                    System.Text.Json.Nodes.JsonObject tt(Flux.Point2 pt)
+                    System.Text.Json.Nodes.JsonObject GetPoint(Flux.Point2 pt)
                     {
                         return new System.Text.Json.Nodes.JsonObject()
                         {
