@@ -90,7 +90,7 @@ namespace Flux.API
         /// Maps core senders to their API wrappers. Any other sender type gives null, and the event
         /// handlers below then drop the event.
         /// </summary>
-        internal static object me(object coreObj)
+        internal static object WrapSender(object coreObj)
         {
             switch (coreObj)
             {
@@ -117,14 +117,14 @@ namespace Flux.API
 
             Hub.SettingsProfileSaved += (sender, e) =>
             {
-                var revSender = me(sender);
+                var revSender = WrapSender(sender);
                 if (revSender != null)
                     SettingsProfileSaved?.Invoke(revSender, e);
             };
 
             Hub.SettingsProfileDeleted += (sender, e) =>
             {
-                var revSender = me(sender);
+                var revSender = WrapSender(sender);
 
                 if (revSender != null)
                     SettingsProfileDeleted?.Invoke(revSender, e);
@@ -132,7 +132,7 @@ namespace Flux.API
 
             Hub.EditorClosed += (sender, e) =>
             {
-                var revSender = me(sender);
+                var revSender = WrapSender(sender);
 
                 if (revSender != null)
                     EditorClosed?.Invoke(revSender, e);
@@ -140,7 +140,7 @@ namespace Flux.API
 
             Hub.EditorActivated += (sender, e) =>
             {
-                var revSender = me(sender);
+                var revSender = WrapSender(sender);
 
                 if (revSender != null)
                     EditorActivated?.Invoke(revSender, e);
