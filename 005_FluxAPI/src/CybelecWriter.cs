@@ -27,7 +27,7 @@ class CybelecWriter
         var fn = mInfo.CodeFileName;
         var path = Path.ChangeExtension(fn, ".cxf");
         var local = BA.GetLocalFile("");
-        var open = FX.DataDir + "\\System";
+        var descriptionDir = FX.DataDir + "\\System";
 
         // Under testing the text is returned without writing the file or running the annotation
         // tool.
@@ -36,7 +36,7 @@ class CybelecWriter
         File.WriteAllText(path, text);
 
         FX.RunHiddenCommandLineApp(BA.GetLocalFile("annotate-c.exe"),
-            $@"""{path}"" ""{fn}"" ""{open}""",
+            $@"""{path}"" ""{fn}"" ""{descriptionDir}""",
             out var code, cwd: local);
         if (code != 0)
             Sys.Out(EOut.Error, 3006, code switch { -2 => MiscExtensions.XL(3008), -1 => MiscExtensions.XL(3007), _ => $"{code}" });
@@ -114,7 +114,7 @@ class CybelecWriter
 
         fields2.ForEach(Out);
 
-        var path = 0;
+        var row = 0;
 
         // The element count has to equal the total number of rows written by the loop below,
         // including each bump hit as its own row.
@@ -126,7 +126,7 @@ class CybelecWriter
             var n = Math.Max(op.BumpSteps, 1);
             for (int j = 0; j < n; j++)
             {
-                var pk = $"{++path}";
+                var pk = $"{++row}";
                 // Bump steps use the sheet thickness as the radius instead of the op's radius.
                 Out($"{{ BendRadius[  {pk}]=}}  {(n > 1 ? mInfo.Thickness : op.Radius)};");
                 var isHem = op.Method is "ClosedHem" or "OpenHem";
@@ -353,11 +353,11 @@ class CybelecWriter
         return bgpos + new Vector3(bga[0], bga[1], bga[2]);
     }
 
-    string RemapTool(BendMount m, bool iHem)
+    string RemapTool(BendMount m, bool isHem)
     {
         if (m == null) return "UNDEF";
         // For a hem the ".HEM" entry is tried first. Any unmapped tool falls back to its own name.
-        var key = m.Tool.Name + (iHem ? ".HEM" : "");
+        var key = m.Tool.Name + (isHem ? ".HEM" : "");
         return mMC.ToolMap.SafeGet(key, m.Tool.Name);
     }
     /// <summary>
