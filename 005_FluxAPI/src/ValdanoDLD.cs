@@ -217,17 +217,16 @@ namespace Flux.API {
 					var p1 = d1.Position;
 					var d2 = op.BGData[1];
 					var p2 = d2.Position;
-					var gs = bops;
 					var gsd = mMC.Settings.OpDefault;
 					// Each scale is the step speed divided by the machine default speed, so a step
 					// at half the default speed gives 0.5.
-					float xscale = gs.BGXSpeed / gsd.BGXSpeed;
-					float y1scale = gs.BGY1Speed / gsd.BGY1Speed;
-					float y2scale = gs.BGY2Speed / gsd.BGY2Speed;
-					float y3scale = isSynchro ? gs.BGY3Speed / gsd.BGY3Speed : y2scale;
-					float z1scale = gs.BGZ1Speed / gsd.BGZ1Speed;
-					float z2scale = gs.BGZ2Speed / gsd.BGZ2Speed;
-					float z3scale = isSynchro ? gs.BGZ3Speed / gsd.BGZ3Speed : z2scale;
+					float xscale = bops.BGXSpeed / gsd.BGXSpeed;
+					float y1scale = bops.BGY1Speed / gsd.BGY1Speed;
+					float y2scale = bops.BGY2Speed / gsd.BGY2Speed;
+					float y3scale = isSynchro ? bops.BGY3Speed / gsd.BGY3Speed : y2scale;
+					float z1scale = bops.BGZ1Speed / gsd.BGZ1Speed;
+					float z2scale = bops.BGZ2Speed / gsd.BGZ2Speed;
+					float z3scale = isSynchro ? bops.BGZ3Speed / gsd.BGZ3Speed : z2scale;
 					// Without the synchro system the third finger reuses the second finger's data.
 					var d3s = op.BGData[1];
 					var p3s = d2.Position;
