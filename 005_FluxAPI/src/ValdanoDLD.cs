@@ -614,7 +614,7 @@ namespace Flux.API {
 					if (rightInTable > machineLen)
 						rightInTable = machineLen;
 					len = rightInTable - leftInTable;
-					if (len <= 1e-6) continue;
+					if (len <= Geo.Epsilon) continue;
 				}
 
 				using (D.Block("ToolTree")) {
