@@ -399,7 +399,7 @@ namespace Flux.API
             // has no owner falls through to a plain IStepCollection, because CutTech needs a part.
             if (tech is Flux.Layout layout) return new Layout(layout);
             if (tech is Flux.FlatArranger arranger) return new FlatArranger(arranger);
-            if (tech is FlatTech kmt && kmt.Dwg.Owner is not null) return new CutTech(kmt, kmt.Dwg.Owner);
+            if (tech is FlatTech flat && flat.Dwg.Owner is not null) return new CutTech(flat, flat.Dwg.Owner);
             if (tech is Flux.CLGroup clg) return new CLGroup(clg);
             return new IStepCollection(tech);
         }
