@@ -117,33 +117,33 @@ namespace Flux.API
 
             Hub.SettingsProfileSaved += (sender, e) =>
             {
-                var revSender = WrapSender(sender);
-                if (revSender != null)
-                    SettingsProfileSaved?.Invoke(revSender, e);
+                var apiSender = WrapSender(sender);
+                if (apiSender != null)
+                    SettingsProfileSaved?.Invoke(apiSender, e);
             };
 
             Hub.SettingsProfileDeleted += (sender, e) =>
             {
-                var revSender = WrapSender(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    SettingsProfileDeleted?.Invoke(revSender, e);
+                if (apiSender != null)
+                    SettingsProfileDeleted?.Invoke(apiSender, e);
             };
 
             Hub.EditorClosed += (sender, e) =>
             {
-                var revSender = WrapSender(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    EditorClosed?.Invoke(revSender, e);
+                if (apiSender != null)
+                    EditorClosed?.Invoke(apiSender, e);
             };
 
             Hub.EditorActivated += (sender, e) =>
             {
-                var revSender = WrapSender(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    EditorActivated?.Invoke(revSender, e);
+                if (apiSender != null)
+                    EditorActivated?.Invoke(apiSender, e);
             };
 
             #endregion
