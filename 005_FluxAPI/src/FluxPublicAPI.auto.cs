@@ -261,7 +261,7 @@ namespace Flux.API {
 
     public unsafe class SliceCut : LaserPathCut {
 
-        private Flux.SkeletonSettings _skettings = null;
+        private Flux.SkeletonSettings _skeletonSettings = null;
 
         internal readonly Flux.SliceCut Q4;
 
@@ -301,8 +301,8 @@ namespace Flux.API {
         /// </summary>
         private Flux.SkeletonSettings Settings {
             get {
-                if(_skettings is null) _skettings = new(Q4);
-                return _skettings;
+                if(_skeletonSettings is null) _skeletonSettings = new(Q4);
+                return _skeletonSettings;
             }
         }
 
