@@ -90,7 +90,7 @@ namespace Flux.API
         /// Maps core senders to their API wrappers. Any other sender type gives null, and the event
         /// handlers below then drop the event.
         /// </summary>
-        internal static object me(object coreObj)
+        internal static object WrapSender(object coreObj)
         {
             switch (coreObj)
             {
@@ -117,33 +117,33 @@ namespace Flux.API
 
             Hub.SettingsProfileSaved += (sender, e) =>
             {
-                var revSender = me(sender);
-                if (revSender != null)
-                    SettingsProfileSaved?.Invoke(revSender, e);
+                var apiSender = WrapSender(sender);
+                if (apiSender != null)
+                    SettingsProfileSaved?.Invoke(apiSender, e);
             };
 
             Hub.SettingsProfileDeleted += (sender, e) =>
             {
-                var revSender = me(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    SettingsProfileDeleted?.Invoke(revSender, e);
+                if (apiSender != null)
+                    SettingsProfileDeleted?.Invoke(apiSender, e);
             };
 
             Hub.EditorClosed += (sender, e) =>
             {
-                var revSender = me(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    EditorClosed?.Invoke(revSender, e);
+                if (apiSender != null)
+                    EditorClosed?.Invoke(apiSender, e);
             };
 
             Hub.EditorActivated += (sender, e) =>
             {
-                var revSender = me(sender);
+                var apiSender = WrapSender(sender);
 
-                if (revSender != null)
-                    EditorActivated?.Invoke(revSender, e);
+                if (apiSender != null)
+                    EditorActivated?.Invoke(apiSender, e);
             };
 
             #endregion
