@@ -1,5 +1,3 @@
-using _8E7oSnxwYs1GqnDvw = com.wibu.cps.Runtime.ByteSequence;
-
 namespace com.wibu.cps.Runtime
 {
     /// <summary>
@@ -9,7 +7,7 @@ namespace com.wibu.cps.Runtime
     {
         #region Fields
         
-        private _8E7oSnxwYs1GqnDvw callback;
+        private ByteSequence callback;
 
         #endregion
 
@@ -23,12 +21,12 @@ namespace com.wibu.cps.Runtime
         #endregion
 
         #region Properties
-        public _8E7oSnxwYs1GqnDvw GetCallback()
+        public ByteSequence GetCallback()
         {
             return callback;
         }
 
-        public void SetCallback(_8E7oSnxwYs1GqnDvw value)
+        public void SetCallback(ByteSequence value)
         {
             callback = value;
         }
