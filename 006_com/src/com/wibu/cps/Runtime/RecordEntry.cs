@@ -1,18 +1,4 @@
 using System;
-// The payload tables under the names the opcodes use; the verifier rule of each opcode
-// (ConstraintDispatcher) gives the shape that picks the table.
-using w = com.wibu.cps.Runtime.WordBlock;
-using ba = com.wibu.cps.Runtime.ArrayFieldAccessor;
-using ah = com.wibu.cps.Runtime.WireBlock;
-using aj = com.wibu.cps.Runtime.BoolBlock;
-using r = com.wibu.cps.Runtime.CounterTable;
-using bj = com.wibu.cps.Runtime.ChallengeFieldAccessor;
-using gRMUtBE06uNeYetB_kNa91Y21 = com.wibu.cps.Runtime.BoolFieldAccessor;
-using zGyy2ZaUoWfa2xUYho8aEraV = com.wibu.cps.Runtime.FlagBlock;
-using p = com.wibu.cps.Runtime.RootTable;
-using IntegerWriter = com.wibu.cps.Runtime.IntFieldAccessor;
-using ao = com.wibu.cps.Runtime.RootTable;
-using bk = com.wibu.cps.Runtime.BoolField;
 
 namespace com.wibu.cps.Runtime
 {
@@ -42,9 +28,9 @@ namespace com.wibu.cps.Runtime
             writer.R8duypUjrl21i(0, (byte) opcode, 0);
         }
 
-        public w GetOp8Table()
+        public WordBlock GetOp8Table()
         {
-            return GetTable<w>().Value;
+            return GetTable<WordBlock>().Value;
         }
 
         public static void ResetStream()
@@ -52,9 +38,9 @@ namespace com.wibu.cps.Runtime
             RuntimeConstants.Touch();
         }
 
-        public ba GetOp10Table()
+        public ArrayFieldAccessor GetOp10Table()
         {
-            return GetTable<ba>().Value;
+            return GetTable<ArrayFieldAccessor>().Value;
         }
 
         public UintTable GetUintTable()
@@ -90,9 +76,9 @@ namespace com.wibu.cps.Runtime
             return Load(reader, default(RecordEntry));
         }
 
-        public zGyy2ZaUoWfa2xUYho8aEraV GetOp7Table()
+        public FlagBlock GetOp7Table()
         {
-            return GetTable<zGyy2ZaUoWfa2xUYho8aEraV>().Value;
+            return GetTable<FlagBlock>().Value;
         }
 
         public Nullable<TTable> GetTable<TTable>() where TTable : struct, IRecordHost
@@ -106,9 +92,9 @@ namespace com.wibu.cps.Runtime
                 : null;
         }
 
-        public p GetOp9Table()
+        public RootTable GetOp9Table()
         {
-            return GetTable<p>().Value;
+            return GetTable<RootTable>().Value;
         }
 
         public static ResultBox<RecordEntry> CreateResult(IBitWriter writer)
@@ -136,13 +122,13 @@ namespace com.wibu.cps.Runtime
                         : null);
                     break;
                 case Instruction.Op8:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<w>().HasValue
-                        ? GetTable<w>().Value.KaqMjhXHG0Rh()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<WordBlock>().HasValue
+                        ? GetTable<WordBlock>().Value.KaqMjhXHG0Rh()
                         : null);
                     break;
                 case Instruction.Op10:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<ba>().HasValue
-                        ? GetTable<ba>().Value.ow()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<ArrayFieldAccessor>().HasValue
+                        ? GetTable<ArrayFieldAccessor>().Value.ow()
                         : null);
                     break;
                 case Instruction.Op12:
@@ -151,43 +137,43 @@ namespace com.wibu.cps.Runtime
                         : null);
                     break;
                 case Instruction.Op13:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<ah>().HasValue
-                        ? GetTable<ah>().Value.LmUh6uam8ED3()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<WireBlock>().HasValue
+                        ? GetTable<WireBlock>().Value.LmUh6uam8ED3()
                         : null);
                     break;
                 case Instruction.Op1:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<aj>().HasValue
-                        ? GetTable<aj>().Value.mAfgVzAwzUkT()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<BoolBlock>().HasValue
+                        ? GetTable<BoolBlock>().Value.mAfgVzAwzUkT()
                         : null);
                     break;
                 case Instruction.Op2:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<r>().HasValue
-                        ? GetTable<r>().Value.TV5ujbrGYDYx()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<CounterTable>().HasValue
+                        ? GetTable<CounterTable>().Value.TV5ujbrGYDYx()
                         : null);
                     break;
                 case Instruction.Op3:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<bj>().HasValue
-                        ? GetTable<bj>().Value.qd()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<ChallengeFieldAccessor>().HasValue
+                        ? GetTable<ChallengeFieldAccessor>().Value.qd()
                         : null);
                     break;
                 case Instruction.Op6:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<gRMUtBE06uNeYetB_kNa91Y21>().HasValue
-                        ? GetTable<gRMUtBE06uNeYetB_kNa91Y21>().Value.I0e6VOUrtZN1()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<BoolFieldAccessor>().HasValue
+                        ? GetTable<BoolFieldAccessor>().Value.I0e6VOUrtZN1()
                         : null);
                     break;
                 case Instruction.Op7:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<zGyy2ZaUoWfa2xUYho8aEraV>().HasValue
-                        ? GetTable<zGyy2ZaUoWfa2xUYho8aEraV>().Value.uiHgu4GOdGRx()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<FlagBlock>().HasValue
+                        ? GetTable<FlagBlock>().Value.uiHgu4GOdGRx()
                         : null);
                     break;
                 case Instruction.Op9:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<p>().HasValue
-                        ? GetTable<p>().Value.ctF5yxk0ud1B()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<RootTable>().HasValue
+                        ? GetTable<RootTable>().Value.ctF5yxk0ud1B()
                         : null);
                     break;
                 case Instruction.Op11:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<IntegerWriter>().HasValue
-                        ? GetTable<IntegerWriter>().Value.ToMessage()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<IntFieldAccessor>().HasValue
+                        ? GetTable<IntFieldAccessor>().Value.ToMessage()
                         : null);
                     break;
                 case Instruction.Op14:
@@ -196,13 +182,13 @@ namespace com.wibu.cps.Runtime
                         : null);
                     break;
                 case Instruction.Op15:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<ao>().HasValue
-                        ? GetTable<ao>().Value.gsI6kPX3yMST()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<RootTable>().HasValue
+                        ? GetTable<RootTable>().Value.gsI6kPX3yMST()
                         : null);
                     break;
                 case Instruction.Op16:
-                    node.qy().dpT1sJSwWfE_hkp(GetTable<bk>().HasValue
-                        ? GetTable<bk>().Value.gz5haZE9qifk()
+                    node.qy().dpT1sJSwWfE_hkp(GetTable<BoolField>().HasValue
+                        ? GetTable<BoolField>().Value.gz5haZE9qifk()
                         : null);
                     break;
             }
@@ -236,29 +222,29 @@ namespace com.wibu.cps.Runtime
             writer.NJm_K7WtfscxacmC(2);
         }
 
-        public aj GetOp1Table()
+        public BoolBlock GetOp1Table()
         {
-            return GetTable<aj>().Value;
+            return GetTable<BoolBlock>().Value;
         }
 
-        public ah GetOp13Table()
+        public WireBlock GetOp13Table()
         {
-            return GetTable<ah>().Value;
+            return GetTable<WireBlock>().Value;
         }
 
-        public IntegerWriter GetIntegerWriter()
+        public IntFieldAccessor GetIntegerWriter()
         {
-            return GetTable<IntegerWriter>().Value;
+            return GetTable<IntFieldAccessor>().Value;
         }
 
-        public gRMUtBE06uNeYetB_kNa91Y21 GetOp6Table()
+        public BoolFieldAccessor GetOp6Table()
         {
-            return GetTable<gRMUtBE06uNeYetB_kNa91Y21>().Value;
+            return GetTable<BoolFieldAccessor>().Value;
         }
 
-        public bj GetOp3Table()
+        public ChallengeFieldAccessor GetOp3Table()
         {
-            return GetTable<bj>().Value;
+            return GetTable<ChallengeFieldAccessor>().Value;
         }
 
         public static RecordEntry Load(IBitReader reader, RecordEntry record)
@@ -273,14 +259,14 @@ namespace com.wibu.cps.Runtime
             return GetTable<FieldRecord>().Value;
         }
 
-        public bk GetOp16Table()
+        public BoolField GetOp16Table()
         {
-            return GetTable<bk>().Value;
+            return GetTable<BoolField>().Value;
         }
 
-        public r GetOp2Table()
+        public CounterTable GetOp2Table()
         {
-            return GetTable<r>().Value;
+            return GetTable<CounterTable>().Value;
         }
 
         public ivuPanzs20vrt17hi8ySI Serialize()
@@ -296,9 +282,9 @@ namespace com.wibu.cps.Runtime
             return buffer.BA0OgwOIXDC1();
         }
 
-        public ao GetOp15Table()
+        public RootTable GetOp15Table()
         {
-            return GetTable<ao>().Value;
+            return GetTable<RootTable>().Value;
         }
 
         public Instruction GetOpcode()
