@@ -5,7 +5,7 @@ namespace com.wibu.cps.Runtime
     /// </summary>
     internal static class MonoApiLoader
     {
-        internal static INativeModule U1OsnymAu0rPUQC0iY()
+        internal static INativeModule CreateNativeModule()
         {
             return new NativeModule();
         }

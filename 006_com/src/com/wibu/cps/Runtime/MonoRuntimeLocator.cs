@@ -125,7 +125,7 @@ private class ModuleMonoApi : IMonoApi
     private bool isMonoLinux;
     public ModuleMonoApi()
     {
-        MonoApi = MonoApiLoader.U1OsnymAu0rPUQC0iY();
+        MonoApi = MonoApiLoader.CreateNativeModule();
         handle = MonoRuntimeLocator.FindMonoHandle(ref isMonoLinux);
     }
     /// <summary>
