@@ -44,7 +44,7 @@ namespace Valdano.Licensing
         /// <returns>Returns the result object.</returns>
         public static TcCryptoStringResult EncryptSymmetric(string plainString)
         {
-            return SymmetricCrypto.rlfkwzekqg(plainString);
+            return SymmetricCrypto.EncryptString(plainString);
         }
 
         public static string GetUserDefinedTextForHandle(uint handleId)
@@ -75,7 +75,7 @@ namespace Valdano.Licensing
         /// <returns>Returns the result object.</returns>
         public static TcCryptoStringResult DecryptSymmetric(string encryptedString)
         {
-            return SymmetricCrypto.fsuxwgrsyf(encryptedString);
+            return SymmetricCrypto.DecryptString(encryptedString);
         }
 
         /// <summary>

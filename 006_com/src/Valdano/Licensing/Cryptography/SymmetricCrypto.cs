@@ -24,12 +24,12 @@ namespace Valdano.Licensing.Cryptography
 
         #region Methods
 
-        internal static TcCryptoStringResult rlfkwzekqg(string plainString)
+        internal static TcCryptoStringResult EncryptString(string plainString)
         {
             return NoKeyResult();
         }
 
-        internal static TcCryptoStringResult fsuxwgrsyf(string encryptedString)
+        internal static TcCryptoStringResult DecryptString(string encryptedString)
         {
             return NoKeyResult();
         }
