@@ -10,7 +10,7 @@ namespace Valdano.Licensing.Base.Results
         /// <summary>
         /// response of challenge or activation code
         /// </summary>
-        private Byte[] razhhahctn;
+        private Byte[] response;
 
         /// <inheritdoc cref="TcChallengeResponseBaseResult()"/>
         public TcChallengeResponseBaseResult() : base() { }
@@ -25,14 +25,14 @@ namespace Valdano.Licensing.Base.Results
         {
             get
             {
-                return this.razhhahctn;
+                return this.response;
             }
 
             // Only code in this assembly can set Response, and it is null until then. The array is
             // kept by reference, so later changes to it show through.
             internal set
             {
-                this.razhhahctn = value;
+                this.response = value;
             }
         }
     }

@@ -7,18 +7,18 @@ namespace Valdano.Licensing.Base.Results
     /// </summary>
     public class TcCryptoStringResult : TcChallengeResponseBaseResult
     {
-        private String fysxnkhlam;
+        private String dataString;
 
         public string DataString
         {
             get
             {
-                return this.fysxnkhlam;
+                return this.dataString;
             }
 
             private set
             {
-                this.fysxnkhlam = value;
+                this.dataString = value;
             }
         }
     }
