@@ -39,7 +39,7 @@ namespace Valdano.Licensing.Cryptography
         /// </summary>
         private static TcCryptoStringResult NoKeyResult()
         {
-            return new TcCryptoStringResult { Status = false, ErrorMessage = Resources.LocalizedText1 };
+            return new TcCryptoStringResult { Status = false, ErrorMessage = Resources.ErrorOperationNotAllowed };
         }
 
         #endregion

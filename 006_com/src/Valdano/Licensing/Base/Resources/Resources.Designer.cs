@@ -23,7 +23,7 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Looks up a localized string similar to Action not allowed..
         /// </summary>
-        internal static string LocalizedText1 {
+        internal static string ErrorOperationNotAllowed {
             get {
                 return ResourceManagerInstance.GetString("ErrorOperationNotAllowed", resourceCulture);
             }
@@ -32,7 +32,7 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Looks up a localized string similar to Cannot ask ticket..
         /// </summary>
-        internal static string LocalizedText2 {
+        internal static string ErrorTicket {
             get {
                 return ResourceManagerInstance.GetString("ErrorTicket", resourceCulture);
             }
@@ -55,7 +55,7 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Looks up a localized string similar to No Response..
         /// </summary>
-        internal static string LocalizedText3 {
+        internal static string TicketElementIsEmpty {
             get {
                 return ResourceManagerInstance.GetString("TicketElementIsEmpty", resourceCulture);
             }
@@ -64,7 +64,7 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Looks up a localized string similar to The ticket is not for an Update.
         /// </summary>
-        internal static string LocalizedText4 {
+        internal static string TicketIsNotOfTypeUpdate {
             get {
                 return ResourceManagerInstance.GetString("TicketIsNotOfTypeUpdate", resourceCulture);
             }
@@ -73,7 +73,7 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Looks up a localized string similar to The ticket respond is too short..
         /// </summary>
-        internal static string LocalizedText5 {
+        internal static string TicketRespondIsTooShort {
             get {
                 return ResourceManagerInstance.GetString("TicketRespondIsTooShort", resourceCulture);
             }
@@ -95,13 +95,13 @@ namespace Valdano.Licensing.Base.Resources
         /// <summary>
         ///   Returns the SpesificTicketGenerationFailed
         /// </summary>
-        internal static string LocalizedText6 => ResourceManagerInstance.GetString("SpesificTicketGenerationFailed", resourceCulture);
+        internal static string SpesificTicketGenerationFailed => ResourceManagerInstance.GetString("SpesificTicketGenerationFailed", resourceCulture);
 
         /// <summary>
         ///   Returns the GenericTicketGenerationFailed
         /// </summary>
-        internal static string LocalizedText7 => ResourceManagerInstance.GetString("GenericTicketGenerationFailed", resourceCulture);
+        internal static string GenericTicketGenerationFailed => ResourceManagerInstance.GetString("GenericTicketGenerationFailed", resourceCulture);
 
-        internal static string LocalizedText8 => ResourceManagerInstance.GetString("KeyAndTicket_Translation_Failed", resourceCulture);
+        internal static string KeyAndTicket_Translation_Failed => ResourceManagerInstance.GetString("KeyAndTicket_Translation_Failed", resourceCulture);
     }
 }
