@@ -16,7 +16,7 @@ namespace com.wibu.cps.Runtime
         {
             // Differs from the 32-bit validators only in passing 1 instead of 4 as the third and
             // fourth arguments to ve.
-            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, (UInt64)1, (UInt64)1, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
+            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, 1ul, 1ul, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
         }
     }
 }

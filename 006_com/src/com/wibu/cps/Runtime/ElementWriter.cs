@@ -14,7 +14,7 @@ public uint MrWVgpsLgtQhaJmFsBDMA8X()
 }
 public ElementWriter()
 {
-    wBB9Dt95MCwg486R7ZUuxJ4((uint)0);
+    wBB9Dt95MCwg486R7ZUuxJ4(0u);
 }
 [SpecialName]
 public void wBB9Dt95MCwg486R7ZUuxJ4(uint value)

@@ -236,15 +236,15 @@ public static void Reset()
 }
 public static void WriteFlag(IBitWriter writer, uint value)
 {
-    writer.tb(0, value, (uint)0);
+    writer.tb(0, value, 0u);
 }
 public static void WriteSize(IBitWriter writer, uint value)
 {
-    writer.tb(1, value, (uint)0);
+    writer.tb(1, value, 0u);
 }
 public static void WriteCount(IBitWriter writer, uint value)
 {
-    writer.tb(3, value, (uint)0);
+    writer.tb(3, value, 0u);
 }
 public static void WriteLength(IBitWriter writer, int value)
 {

@@ -43,7 +43,7 @@ namespace com.wibu.cps.Runtime
         {
             // Reverses the two bytes whichever order they are in, so applying it twice gives the
             // input back; 0x1234 becomes 0x3412.
-            return (ushort)((((ushort)littleEndian & (ushort)0xff) << 8) | (((ushort)littleEndian & 0xff00) >> 8));
+            return (ushort)(((littleEndian & 0xff) << 8) | ((littleEndian & 0xff00) >> 8));
         }
 
         /// <summary>

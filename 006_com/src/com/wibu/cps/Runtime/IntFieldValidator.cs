@@ -9,7 +9,7 @@ namespace com.wibu.cps.Runtime
         /// </summary>
         public static bool IsValidInt32Field(IFieldReader request, UInt32 fieldNo)
         {
-            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, (UInt64)4, (UInt64)4, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
+            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, 4ul, 4ul, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
         }
     }
 }

@@ -20,8 +20,8 @@ public ushort GetSubKey()
 }
 public ItemKey()
 {
-    SetKey((uint)0);
-    SetSubKey((ushort)0);
+    SetKey(0u);
+    SetSubKey(0);
 }
 [SpecialName]
 public void SetKey(uint value)

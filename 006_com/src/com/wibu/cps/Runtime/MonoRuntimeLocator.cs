@@ -49,7 +49,7 @@ private static nint FindMonoHandle(ref bool isMonoLinux)
         }
     }
     if (monoModule != null)
-        handle = MonoApi.GetOrdinalPointer(IsMacOs() ? null as string : monoModule.FileName, 6);
+        handle = MonoApi.GetOrdinalPointer(IsMacOs() ? null : monoModule.FileName, 6);
     else if (!IsMacOs())
         handle = FindLinuxMonoHandle(ref isMonoLinux);
     return handle;

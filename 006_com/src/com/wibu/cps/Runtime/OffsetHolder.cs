@@ -14,7 +14,7 @@ public uint GetValue()
 }
 public OffsetHolder()
 {
-    SetValue((uint)0);
+    SetValue(0u);
 }
 [SpecialName]
 public void SetValue(uint value)

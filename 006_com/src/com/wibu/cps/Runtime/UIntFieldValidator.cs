@@ -14,7 +14,7 @@ namespace com.wibu.cps.Runtime
         {
             // Body matches IsValidInt32Field exactly; the && chain stops at the first false, so
             // later calls are skipped.
-            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, (UInt64)4, (UInt64)4, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
+            return request.LR4SJB6ePHGw2r87BtPMJn(fieldNo) && request.ve(fieldNo, 4, 4ul, 4ul, false) && request.TzTm_iQBjAUs4ByfPFKv(fieldNo);
         }
     }
 }
