@@ -38,13 +38,12 @@ namespace com.wibu.cps.Runtime
         }
 
         /// <summary>
-        /// The defaults must match DefaultBlockSize and DefaultTimeout; the literals are repeated,
-        /// not taken from the constants.
+        /// Starts with DefaultBlockSize and DefaultTimeout, auto-flushing and enabled.
         /// </summary>
         public BufferSettings()
         {
-            this.blockSize = 64;
-            this.timeout = 1000000;
+            this.blockSize = DefaultBlockSize;
+            this.timeout = DefaultTimeout;
             this.autoFlush = true;
             this.enabled = true;
         }

@@ -15,7 +15,7 @@ namespace com.wibu.cps.Runtime
 
 		public KeyBuffer()
 		{
-			SetKeyBytes(new byte[16]);
+			SetKeyBytes(new byte[FieldTag.Size]);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]

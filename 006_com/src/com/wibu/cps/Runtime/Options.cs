@@ -14,7 +14,7 @@ public byte[] GetOptionBytes()
 }
 public Options()
 {
-    SetOptionBytes(new byte[64]);
+    SetOptionBytes(new byte[DetailsValue.Size]);
 }
 [SpecialName]
 public void SetOptionBytes(byte[] value)
