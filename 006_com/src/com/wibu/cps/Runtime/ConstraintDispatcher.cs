@@ -3,7 +3,7 @@ using RuleTypeOne = com.wibu.cps.Runtime.BitMaskValidatorC;
 using RuleTypeSix = com.wibu.cps.Runtime.BitMaskValidatorD;
 using RuleTypeThirteen = com.wibu.cps.Runtime.FieldTable;
 using RuleTypeSixteen = com.wibu.cps.Runtime.ByteFieldValidator;
-using LicenseValidator = com.wibu.cps.Runtime.FlagChecker;
+using RuleTypeSeven = com.wibu.cps.Runtime.FlagChecker;
 
 namespace com.wibu.cps.Runtime
 {
@@ -61,7 +61,7 @@ namespace com.wibu.cps.Runtime
 				result = RuleTypeSix.IsValid(reader, constraintId);
 				break;
 			case Instruction.Op7:
-				result = LicenseValidator.IsAllowed(reader, constraintId);
+				result = RuleTypeSeven.IsAllowed(reader, constraintId);
 				break;
 			case Instruction.Op9:
 				result = HandleChecks.IsHandleValid(reader, constraintId);
