@@ -210,8 +210,7 @@ public RecordCode Kind()
 	{
 		return RecordCode.None;
 	}
-	byte b = this.buffer.GetReader().ReadByte(num + this.buffer.GetPosition());
-	return (RecordCode)b;
+	return (RecordCode)this.buffer.GetReader().ReadByte(num + this.buffer.GetPosition());
 }
 
     public static VariantTable ReadFromStream(IBitReader reader)
