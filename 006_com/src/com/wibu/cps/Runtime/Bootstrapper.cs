@@ -93,9 +93,9 @@ namespace com.wibu.cps.Runtime
 			{
 				// Walks backwards so that removing a key does not shift the entries not yet
 				// visited.
-				for (int num = dictionary.Count - 1; num >= 0; num--)
+				for (int i = dictionary.Count - 1; i >= 0; i--)
 				{
-					string key = dictionary.ElementAt(num).Key;
+					string key = dictionary.ElementAt(i).Key;
 					if (!list.Contains(key))
 					{
 						dictionary.Remove(key);

@@ -112,9 +112,9 @@ namespace com.wibu.cps.Runtime
 
         public byte[] ToBytes()
         {
-            var numArray = new byte[GetSize()];
-            Marshal.Copy(GetPointer(), numArray, 0, GetSize());
-            return numArray;
+            var bytes = new byte[GetSize()];
+            Marshal.Copy(GetPointer(), bytes, 0, GetSize());
+            return bytes;
         }
 
         private void Allocate()

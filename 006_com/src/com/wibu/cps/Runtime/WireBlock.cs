@@ -33,9 +33,9 @@ namespace com.wibu.cps.Runtime
 		public static RecordKey WriteBytesReversed(IBitWriter writer, byte[] data)
 		{
 			writer.StartVector(1, data.Length, 1);
-			for (int num = data.Length - 1; num >= 0; num--)
+			for (int i = data.Length - 1; i >= 0; i--)
 			{
-				writer.AddByte(data[num]);
+				writer.AddByte(data[i]);
 			}
 			return writer.EndVector();
 		}
