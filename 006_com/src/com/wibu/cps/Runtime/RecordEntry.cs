@@ -272,9 +272,9 @@ namespace com.wibu.cps.Runtime
         public ivuPanzs20vrt17hi8ySI Serialize()
         {
             // Builds a new node on each call. Later changes to the node do not affect this record.
-            var ivu = new ivuPanzs20vrt17hi8ySI();
-            WriteBody(ivu);
-            return ivu;
+            var node = new ivuPanzs20vrt17hi8ySI();
+            WriteBody(node);
+            return node;
         }
 
         public IBitReader Stream()
