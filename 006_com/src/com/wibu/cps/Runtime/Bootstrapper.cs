@@ -118,7 +118,7 @@ namespace com.wibu.cps.Runtime
 			ResetDefaultsInitialized();
 		}
 
-		internal static void jm()
+		internal static void ResetDefaults()
 		{
 			ResetDefaultsInitialized();
 		}
