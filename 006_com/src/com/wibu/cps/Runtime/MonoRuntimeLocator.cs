@@ -68,10 +68,7 @@ private static nint FindLinuxMonoHandle(ref bool isMonoLinux)
 {
     var process = new Process();
     process.StartInfo.FileName = @"/bin/bash";
-    var startInfo = process.StartInfo;
-    var argumentsPrefix = @"-c 'cat /proc/";
-    var processId = Process.GetCurrentProcess().Id;
-    startInfo.Arguments = argumentsPrefix + processId.ToString() + "/maps'";
+    process.StartInfo.Arguments = @"-c 'cat /proc/" + Process.GetCurrentProcess().Id.ToString() + "/maps'";
     process.StartInfo.UseShellExecute = false;
     process.StartInfo.RedirectStandardOutput = true;
     process.Start();
