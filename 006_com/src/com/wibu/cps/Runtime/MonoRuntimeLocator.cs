@@ -49,7 +49,7 @@ private static nint FindMonoHandle(ref bool isMonoLinux)
         }
     }
     if (monoModule != null)
-        handle = MonoApi.GetOrdinalPointer(IsMacOs() ? null as string : monoModule.FileName, 6);
+        handle = MonoApi.GetOrdinalPointer(IsMacOs() ? null : monoModule.FileName, 6);
     else if (!IsMacOs())
         handle = FindLinuxMonoHandle(ref isMonoLinux);
     return handle;
@@ -68,10 +68,7 @@ private static nint FindLinuxMonoHandle(ref bool isMonoLinux)
 {
     var process = new Process();
     process.StartInfo.FileName = @"/bin/bash";
-    var startInfo = process.StartInfo;
-    var argumentsPrefix = @"-c 'cat /proc/";
-    var processId = Process.GetCurrentProcess().Id;
-    startInfo.Arguments = argumentsPrefix + processId.ToString() + "/maps'";
+    process.StartInfo.Arguments = @"-c 'cat /proc/" + Process.GetCurrentProcess().Id.ToString() + "/maps'";
     process.StartInfo.UseShellExecute = false;
     process.StartInfo.RedirectStandardOutput = true;
     process.Start();
@@ -125,7 +122,7 @@ private class ModuleMonoApi : IMonoApi
     private bool isMonoLinux;
     public ModuleMonoApi()
     {
-        MonoApi = MonoApiLoader.U1OsnymAu0rPUQC0iY();
+        MonoApi = MonoApiLoader.CreateNativeModule();
         handle = MonoRuntimeLocator.FindMonoHandle(ref isMonoLinux);
     }
     /// <summary>
