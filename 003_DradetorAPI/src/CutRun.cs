@@ -69,7 +69,7 @@ public class CutRun : Run
                 return;
             // Do NOT allow Recall Layout if NOT Processing, as TP 
             // expects this with NON ACTIVE runs...
-            if( t.ID == (T)56 && State != ERunState.Processing )
+            if( t.ID == T.MarkLayoutCompleted && State != ERunState.Processing )
                 return;
             // A transition becomes a command only if its arguments, bound to this run, pass
             // CanApply.
@@ -188,7 +188,7 @@ public class CutRun : Run
                 if( ID == ECommand.RecallLayout )
                     // NB:  This is NOT a normal Stop.  We want TP to learn this and
                     // leave the layout alone for Design.
-                    newstate = (S)3002;
+                    newstate = S.WAITING;
             }
 
             // Deal w Work record...

@@ -71,9 +71,9 @@ namespace Dradetor.API
                 if (state == ERunState.Active)
                 {
                     query += $" AND StateID <> {{{count2}}}";
-                    // Active means "not this state", with short.MaxValue as the state it is
+                    // Active means "not this state", with COMPLETED as the state it is
                     // compared against.
-                    t = (S)short.MaxValue;
+                    t = S.COMPLETED;
                     return (query, t);
                 }
                 query += $" AND StateID={{{count2}}}";
