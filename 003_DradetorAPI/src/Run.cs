@@ -64,7 +64,7 @@ namespace Dradetor.API
         {
             // The state is added as the next numbered query parameter, counted from the '{'
             // characters already in the query. Any adds no filter.
-            var t = (S)(short)(int)state;
+            var t = (S)state;
             if (state != ERunState.Any)
             {
                 var count2 = query.Count(ch => ch == '{');

@@ -243,7 +243,7 @@ namespace Dradetor.API.WPF {
 						cadAddinPXMatlMap.Remove(swKey);
 					} else {
 						if (pxRawMat.SelectedItem != null) {
-							cadAddinPXMatlMap[swKey] = (string)$"{pxRawMat.SelectedItem}";
+							cadAddinPXMatlMap[swKey] = $"{pxRawMat.SelectedItem}";
 						}
 					}
 					UpdateDataTable();
@@ -588,7 +588,7 @@ namespace Dradetor.API.WPF {
 						} else {
 							// Keeps the property name and value together in one string, in the
 							// same format that UpdateDataTable splits.
-							cadAddinPXFieldMap[key] = (string)$"{g[0]}:{g[1]}";
+							cadAddinPXFieldMap[key] = $"{g[0]}:{g[1]}";
 						}
 					}
 				}
