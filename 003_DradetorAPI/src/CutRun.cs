@@ -87,8 +87,7 @@ public class CutRun : Run
     IReadOnlyList<ItemRun> GetItems()
     {
         const string qry = "Process='1' AND BatchID={0}";
-        var items = DB.Fetch<Work, ItemRun>(w => new ItemRun(w), new QueryBuilder<Work>(qry, Util.PId(ID)), SetLytPart);
-        return items;
+        return DB.Fetch<Work, ItemRun>(w => new ItemRun(w), new QueryBuilder<Work>(qry, Util.PId(ID)), SetLytPart);
     }
 
     public static IReadOnlyList<CutRun> Get(ERunState state = ERunState.Active)

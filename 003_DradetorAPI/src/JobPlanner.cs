@@ -90,8 +90,7 @@ namespace Dradetor.API
                         jobs.Add(t);
                 }
             }
-            var y = new JobStatus(jobs);
-            return y;
+            return new JobStatus(jobs);
         }
 
         readonly Dictionary<Id, Job.Item> mItems = new Dictionary<Id, Job.Item>();

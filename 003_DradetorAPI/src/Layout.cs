@@ -115,8 +115,7 @@ namespace Dradetor.API
             }
             try
             {
-                var en = Hub.GetReportMakers(Q, false);
-                var rptmkr = en.FirstOrDefault();
+                var rptmkr = Hub.GetReportMakers(Q, false).FirstOrDefault();
                 // With no report maker, neither the report nor the csv is written.
                 if (rptmkr is null) return;
                 x.NoReload = true;

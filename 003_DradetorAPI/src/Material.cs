@@ -52,8 +52,7 @@ public class Material
 		ArgumentNullException.ThrowIfNull (mat, nameof (mat));
 		// Names must be unique across materials; the check goes through the same Find used for alt
 		// names.
-		var temp = Dradetor.Material.Find (mat.Q.Name);
-		if (temp is not null)
+		if (Dradetor.Material.Find (mat.Q.Name) is not null)
 			throw new APIException((Str)EStr.DuplicateMaterialName);
 		Dradetor.Material.Add (mat.Q);
 	}
@@ -63,8 +62,7 @@ public class Material
 									   IEnumerable<string>? altnames = null)
 	{
 		// Both the main name and every alt name must be new across all raw materials.
-		var finds = PRM.Find (name);
-		if (finds is not null)
+		if (PRM.Find (name) is not null)
 			throw new APIException ((Str)EStr.DuplicateRawMaterialName);
 
 		var keys = altnames.CleanupKeys ();

@@ -387,8 +387,7 @@ public class AddinFeasibilityDlg : PXWindow
 	{
 		if (!sIconID.TryGetValue(tech, out string? iconID))
 			iconID = "laser";
-		string state = sStates[(int)status];
-		iconID += state;
+		iconID += sStates[(int)status];
 		if (!sIcons.TryGetValue(iconID, out BitmapSource? icon))
 		{
 			icon = UI.GetDradetorImage($"icons/state/{iconID}.png");

@@ -224,8 +224,7 @@ public class PXWindow : Window {
             Close();
          };
 
-         var cimg = UI.Icon("cancel").SetMargin(0, 6, 6, 0);
-         close.Child = cimg;
+         close.Child = UI.Icon("cancel").SetMargin(0, 6, 6, 0);
          captionPanel.Add(close, Dock.Right);
 
          if(!string.IsNullOrWhiteSpace(caption)) { //Didn't have one if could be Empty

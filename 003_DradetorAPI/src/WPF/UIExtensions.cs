@@ -213,19 +213,18 @@ internal static class UIExtensions
     /// </summary>
     public static TreeViewItem AddTreeViewItem(string key, string key1)
     {
-        TreeViewItem item = new()
+        return new()
         {
             Header = key,
             Tag = key1,
             FontSize = 14,
             Margin = new Thickness(-1, 2, 2, 2),
         };
-        return item;
     }
 
     public static Button AddButton(string key)
     {
-        Button button = new()
+        return new()
         {
             Content = key,
             Width = 80,
@@ -233,6 +232,5 @@ internal static class UIExtensions
             Margin = new(5, 4, 2, 2),
             Background = Brushes.WhiteSmoke,
         };
-        return button;
     }
 }
