@@ -130,7 +130,7 @@ namespace Dradetor.API {
     /// Only idxBrand+2 ranges are allocated, so any remainder stays inside the last range and never
     /// shifts earlier segments.
     /// </summary>
-    internal static ReadOnlySpan<char> cd(
+    internal static ReadOnlySpan<char> FamilySegment(
         ReadOnlySpan<char> family, int idxBrand = 0) {
       Span<Range> parts = stackalloc Range[idxBrand+2];
       if(family.Split(parts, '/') <= idxBrand) return new();
@@ -155,7 +155,7 @@ namespace Dradetor.API {
                  NickName = fx.NickName,
                  Family   = fx.Family,
                  Table    = fx.Table.ToString(),
-                 Brand    = cd(fx.Family, 0).ToString(),
+                 Brand    = FamilySegment(fx.Family, 0).ToString(),
                  Provider = "Flux"
               };
 
@@ -165,7 +165,7 @@ namespace Dradetor.API {
                                           mc.Tech, EProcess.Cutting) {
                           NickName = mc.NickName,
                           Family   = mc.Family,
-                          Brand    = cd(mc.Family, 1).ToString(),
+                          Brand    = FamilySegment(mc.Family, 1).ToString(),
                           Table    = mc.Table,
                           Provider = "MetaCAM"
                         });
