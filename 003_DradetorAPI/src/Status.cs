@@ -6,7 +6,7 @@ public class Status
 	/// <summary>
 	/// Works out the status kind and state from the error first, then runs the main constructor.
 	/// </summary>
-	internal Status (S state, E errorCode) : this (X (state, errorCode))
+	internal Status (S state, E errorCode) : this (Classify (state, errorCode))
 	{ }
 	Status ((St st, S state, E err) q) : this (q.st, q.state, q.err)
 	{ }
@@ -46,7 +46,7 @@ public class Status
 	public static Status New (ErrorCode error, bool warning = false)
 	{
 		// The warning argument is not passed on, so New always builds a non-warning status.
-		var ret = X (S.Unknown, (E)error, false);
+		var ret = Classify (S.Unknown, (E)error, false);
 		return new (ret.st, ret.state, ret.err);
 	}
 
@@ -55,9 +55,9 @@ public class Status
 	/// throws. An OK state gives Success, otherwise Warning. For warnings, an error state becomes
 	/// OK with kind Error.
 	/// </summary>
-	static (St st, S state, E err) X (S state, E err, bool warning = false)
+	static (St st, S state, E err) Classify (S state, E err, bool warning = false)
 	{
-		var ks = St.Unknown;
+		var kind = St.Unknown;
 		if (state == S.Unknown)
 		{
 			if (err.IsCutError ())
@@ -67,15 +67,15 @@ public class Status
 			else
 				throw new APIException ((Str)EStr.BadErrorNumber);
 		}
-		// ks starts as Unknown, so this branch always runs.
-		if (ks == St.Unknown)
-			ks = state.IsOK () ? St.Success : St.Warning;
+		// kind starts as Unknown, so this branch always runs.
+		if (kind == St.Unknown)
+			kind = state.IsOK () ? St.Success : St.Warning;
 		if (warning && state.IsError ())
 		{
 			state = S.OK;
-			ks = St.Error;
+			kind = St.Error;
 		}
-		return (ks, state, err);
+		return (kind, state, err);
 	}
 
 	Dradetor.Net.Status Q;
