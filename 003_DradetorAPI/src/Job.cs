@@ -64,9 +64,9 @@ public class Job : Document {
     // New items inherit due date and customer from the last item; the first item is due three days
     // from today.
     if(mItems.Count > 0) {
-      var z = mItems.Last();
-      item.DueDate  = z.DueDate;
-      item.Customer = z.Customer;
+      var last = mItems.Last();
+      item.DueDate  = last.DueDate;
+      item.Customer = last.Customer;
     } else {
       item.DueDate = DateTime.Today.AddDays(3);
     }

@@ -123,24 +123,24 @@ namespace Dradetor.API
                         var pitems = parts[dbj.Items.Select(x => x.PartID)];
                         // Any part that is not in an OK state blocks the whole job.
                         if (pitems.Any(x => x.StateID.IsOK() is false)) continue;
-                        IEnumerable<Plannable> stuff = job;
+                        IEnumerable<Plannable> toPlan = job;
                         var mid = mac.ID;
                         bool rotate = true;
                         // A job already cut on one machine is kept on that machine when its items
                         // still fit there, and the round-robin is not advanced.
                         if (mJobMachine.TryGetValue(dbj.ID, out var first))
                         {
-                            var f2 = Planning.GetPlannables(from x in job select x.JobItem, new[] { first });
-                            if (f2.IsNotBlank())
+                            var onFirst = Planning.GetPlannables(from x in job select x.JobItem, new[] { first });
+                            if (onFirst.IsNotBlank())
                             {
-                                stuff = f2;
+                                toPlan = onFirst;
                                 mid= first.ID;
                                 rotate = false;
                             }
                         }
                         // Only a nonzero result from PlanCut counts as planned; otherwise the next
                         // job or machine is tried.
-                        if (Planning.PlanCut(stuff, mid) != 0)
+                        if (Planning.PlanCut(toPlan, mid) != 0)
                         {
                             if(mJobMachine.TryAdd(dbj.ID, mac) is false && rotate)
                             {

@@ -67,16 +67,16 @@ namespace Dradetor.API
             var t = (S)state;
             if (state != ERunState.Any)
             {
-                var count2 = query.Count(ch => ch == '{');
+                var paramIndex = query.Count(ch => ch == '{');
                 if (state == ERunState.Active)
                 {
-                    query += $" AND StateID <> {{{count2}}}";
+                    query += $" AND StateID <> {{{paramIndex}}}";
                     // Active means "not this state", with COMPLETED as the state it is
                     // compared against.
                     t = S.COMPLETED;
                     return (query, t);
                 }
-                query += $" AND StateID={{{count2}}}";
+                query += $" AND StateID={{{paramIndex}}}";
             }
             return (query, t);
         }
@@ -166,9 +166,9 @@ namespace Dradetor.API
             var vm = new PartVM(wi, ji, job);
             allowed.ForEach(t =>
             {
-                var args2 = new TArgs(t, wi, vm).Set(this);
-                if (args2.CanApply())
-                    mCmds.Add(new Cmd(this, args2));
+                var args = new TArgs(t, wi, vm).Set(this);
+                if (args.CanApply())
+                    mCmds.Add(new Cmd(this, args));
             });
         }
         /// <summary>
