@@ -10,7 +10,7 @@ public class AddinAboutWin : PXWindow
 {
     AddinAboutWin() 
     {
-        var wandr = BA.GetInstalledApps();
+        var installedApps = BA.GetInstalledApps();
         Init(XLator.XL((Str)620) + " " + Lib.PraxisBuild, EFlag.All & ~EFlag.Print, null);
 
         var CR  = XLator.XL((Str)45, DateTime.Now.Year);
@@ -49,7 +49,7 @@ public class AddinAboutWin : PXWindow
             var key = appname + "=";
             // The installed apps list is CSV entries of the form name=version; the matching
             // entry's version is appended to the app name.
-            var app = wandr.SplitCSV().FirstOrDefault(x => x.StartsWithIC(key));
+            var app = installedApps.SplitCSV().FirstOrDefault(x => x.StartsWithIC(key));
             if( app != null )
                 app = " " + app.Replace(key,"");
 

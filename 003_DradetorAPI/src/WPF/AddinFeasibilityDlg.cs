@@ -94,7 +94,7 @@ public class AddinFeasibilityDlg : PXWindow
 
 		Loaded += OnDlgLoaded;
 		// Only raises the stop flag; a running check ends at the next callback.
-		Closed += (e, g) => mStopped = true;
+		Closed += (s, e) => mStopped = true;
 	}
 
 	/// <summary>
@@ -113,7 +113,7 @@ public class AddinFeasibilityDlg : PXWindow
 		PartFeasibility pf = PEngine.CheckPartFeasibility(tempFXPath);
 		PartFS = (pf.Feasible, pf.Part.Name ?? "");
 
-		SPPair = MakeToolingPanel2(pf);
+		SPPair = MakeSummaryPanel(pf);
 	}
 
 	/// <summary>
@@ -194,7 +194,7 @@ public class AddinFeasibilityDlg : PXWindow
 	/// Builds the summary panel for the headless path: part facts, optional thumbnail, then the
 	/// same per-tech machine groups as MakeToolingPanel.
 	/// </summary>
-	private StackPanel MakeToolingPanel2(PartFeasibility pf)
+	private StackPanel MakeSummaryPanel(PartFeasibility pf)
 	{
 		StackPanel spnlToolingPanel = new()
 		{
@@ -220,7 +220,7 @@ public class AddinFeasibilityDlg : PXWindow
 
 		var toolings = part.Toolings.Select(x => (m: Dradetor.Machine.Get(x.MachineID), tooling: x));
 		// Group headers get wider when any row is not GOOD, leaving room for wrapped error text.
-		int Width = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
+		int headerWidth = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
 		foreach (var pair in toolings.GroupBy(x => x.m.Tech))
 		{
 			StackPanel spnlGroup = new();
@@ -277,7 +277,7 @@ public class AddinFeasibilityDlg : PXWindow
 			// The header is added after its rows are built but placed above them in the panel.
 			_ = spnlToolingPanel.AddRowHeader(pair.Key.XL(), out TextBlock txt1);
 			_ = spnlToolingPanel.Add(spnlGroup);
-			txt1.Width = Width;
+			txt1.Width = headerWidth;
 		}
 
 		return spnlToolingPanel;
@@ -319,7 +319,7 @@ public class AddinFeasibilityDlg : PXWindow
 		}
 
 		var toolings = part.Toolings.Select(x => (m: Dradetor.Machine.Get(x.MachineID), tooling: x));
-		int Width = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
+		int headerWidth = toolings.Any(x => x.tooling.Status != St.GOOD) ? 300 : 250;
 		foreach (var pair in toolings.GroupBy(x => x.m.Tech))
 		{
 			StackPanel spnlGroup = new();
@@ -374,7 +374,7 @@ public class AddinFeasibilityDlg : PXWindow
 			}
 			_ = spnlToolingPanel.AddRowHeader(pair.Key.XL(), out TextBlock txt1);
 			_ = spnlToolingPanel.Add(spnlGroup);
-			txt1.Width = Width;
+			txt1.Width = headerWidth;
 		}
 		return spnlToolingPanel;
 	}

@@ -165,8 +165,8 @@ public class PXWindow : Window {
       if(cmdpanel) {
          // The command handler lives only between Loaded and Unloaded, so a closed panel gets no
          // more commands.
-         Loaded   += (e,g) => { PX.AddCmdHandler(this.OnCommand); };
-         Unloaded +=(e,g) => PX.RemoveHandler(OnCommand);
+         Loaded   += (s,e) => { PX.AddCmdHandler(this.OnCommand); };
+         Unloaded +=(s,e) => PX.RemoveHandler(OnCommand);
       }
                     
       if(sizeToCon) SizeToContent = SizeToContent.WidthAndHeight;
@@ -175,7 +175,7 @@ public class PXWindow : Window {
       if(mousePos) {
          var pos = UI.GetMousePos() + new Vector(2, 2);
          Left = pos.X; Top = pos.Y;
-         Loaded += (e,g) => UI.NudgeIntoView(this);
+         Loaded += (s,e) => UI.NudgeIntoView(this);
       }
 
       // Position and size are remembered under the runtime type name, so each subclass keeps its
@@ -191,7 +191,7 @@ public class PXWindow : Window {
          if(modal) KeyDown += OnKeyDown;
          else {
             KeyNotify.Listen(KeyNotify.EClient.Local,KeyWatch);
-            Unloaded += (e,g) => KeyNotify.StopListening(KeyWatch);
+            Unloaded += (s,e) => KeyNotify.StopListening(KeyWatch);
          }
       }
 
