@@ -80,17 +80,17 @@ namespace Dradetor.API
         private JobStatus GetStatus()
         {
             JobStatus.Load((from i in mItems select i.Value.JobID).Distinct(), false);
-            var jobs = new List<ItemStatus>();
+            var items = new List<ItemStatus>();
             foreach (var group in mItems.Values.GroupBy(x => x.JobID))
             {
                 var js = JobStatus.Get(group.Key, false, false);
                 foreach (var i in group)
                 {
                     if (js.Items.TryGetValue(i.ID, out var t))
-                        jobs.Add(t);
+                        items.Add(t);
                 }
             }
-            return new JobStatus(jobs);
+            return new JobStatus(items);
         }
 
         readonly Dictionary<Id, Job.Item> mItems = new Dictionary<Id, Job.Item>();

@@ -58,12 +58,12 @@ internal static class ACallbacks
         var run = args.Get<CutRun>();
         if(run?.State != ERunState.Ready) return false;
         if(!args.ApplyNow) return true;
-        var part = run.Lyt?.Q;
-        if(part==null) return false; //How likely?! It's EFK, Ok I'll check!
+        var lyt = run.Lyt?.Q;
+        if(lyt==null) return false; //How likely?! It's EFK, Ok I'll check!
 
-        var newArgs = new TArgs(T.BeginNest,part,null){
+        var newArgs = new TArgs(T.BeginNest,lyt,null){
                 Silent = true
-             }.Set(T.BeginNest,XLator.XL(Str.RunFor_1,part.Name))
+             }.Set(T.BeginNest,XLator.XL(Str.RunFor_1,lyt.Name))
               .Set(EProduct.CutTag);
         if(newArgs.Apply()) {
             //Set this one "printed", other(s) ready (to be "printed" after necessary actions)
