@@ -290,11 +290,11 @@ public class Job : Document {
 
     public override string ToString() => $"{PartName}:{PONumber}:{Qty}";
 
-    internal static void OnPartUpdate(Item I) {
+    internal static void OnPartUpdate(Item item) {
       // Items with no part keep their stored part ID and name.
-      if(I.Part == null) return;
-      I.Q.PartID = I.Part.ID;
-      I.Q.PartName = I.Part.Name;
+      if(item.Part == null) return;
+      item.Q.PartID = item.Part.ID;
+      item.Q.PartName = item.Part.Name;
     }
   }
 }

@@ -101,40 +101,40 @@ namespace Dradetor.API
         {
             // The machine and LTTPage overrides go on the view model's item, so the report and csv
             // show them.
-            var x = new LytVM(Q);
-            x.Refresh();
-            x.NCFile = ncFile;
+            var vm = new LytVM(Q);
+            vm.Refresh();
+            vm.NCFile = ncFile;
             var lttSave = Q.LTTPage;
             var macSave = Q.MachineID;
             if (lttPage != null)
-                x.Item.LTTPage = lttPage;
+                vm.Item.LTTPage = lttPage;
             if (macId > 0)
             {
-                x.Machine = Dradetor.Machine.Get(macId);
-                x.Item.MachineID = macId;
+                vm.Machine = Dradetor.Machine.Get(macId);
+                vm.Item.MachineID = macId;
             }
             try
             {
                 var rptmkr = Hub.GetReportMakers(Q, false).FirstOrDefault();
                 // With no report maker, neither the report nor the csv is written.
                 if (rptmkr is null) return;
-                x.NoReload = true;
-                var ba = rptmkr.MakeReport(x);
+                vm.NoReload = true;
+                var ba = rptmkr.MakeReport(vm);
                 // The report is named after the layout, without its extension, plus the maker's
                 // report type.
-                var fil = x.Item.Name.GetNameWOExtn() + "." + rptmkr.ReportType;
+                var fil = vm.Item.Name.GetNameWOExtn() + "." + rptmkr.ReportType;
                 if (reportDirectory.IsBlank())
                     fil = Path.Combine(Path.GetDirectoryName(ncFile), fil);
                 else
                     fil = Path.Combine(reportDirectory, fil);
                 File.WriteAllBytes(fil, ba);
-                fil = x.Item.Name.GetNameWOExtn() + ".csv";
+                fil = vm.Item.Name.GetNameWOExtn() + ".csv";
                 // A blank or null directory falls back to the directory of the .nc file.
                 if (csvDirectory is not null && csvDirectory.IsNotBlank())
                     fil = Path.Combine(csvDirectory, fil);
                 else
                     fil = Path.Combine(Path.GetDirectoryName(ncFile), fil);
-                new[] { x }.ExportCSV(fil);
+                new[] { vm }.ExportCSV(fil);
             } finally {
                 //Repair any changes
                 if (lttPage is not null)

@@ -87,7 +87,7 @@ internal static class Resolvers
 
 		var snms = name.Split (',');
 
-		string dir1 = BA.GetLocalFile ("");
+		string appDir = BA.GetLocalFile ("");
 
 		// Probe order: name.dll in the application folder, then lib\name.dll, then name.exe; the
 		// first file that loads wins, and load failures move on to the next candidate.
@@ -97,13 +97,13 @@ internal static class Resolvers
 			switch (i)
 			{
 			case 0:
-				fpath = Path.Combine (dir1, snms [0] + ".dll");
+				fpath = Path.Combine (appDir, snms [0] + ".dll");
 				break;
 			case 1:
-				fpath = Path.Combine (dir1, "lib", snms [0] + ".dll");
+				fpath = Path.Combine (appDir, "lib", snms [0] + ".dll");
 				break;
 			case 2:
-				fpath = Path.Combine (dir1, snms [0] + ".exe");
+				fpath = Path.Combine (appDir, snms [0] + ".exe");
 				break;
 			}
 
