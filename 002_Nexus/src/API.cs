@@ -72,9 +72,9 @@ namespace Nexus
 						// A zero or negative thickness after folding keeps the header value read
 						// earlier. Any exception during conversion does the same, because it is
 						// swallowed.
-						double _thk = part.Info.Thickness;
-						if (_thk > 0)
-							dThk = _thk;
+						double convertedThk = part.Info.Thickness;
+						if (convertedThk > 0)
+							dThk = convertedThk;
 					}
 				}
 				catch { }
@@ -104,8 +104,8 @@ namespace Nexus
 				response.Flat = dwg == null ? default : new Size2( (float)dwg.Bound.Width, (float)dwg.Bound.Height );
 				response.Model = mdl == null ? default : new Size3((float)mdl.Bound.Size.X, (float)mdl.Bound.Size.Y, (float)mdl.Bound.Size.Z);
 
-				var options2 = new JsonSerializerOptions { UnmappedMemberHandling = JsonUnmappedMemberHandling.Disallow, WriteIndented = true };
-				string jsonString = JsonSerializer.Serialize(response, options2);
+				var writeOptions = new JsonSerializerOptions { UnmappedMemberHandling = JsonUnmappedMemberHandling.Disallow, WriteIndented = true };
+				string jsonString = JsonSerializer.Serialize(response, writeOptions);
 				Console.WriteLine("Completed");
 
 			string baseDir = Path.GetFullPath(string.IsNullOrEmpty(Program.OutputPath) ? "." : Program.OutputPath);
