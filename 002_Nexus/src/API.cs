@@ -79,7 +79,7 @@ namespace Nexus
 				}
 				catch { }
 				finally { 
-					// Line 54 overwrites the material with "Steel" only so the part can be
+					// The blank-material branch sets the material to "Steel" only so the part can be
 					// sheet-metalized, so the header material is put back on every path and
 					// DrawingMaterial reports what the part itself named.
 					part.Info.MatlName = strMat; 
