@@ -39,9 +39,9 @@ namespace Dradetor.API {
     /// </summary>
     private static void Init() {
       try {
-        var x = Environment.GetEnvironmentVariable("Dradetor.MCAM.EngineID",
+        var value = Environment.GetEnvironmentVariable("Dradetor.MCAM.EngineID",
                                                    EnvironmentVariableTarget.Process);
-        if(!x.IsBlank() && int.TryParse(x, out var id))
+        if(!value.IsBlank() && int.TryParse(value, out var id))
           BA.AgentID = id;
       }
       catch {}
@@ -56,8 +56,8 @@ namespace Dradetor.API {
     /// </summary>
     public static Status GetToolingStatus(
         this Part part, Machine mac, object camobj) {
-      var (a,b,c) =  PEngine.CheckForErrors(part.Q, camobj, mac.Q);
-      return new Status(a,b,c);
+      var (kind,state,error) =  PEngine.CheckForErrors(part.Q, camobj, mac.Q);
+      return new Status(kind,state,error);
     }
 
     /// <summary>

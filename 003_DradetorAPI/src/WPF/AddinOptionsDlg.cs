@@ -599,7 +599,7 @@ namespace Dradetor.API.WPF {
 
 
 			// when clicking on an item in the left list
-			void ListBox1_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void FieldList_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				if (swPXMapList2.ItemsSource == null || dataGrid.ItemsSource == null) return;
 				if (((ListBox)s).SelectedItem == null) return;
 				var swSelectedItem = $"{((ListBox)s).SelectedItem}";
@@ -638,7 +638,7 @@ namespace Dradetor.API.WPF {
 			}
 
 			// Selecting a mapping row selects its product field in the left list.
-			void ListBox2_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void MappingGrid_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				try {
 					if (((DataGrid)s).SelectedItem == null) return;
 					if ((((DataGrid)s).SelectedItem as DataRowView)?.Row is not { } row) return;
@@ -655,7 +655,7 @@ namespace Dradetor.API.WPF {
 			}
 
 			// Selecting a property selects the mapping row that uses that property name.
-			void DataGrid2_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void PropertyGrid_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				try {
 					if (((DataGrid)s).SelectedItem == null) return;
 					if ((((DataGrid)s).SelectedItem as DataRowView)?.Row is not { } row) return;
@@ -683,9 +683,9 @@ namespace Dradetor.API.WPF {
 				Settings.CustomFields = cadAddinPXFieldMap;
 			};
 
-			dradetorFields.SelectionChanged += ListBox1_SelectionChanged;
-			swPXMapList2.SelectionChanged += ListBox2_SelectionChanged;
-			dataGrid.SelectionChanged += DataGrid2_SelectionChanged;
+			dradetorFields.SelectionChanged += FieldList_SelectionChanged;
+			swPXMapList2.SelectionChanged += MappingGrid_SelectionChanged;
+			dataGrid.SelectionChanged += PropertyGrid_SelectionChanged;
 
 			mapRow2.Add(dradetorFields).Add(dataGrid);
 
