@@ -51,23 +51,23 @@ namespace Dradetor.API.WPF {
 				FontSize = 15
 			};
 
-			var t1 = UIExtensions.AddTreeViewItem(XLator.XL(Str.MaterialMapping), "MaterialMapping");
-			t1.IsSelected = true;
-			t1.Selected += TreeViewSelectionChanged;
+			var matlMapItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.MaterialMapping), "MaterialMapping");
+			matlMapItem.IsSelected = true;
+			matlMapItem.Selected += TreeViewSelectionChanged;
 
-			var t2 = UIExtensions.AddTreeViewItem(XLator.XL(Str.CustomFields), "CustomFields");
-			t2.Selected += TreeViewSelectionChanged;
+			var customFieldsItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.CustomFields), "CustomFields");
+			customFieldsItem.Selected += TreeViewSelectionChanged;
 
-			var t3 = UIExtensions.AddTreeViewItem(XLator.XL(Str.MiscSettings), MiscSettingsKey);
-			t3.Selected += TreeViewSelectionChanged;
+			var miscSettingsItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.MiscSettings), MiscSettingsKey);
+			miscSettingsItem.Selected += TreeViewSelectionChanged;
 
 			lastSelectedUserControl = UIMatlMap = MatlMappingUI();
 			UICustomFldMap = CustomFieldsUI();
 			UIMiscSettings = FudgeToleranceUI();
 
-			rootNode.Items.Add(t1);
-			rootNode.Items.Add(t2);
-			rootNode.Items.Add(t3);
+			rootNode.Items.Add(matlMapItem);
+			rootNode.Items.Add(customFieldsItem);
+			rootNode.Items.Add(miscSettingsItem);
 
 			tv.Items.Add(rootNode);
 
