@@ -64,19 +64,19 @@ namespace Dradetor.API
         {
             // The state is added as the next numbered query parameter, counted from the '{'
             // characters already in the query. Any adds no filter.
-            var t = (S)(short)(int)state;
+            var t = (S)state;
             if (state != ERunState.Any)
             {
-                var count2 = query.Count(ch => ch == '{');
+                var paramIndex = query.Count(ch => ch == '{');
                 if (state == ERunState.Active)
                 {
-                    query += $" AND StateID <> {{{count2}}}";
-                    // Active means "not this state", with short.MaxValue as the state it is
+                    query += $" AND StateID <> {{{paramIndex}}}";
+                    // Active means "not this state", with COMPLETED as the state it is
                     // compared against.
-                    t = (S)short.MaxValue;
+                    t = S.COMPLETED;
                     return (query, t);
                 }
-                query += $" AND StateID={{{count2}}}";
+                query += $" AND StateID={{{paramIndex}}}";
             }
             return (query, t);
         }
@@ -166,9 +166,9 @@ namespace Dradetor.API
             var vm = new PartVM(wi, ji, job);
             allowed.ForEach(t =>
             {
-                var args2 = new TArgs(t, wi, vm).Set(this);
-                if (args2.CanApply())
-                    mCmds.Add(new Cmd(this, args2));
+                var args = new TArgs(t, wi, vm).Set(this);
+                if (args.CanApply())
+                    mCmds.Add(new Cmd(this, args));
             });
         }
         /// <summary>

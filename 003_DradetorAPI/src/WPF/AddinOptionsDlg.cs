@@ -51,23 +51,23 @@ namespace Dradetor.API.WPF {
 				FontSize = 15
 			};
 
-			var t1 = UIExtensions.AddTreeViewItem(XLator.XL(Str.MaterialMapping), "MaterialMapping");
-			t1.IsSelected = true;
-			t1.Selected += TreeViewSelectionChanged;
+			var matlMapItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.MaterialMapping), "MaterialMapping");
+			matlMapItem.IsSelected = true;
+			matlMapItem.Selected += TreeViewSelectionChanged;
 
-			var t2 = UIExtensions.AddTreeViewItem(XLator.XL(Str.CustomFields), "CustomFields");
-			t2.Selected += TreeViewSelectionChanged;
+			var customFieldsItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.CustomFields), "CustomFields");
+			customFieldsItem.Selected += TreeViewSelectionChanged;
 
-			var t3 = UIExtensions.AddTreeViewItem(XLator.XL(Str.MiscSettings), MiscSettingsKey);
-			t3.Selected += TreeViewSelectionChanged;
+			var miscSettingsItem = UIExtensions.AddTreeViewItem(XLator.XL(Str.MiscSettings), MiscSettingsKey);
+			miscSettingsItem.Selected += TreeViewSelectionChanged;
 
 			lastSelectedUserControl = UIMatlMap = MatlMappingUI();
 			UICustomFldMap = CustomFieldsUI();
 			UIMiscSettings = FudgeToleranceUI();
 
-			rootNode.Items.Add(t1);
-			rootNode.Items.Add(t2);
-			rootNode.Items.Add(t3);
+			rootNode.Items.Add(matlMapItem);
+			rootNode.Items.Add(customFieldsItem);
+			rootNode.Items.Add(miscSettingsItem);
 
 			tv.Items.Add(rootNode);
 
@@ -243,7 +243,7 @@ namespace Dradetor.API.WPF {
 						cadAddinPXMatlMap.Remove(swKey);
 					} else {
 						if (pxRawMat.SelectedItem != null) {
-							cadAddinPXMatlMap[swKey] = (string)$"{pxRawMat.SelectedItem}";
+							cadAddinPXMatlMap[swKey] = $"{pxRawMat.SelectedItem}";
 						}
 					}
 					UpdateDataTable();
@@ -588,7 +588,7 @@ namespace Dradetor.API.WPF {
 						} else {
 							// Keeps the property name and value together in one string, in the
 							// same format that UpdateDataTable splits.
-							cadAddinPXFieldMap[key] = (string)$"{g[0]}:{g[1]}";
+							cadAddinPXFieldMap[key] = $"{g[0]}:{g[1]}";
 						}
 					}
 				}
@@ -599,7 +599,7 @@ namespace Dradetor.API.WPF {
 
 
 			// when clicking on an item in the left list
-			void ListBox1_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void FieldList_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				if (swPXMapList2.ItemsSource == null || dataGrid.ItemsSource == null) return;
 				if (((ListBox)s).SelectedItem == null) return;
 				var swSelectedItem = $"{((ListBox)s).SelectedItem}";
@@ -638,7 +638,7 @@ namespace Dradetor.API.WPF {
 			}
 
 			// Selecting a mapping row selects its product field in the left list.
-			void ListBox2_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void MappingGrid_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				try {
 					if (((DataGrid)s).SelectedItem == null) return;
 					if ((((DataGrid)s).SelectedItem as DataRowView)?.Row is not { } row) return;
@@ -655,7 +655,7 @@ namespace Dradetor.API.WPF {
 			}
 
 			// Selecting a property selects the mapping row that uses that property name.
-			void DataGrid2_SelectionChanged(object s, SelectionChangedEventArgs e) {
+			void PropertyGrid_SelectionChanged(object s, SelectionChangedEventArgs e) {
 				try {
 					if (((DataGrid)s).SelectedItem == null) return;
 					if ((((DataGrid)s).SelectedItem as DataRowView)?.Row is not { } row) return;
@@ -683,9 +683,9 @@ namespace Dradetor.API.WPF {
 				Settings.CustomFields = cadAddinPXFieldMap;
 			};
 
-			dradetorFields.SelectionChanged += ListBox1_SelectionChanged;
-			swPXMapList2.SelectionChanged += ListBox2_SelectionChanged;
-			dataGrid.SelectionChanged += DataGrid2_SelectionChanged;
+			dradetorFields.SelectionChanged += FieldList_SelectionChanged;
+			swPXMapList2.SelectionChanged += MappingGrid_SelectionChanged;
+			dataGrid.SelectionChanged += PropertyGrid_SelectionChanged;
 
 			mapRow2.Add(dradetorFields).Add(dataGrid);
 
