@@ -118,11 +118,6 @@ namespace com.wibu.cps.Runtime
 			ResetDefaultsInitialized();
 		}
 
-		internal static void ResetDefaults()
-		{
-			ResetDefaultsInitialized();
-		}
-
 		internal static void ResetDefaultsInitialized()
 		{
 			FieldInfo field = typeof(AppContext).GetField("s_defaultsInitialized", BindingFlags.NonPublic | BindingFlags.Static);

@@ -47,7 +47,7 @@ private static string GetTargetFrameworkName()
 public static void Initialize()
 {
     ModuleLoader.Initialize();
-    Bootstrapper.ResetDefaults();
+    Bootstrapper.ResetDefaultsInitialized();
     EnsureTargetFrameworkName();
 }
 }
