@@ -20,8 +20,6 @@ public readonly record struct Id (int Value)
 	public static explicit operator int (Id id) => id.Value;
 	public static bool operator == (Id a, API.Id b) => a.Value == (int)b;
 	public static bool operator != (Id a, API.Id b) => a.Value != (int)b;
-	public static bool operator == (API.Id a, Id b) => (int)a == b.Value;
-	public static bool operator != (API.Id a, Id b) => (int)a != b.Value;
 	public override string ToString () => Value.ToString ();
 }
 
