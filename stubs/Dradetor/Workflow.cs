@@ -93,18 +93,14 @@ namespace Dradetor
 		public bool Force { get; set; }
 		/// <summary>False while the workflow only asks whether the call-back could run</summary>
 		public bool ApplyNow { get; private set; }
-		public Core.EProduct Product { get; private set; }
 
 		public TArgs Set (T t, string name)
 		{
 			if (t == id) FName = name;
 			return this;
 		}
-		public TArgs Set (Core.EProduct product)
-		{
-			Product = product;
-			return this;
-		}
+		/// <summary>Nothing here differs by product, so it is not kept</summary>
+		public TArgs Set (Core.EProduct product) => this;
 		public TArgs Set (object with)
 		{
 			mWith.Add (with);
