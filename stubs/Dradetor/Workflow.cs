@@ -286,11 +286,10 @@ namespace Dradetor
 
 namespace Dradetor.UI
 {
-	public class PartVM (Part part, JobItem item, Job job)
+	/// <summary>A job item's part as the run's commands carry it; nothing here reads it back</summary>
+	public class PartVM
 	{
-		public Part Item => part;
-		public JobItem JobItem => item;
-		public Job Job => job;
+		public PartVM (Part part, JobItem item, Job job) { }
 	}
 
 	/// <summary>UI helpers of the core; the API's own UI class serves the add-ins</summary>
