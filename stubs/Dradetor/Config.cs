@@ -1,6 +1,5 @@
 // Stands in for the planning core (host program with a database): the config folders an application
 // syncs. There is no server here, so a sync only looks for changes in the local folder.
-using System.IO;
 
 namespace Dradetor;
 

@@ -1,6 +1,5 @@
 // Stands in for the planning core (host program with a database): its settings, data folder, text
 // ids, states, licence (always "no licence"), engine bridges and helpers, as far as Dradetor.API calls them.
-using System.IO;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO.Compression;

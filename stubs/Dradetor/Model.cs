@@ -1,10 +1,8 @@
 // Stands in for the planning core (host program with a database): its records, each kept in the
 // table of Schema.sql named after it. Members that hand values to the API's enums are typed with them.
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json.Serialization;
-using API = Dradetor.API;
 
 namespace Dradetor;
 

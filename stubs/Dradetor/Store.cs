@@ -1,7 +1,6 @@
 // Stands in for the planning core (host program with a database): its store, one SQLite file under
 // PX.DataDir made from Schema.sql on first use. The SQL the API hands in runs as written; each {n}
 // is bound as a parameter (a list as a comma separated run of parameters).
-using System.IO;
 using System.Collections;
 using System.Data.Common;
 using System.Globalization;

@@ -1,10 +1,8 @@
 // Stands in for the planning core (host program with a database): the WPF look and helpers its windows
 // share (theme, brushes, key routing, window memory, controls), in their plainest form.
-using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using System.Windows.Media;
 
 namespace Dradetor
 {

@@ -1,8 +1,6 @@
 // Stands in for the planning core (host program with a database): its workflow (transitions and
 // call-backs), planning, job status, view models and nesting, in their plainest working form.
-using System.IO;
 using System.Globalization;
-using System.Text;
 using Dradetor.API;
 
 namespace Dradetor
