@@ -110,7 +110,7 @@ namespace Dradetor
 		public static readonly Workflow Workflow = new ();
 		public static void Init () => Init (false, false, false);
 		/// <summary>Opens the database, creating it on first use</summary>
-		public static void Init (bool a, bool b, bool c) => DB.Query<string> ("SELECT Value FROM Info WHERE Key='Schema'");
+		public static void Init (bool a, bool b, bool c) => _ = Praxis.DatabaseSchema;
 		public static int GetNextJobNumber () => DB.Query<int> ("SELECT IFNULL(MAX(JobNumber),0)+1 FROM Jobs");
 		public static string NewPONumber (int jobnumber, int n) => $"{jobnumber}-{n}";
 		public static bool IsFilenameValid (string name, bool path) =>
