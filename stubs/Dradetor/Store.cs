@@ -1,7 +1,6 @@
 // Stands in for the planning core (host program with a database): its store, one SQLite file under
 // PX.DataDir made from Schema.sql on first use. The SQL the API hands in runs as written; each {n}
 // is bound as a parameter (a list as a comma separated run of parameters).
-using System.IO;
 using System.Collections;
 using System.Data.Common;
 using System.Globalization;
@@ -20,8 +19,6 @@ public readonly record struct Id (int Value)
 	public static explicit operator int (Id id) => id.Value;
 	public static bool operator == (Id a, API.Id b) => a.Value == (int)b;
 	public static bool operator != (Id a, API.Id b) => a.Value != (int)b;
-	public static bool operator == (API.Id a, Id b) => (int)a == b.Value;
-	public static bool operator != (API.Id a, Id b) => (int)a != b.Value;
 	public override string ToString () => Value.ToString ();
 }
 

@@ -1,8 +1,6 @@
 // Stands in for the planning core (host program with a database): its workflow (transitions and
 // call-backs), planning, job status, view models and nesting, in their plainest working form.
-using System.IO;
 using System.Globalization;
-using System.Text;
 using Dradetor.API;
 
 namespace Dradetor
@@ -93,18 +91,14 @@ namespace Dradetor
 		public bool Force { get; set; }
 		/// <summary>False while the workflow only asks whether the call-back could run</summary>
 		public bool ApplyNow { get; private set; }
-		public Core.EProduct Product { get; private set; }
 
 		public TArgs Set (T t, string name)
 		{
 			if (t == id) FName = name;
 			return this;
 		}
-		public TArgs Set (Core.EProduct product)
-		{
-			Product = product;
-			return this;
-		}
+		/// <summary>Nothing here differs by product, so it is not kept</summary>
+		public TArgs Set (Core.EProduct product) => this;
 		public TArgs Set (object with)
 		{
 			mWith.Add (with);
@@ -290,11 +284,10 @@ namespace Dradetor
 
 namespace Dradetor.UI
 {
-	public class PartVM (Part part, JobItem item, Job job)
+	/// <summary>A job item's part as the run's commands carry it; nothing here reads it back</summary>
+	public class PartVM
 	{
-		public Part Item => part;
-		public JobItem JobItem => item;
-		public Job Job => job;
+		public PartVM (Part part, JobItem item, Job job) { }
 	}
 
 	/// <summary>UI helpers of the core; the API's own UI class serves the add-ins</summary>
