@@ -30,7 +30,6 @@ public static class Ext
    public static int    ToInt (this string s)    => int.TryParse (s, NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : 0;
    public static float  ToFloat (this string s)  => (float) s.ToDouble();
 
-   public static bool   EQ (this double a, double b) => Math.Abs (a - b) < Epsilon;
    public static bool   Between (this int n, int min, int max) => n >= min && n <= max;
    public static int    Clamp (this int n, int min, int max) => Math.Clamp (n, min, max);
    public static bool   IsNaN (this double d) => double.IsNaN (d);
