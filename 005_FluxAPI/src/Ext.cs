@@ -13,11 +13,6 @@ namespace Flux.API;
 /// </summary>
 public static class Ext
 {
-   /// <summary>
-   /// Tolerance of EQ: values closer than this count as equal.
-   /// </summary>
-   public const double Epsilon = 1e-6;
-
    public static bool IsBlank (this string? s) => string.IsNullOrWhiteSpace (s);
    public static bool IsFile (this string? s)  => !s.IsBlank() && File.Exists (s);
    public static bool EndsWithIC (this string s, string end) => s.EndsWith (end, StringComparison.OrdinalIgnoreCase);
@@ -33,7 +28,7 @@ public static class Ext
    public static bool   Between (this int n, int min, int max) => n >= min && n <= max;
    public static int    Clamp (this int n, int min, int max) => Math.Clamp (n, min, max);
    public static bool   IsNaN (this double d) => double.IsNaN (d);
-   public static bool   IsZero (this double d) => Math.Abs (d) < Epsilon;
+   public static bool   IsZero (this double d) => Math.Abs (d) < Geo.Epsilon;
    public static double Round (this double d, int decimals) => Math.Round (d, decimals);
    public static double Round (this float f, int decimals)  => Math.Round (f, decimals);
    public static int    RoundN (this double d) => (int) Math.Round (d);
