@@ -30,7 +30,6 @@ public static class Ext
    public static bool   IsNaN (this double d) => double.IsNaN (d);
    public static bool   IsZero (this double d) => Math.Abs (d) < Geo.Epsilon;
    public static double Round (this double d, int decimals) => Math.Round (d, decimals);
-   public static double Round (this float f, int decimals)  => Math.Round (f, decimals);
    public static int    RoundN (this double d) => (int) Math.Round (d);
    public static float  Clamp (this float f, float min, float max) => Math.Clamp (f, min, max);
    public static double R2D (this double rad) => rad * 180 / Math.PI;
