@@ -42,7 +42,6 @@ public class Part
       return Wrap (Flux.Part.Load (file)) ?? throw new APIException (EResult.InvalidFile) { File = file };
    }
 
-   public static Part LoadFX (string file)   => Load (file);
    public static Part LoadFX (Stream stm)    => Wrap (Flux.Part.LoadFX (stm)) ?? throw new APIException (EResult.InvalidFile);
    public void SaveFX (string file)                             => Q.SaveFX (file, ESaveFX.Default);
    public void SaveFX (string file, ESaveFX flags)              => Q.SaveFX (file, flags);
