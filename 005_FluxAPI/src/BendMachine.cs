@@ -1,5 +1,3 @@
-using System.Linq;
-
 namespace Flux.API;
 
 public class BendMachine : Machine
