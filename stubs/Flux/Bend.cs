@@ -737,7 +737,6 @@ public class BTLIndex
 public class BToolList
 {
 	public string Name { get; set; }
-	public List<BTool> Tools { get; } = new();
 }
 
 /// <summary>Sets up a machine and its tool inventory for the touch-point initialisation.</summary>

@@ -343,7 +343,6 @@ public class BCupGripDatum
 	public BCupGripDatum(BCComponent gripper, int index) { Gripper = gripper; Index = index; }
 	public BCComponent Gripper { get; }
 	public int Index { get; }
-	public Point2 Pos => (Gripper.Item as BCupGrip)?.CupPos.ElementAtOrDefault(Index) ?? Gripper.Center;
 }
 
 /// <summary>Report rows of the regrip stations' arms (one per Y pin).</summary>
@@ -352,5 +351,4 @@ public class BRegripStnArm
 	public BRegripStnArm(BCComponent stn, int index) { Station = stn; Index = index; }
 	public BCComponent Station { get; }
 	public int Index { get; }
-	public double Y => (Station.Item as BRegripStn)?.YPins.ElementAtOrDefault(Index) ?? 0;
 }

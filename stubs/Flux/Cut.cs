@@ -172,8 +172,6 @@ public class SheetSliceAdapter
 /// <summary>A rule that finishes cut contours (by contour flags).</summary>
 public class FinishRule
 {
-	public EContourFlags Contours { get; set; }
-	public ECornerTreatment Treatment { get; set; }
 }
 
 /// <summary>Text marked on parts: the expression, its size and placement.</summary>

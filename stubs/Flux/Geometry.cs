@@ -120,7 +120,6 @@ public struct Bound2
 	public double Height => IsEmpty ? 0 : Top - Bottom;
 	public Vector2 Size => new(Width, Height);
 	public Point2 Center => new((Left + Right) / 2, (Bottom + Top) / 2);
-	public bool Contains(Point2 p) => p.X >= Left && p.X <= Right && p.Y >= Bottom && p.Y <= Top;
 	public bool Overlaps(Bound2 b) => !IsEmpty && !b.IsEmpty && b.Left <= Right && b.Right >= Left && b.Bottom <= Top && b.Top >= Bottom;
 	public static Bound2 operator +(Bound2 b, Point2 p) => new(Math.Min(b.Left, p.X), Math.Min(b.Bottom, p.Y), Math.Max(b.Right, p.X), Math.Max(b.Top, p.Y));
 	public static Bound2 operator +(Bound2 a, Bound2 b) => b.IsEmpty ? a : a + new Point2(b.Left, b.Bottom) + new Point2(b.Right, b.Top);
@@ -152,7 +151,6 @@ public struct DRange
 	public double Min, Max;
 	public DRange(double min, double max) { Min = min; Max = max; }
 	public double Length => Max - Min;
-	public bool Contains(double v) => v >= Min && v <= Max;
 	public override string ToString() => FormattableString.Invariant($"{Min}..{Max}");
 }
 
@@ -211,8 +209,6 @@ public class Matrix2
 	public Matrix2() { }
 	public Matrix2(double a, double b, double c, double d, double e, double f) { A = a; B = b; C = c; D = d; E = e; F = f; }
 	public static Matrix2 Translation(double dx, double dy) => new(1, 0, 0, 1, dx, dy);
-	public static Matrix2 Rotation(double deg) { var r = deg * Math.PI / 180; return new(Math.Cos(r), Math.Sin(r), -Math.Sin(r), Math.Cos(r), 0, 0); }
-	public static Matrix2 operator *(Matrix2 m, Matrix2 n) => new(n.A * m.A + n.C * m.B, n.B * m.A + n.D * m.B, n.A * m.C + n.C * m.D, n.B * m.C + n.D * m.D, n.A * m.E + n.C * m.F + n.E, n.B * m.E + n.D * m.F + n.F);
 }
 
 /// <summary>

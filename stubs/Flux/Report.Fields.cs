@@ -8,7 +8,6 @@ namespace Flux;
 /// <summary>A member of a wrapper that a report can show, marked with [Rep].</summary>
 public class RepField(MemberInfo member, RepAttribute rep)
 {
-	public MemberInfo Member => member;
 	public string Name => member.Name;
 	public int Id => rep.Id;
 	public int Width => rep.Width;
