@@ -195,14 +195,7 @@ public class Drawing2
 	public Bound2 Bound => Entities.Aggregate(Bound2.Empty, (b, e) => b + e.Bound);
 	public Vector2 Size => Bound.Size;
 	/// <summary>Closed outlines that lie inside no other closed outline.</summary>
-	public List<Pline> OuterPlines
-	{
-		get
-		{
-			var closed = Plines.Where(a => a.IsClosed).ToList();
-			return closed.Where(a => !closed.Any(b => b != a && b.Area > a.Area && Inside(a.Bound, b.Bound))).ToList();
-		}
-	}
+	public List<Pline> OuterPlines => PlineBoolean.DoOperation(PlineBoolean.EOp.Or, Plines.Where(a => a.IsClosed));
 	/// <summary>The largest outer outline.</summary>
 	public Pline OuterPline => OuterPlines.MaxBy(a => a.Area);
 	/// <summary>Area of the outer outlines less the closed outlines inside them.</summary>
@@ -214,8 +207,6 @@ public class Drawing2
 			return outer.Sum(a => a.Area) - Plines.Where(a => a.IsClosed && !outer.Contains(a)).Sum(a => a.Area);
 		}
 	}
-	static bool Inside(Bound2 a, Bound2 b) => a.Left >= b.Left && a.Right <= b.Right && a.Bottom >= b.Bottom && a.Top <= b.Top;
-
 	/// <summary>A drawing of one closed rectangle.</summary>
 	public static Drawing2 Rectangle(double x, double y, double w, double h, Part owner)
 	{
