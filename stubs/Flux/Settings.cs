@@ -37,11 +37,7 @@ public abstract partial class SettingsView
 	{
 		if (!File.Exists(file)) return;
 		foreach (var (k, v) in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
-		{
-			var prop = GetType().GetProperty(k[(k.IndexOf('.') + 1)..]);
-			if (prop == null || v == null) continue;
-			Store[k] = prop.PropertyType.IsEnum ? Enum.Parse(prop.PropertyType, v) : Convert.ChangeType(v, prop.PropertyType, System.Globalization.CultureInfo.InvariantCulture);
-		}
+			if (Parse(k, v) is { } o) Store[k] = o;
 	}
 }
 
