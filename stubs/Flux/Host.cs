@@ -427,7 +427,7 @@ public class IniSection
 /// <summary>Helpers of the engine's toolkit.</summary>
 public static class MiscExtensions
 {
-	public static bool EQ(this double a, double b) => Ext.EQ(a, b);
+	public static bool EQ(this double a, double b) => Math.Abs(a - b) < 1e-6;
 	/// <summary>
 	/// The engine's text of an id in the current language. The engine's text tables are not part
 	/// of this stand-in, so the text is the id itself.
