@@ -15,8 +15,7 @@ static class BendShop
 	/// <summary>A fresh data folder; the models folder is the one shipped beside the engine.</summary>
 	public static string Start ()
 	{
-		var data = Directory.CreateTempSubdirectory ("fluxbend").FullName;
-		Environment.SetEnvironmentVariable ("FLUXSDK_DATA", data);
+		var data = DataFolder.New ();
 		Environment.SetEnvironmentVariable ("FLUXSDK_WAD", Path.Combine (AppContext.BaseDirectory, "wad"));
 		// Library.DoInit sets these before its licence check, which refuses here.
 		var gen = typeof (Library).GetMethod ("GenerateNC", BindingFlags.NonPublic | BindingFlags.Static)!;

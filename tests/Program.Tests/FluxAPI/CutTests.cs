@@ -9,13 +9,12 @@ namespace Program.Tests.FluxAPI;
 /// </summary>
 sealed class LaserShop
 {
-	public readonly string Data = Directory.CreateTempSubdirectory().FullName;
+	public readonly string Data = DataFolder.New();
 	public readonly string Id = "L" + Guid.NewGuid().ToString("N")[..8];
 	public readonly CutMachine Machine;
 
 	public LaserShop()
 	{
-		Environment.SetEnvironmentVariable("FLUXSDK_DATA", Data);
 		Directory.CreateDirectory($"{Data}/Machine/{Id}");
 		File.WriteAllText($"{Data}/Machine/{Id}/options.ini", "[Data]\nType=Cut\nName=Laser 3015\nStrokeX=3000\nStrokeY=1500\nPierces=Normal,Quick\n");
 		var m = Material.New();

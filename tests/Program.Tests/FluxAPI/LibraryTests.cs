@@ -9,8 +9,7 @@ public class LibraryTests
     [Fact]
     public void LicenceRegistrationOpensTheDataFoldersLockAndIsRefused()
     {
-        var data = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
+        var data = DataFolder.New();
 
         var bySerial = Assert.Throws<APIException>(() => Library.RegisterLicense("S123-4567-89", "Ann", "ann@example.com"));
         var byForm = Assert.Throws<APIException>(() => Library.RegisterLicenseUI());

@@ -9,8 +9,7 @@ public class MaterialTests
 	[Fact]
 	public void AddedMaterialIsFoundAgainFromTheDataFolder()
 	{
-		var data = Directory.CreateTempSubdirectory().FullName;
-		Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
+		var data = DataFolder.New();
 		var m = Material.New();
 		m.Name = "S355";
 		m.NCName = "ST355";
@@ -42,7 +41,7 @@ public class MaterialTests
 	[Fact]
 	public void EachNewMaterialGetsAnIdNoOtherHasHad()
 	{
-		Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+		DataFolder.New();
 		var first = Material.New();
 		var second = Material.New();
 		first.Name = "S235";

@@ -63,8 +63,7 @@ public class ScriptFacadeTests
     [Fact]
     public void PathsNeedTheValuesOfTheirPlaceholdersAndAnEmptyBoostListKeepsTheLastOne()
     {
-        var data = Directory.CreateTempSubdirectory().FullName;
-        Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
+        var data = DataFolder.New();
 
         Sys.SetBoostMaterials(["St37", "AlMg3"]);
         Sys.SetBoostMaterials([]);
@@ -100,7 +99,7 @@ public class ScriptFacadeTests
     [Fact]
     public void SavedSettingsAreReadBackFromTheDataFolder()
     {
-        Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+        DataFolder.New();
         var was = (Settings.Language, Settings.Unit, Settings.UserName, Settings.DXFUnit);
         try
         {

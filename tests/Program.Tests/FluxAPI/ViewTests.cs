@@ -30,8 +30,7 @@ public class ViewTests
 	[Fact]
 	public void GarnishLibraryGivesThumbnailsAndIsFlushedToTheDataFolder()
 	{
-		var data = Directory.CreateTempSubdirectory().FullName;
-		Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
+		var data = DataFolder.New();
 		Directory.CreateDirectory(Path.Combine(data, "Garnish"));
 		File.WriteAllText(Path.Combine(data, "Garnish", "formings.json"), """
 			[{"ID":1,"GUID":"6a4c2e0e-8c1f-4f56-9b0e-3f2f5d7c1a11","Name":"Louvre","Layer":"FORM","Surfaces":[[[0,0,0],[40,10,4]]]},
@@ -49,7 +48,7 @@ public class ViewTests
 
 		formings[1].Name = "Bridge 2";
 		Garnish.Flush();
-		Environment.SetEnvironmentVariable("FLUXSDK_DATA", Directory.CreateTempSubdirectory().FullName);
+		DataFolder.New();
 		Assert.Empty(Garnish.All);
 		Environment.SetEnvironmentVariable("FLUXSDK_DATA", data);
 		Assert.Equal(["Louvre", "Bridge 2"], Garnish.All.Select(a => a.Name));
