@@ -1,4 +1,3 @@
-using System.Reflection;
 using Flux.API;
 using Xunit;
 
@@ -18,8 +17,7 @@ static class BendShop
 		var data = DataFolder.New ();
 		Environment.SetEnvironmentVariable ("FLUXSDK_WAD", Path.Combine (AppContext.BaseDirectory, "wad"));
 		// Library.DoInit sets these before its licence check, which refuses here.
-		var gen = typeof (Library).GetMethod ("GenerateNC", BindingFlags.NonPublic | BindingFlags.Static)!;
-		Flux.Hub.GenerateNC = gen.CreateDelegate<Func<object, string, object>> ();
+		Flux.Hub.GenerateNC = CallbackTests.CallBack<Func<object, string, object>> ("GenerateNC");
 		Flux.Hub.MCBtoTXT = MCBReader.Convert;
 		Flux.BCellTech.EINWriter = EINWriter.GenerateEIN;
 		Flux.Machine.Reload (Brake);

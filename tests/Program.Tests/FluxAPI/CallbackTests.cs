@@ -11,7 +11,7 @@ namespace Program.Tests.FluxAPI;
 [Collection("Flux engine")]
 public class CallbackTests
 {
-	static T CallBack<T>(string name) where T : Delegate
+	internal static T CallBack<T>(string name) where T : Delegate
 		=> typeof(Library).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).CreateDelegate<T>();
 
 	[Fact]
