@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.Json.Nodes;
 using Dradetor.API;
 using Program.Tests.DradetorAPI;
@@ -14,13 +13,8 @@ public class NexusTests
 		var dir = Directory.CreateTempSubdirectory ().FullName;
 		var file = Path.Combine (dir, "request.json");
 		File.WriteAllText (file, request);
-		var start = new ProcessStartInfo ("dotnet") { RedirectStandardOutput = true };
-		foreach (var arg in new [] { Path.Combine (AppContext.BaseDirectory, "Nexus.dll"), "partinfo", file, Path.Combine (dir, "out") })
-			start.ArgumentList.Add (arg);
-		using var process = Process.Start (start)!;
-		var output = process.StandardOutput.ReadToEnd ();
-		process.WaitForExit ();
-		return (output, Path.Combine (dir, "out"));
+		var outDir = Path.Combine (dir, "out");
+		return (BuiltProgram.Run ("Nexus.dll", "partinfo", file, outDir).Output, outDir);
 	}
 
 	[Fact]
