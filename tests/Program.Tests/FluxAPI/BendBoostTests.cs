@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using System.Xml.Linq;
 using Flux.API;
 using Xunit;
@@ -8,6 +9,13 @@ namespace Program.Tests.FluxAPI;
 [Collection ("Flux engine")]
 public class BendBoostTests
 {
+	/// <summary>Where the KB40 json puts the loading head on the part: its x and y offset from the part's origin.</summary>
+	static (double, double) HeadOffset (JsonNode json)
+	{
+		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
+		return ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!);
+	}
+
 	[Fact]
 	public void AutoComputeRemakesTheBendsAndForcedOutputsCarryThem ()
 	{
@@ -105,9 +113,7 @@ public class BendBoostTests
 		Assert.NotNull (Part.Load (bb.Outputs[2].FilePath).FoldTech);
 
 		// One stack picks the 120 x 80 flat up at its centre.
-		var json = System.Text.Json.Nodes.JsonNode.Parse (KB40Writer.GetJson (bb.Part.FoldTech))!;
-		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
-		Assert.Equal ((60.0, 40.0), ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!));
+		Assert.Equal ((60.0, 40.0), HeadOffset (JsonNode.Parse (KB40Writer.GetJson (bb.Part.FoldTech))!));
 	}
 
 	[Fact]
@@ -121,9 +127,8 @@ public class BendBoostTests
 		ft.Centering.KB40Stacks.Add (new Flux.KB40Memo { Flags = Flux.KB40Pallet.Data.EFlags.Upper, PartOutline = part.Dwg.OuterPline, HeadPos = new (150, 100) });
 		part.FoldTech = ft;
 
-		var json = System.Text.Json.Nodes.JsonNode.Parse (KB40Writer.GetJson (new Part (part).FoldTech))!;
-		var pos = json["nextWorkplacePartPickupInfo"]!["partPickupInfoForValidPartRotationIntervals"]![0]!["positionedLoadingDeviceComponents"]![0]!;
-		Assert.Equal ((150.0, 100.0), ((double) pos["xOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!, (double) pos["yOffsetPartOriginToOriginOfRotatedLoadingDeviceComponent"]!));
+		var json = JsonNode.Parse (KB40Writer.GetJson (new Part (part).FoldTech))!;
+		Assert.Equal ((150.0, 100.0), HeadOffset (json));
 		var contour = json["nextWorkplaceLoadingDeviceComponents"]![0]!["shape"]!["regions"]![0]!["outerContour"]!["segments"]!.AsArray ();
 		Assert.Equal (4, contour.Count);
 		Assert.Contains (contour, a => (double) a!["x"]! == 50 && (double) a["y"]! == 20);
