@@ -1,4 +1,3 @@
-using Licensing;
 using Taldelor.Key.Access;
 using Xunit;
 
