@@ -1,4 +1,3 @@
-using System.Reflection;
 using Flux.API;
 using Xunit;
 
@@ -15,12 +14,10 @@ static class BendShop
 	/// <summary>A fresh data folder; the models folder is the one shipped beside the engine.</summary>
 	public static string Start ()
 	{
-		var data = Directory.CreateTempSubdirectory ("fluxbend").FullName;
-		Environment.SetEnvironmentVariable ("FLUXSDK_DATA", data);
+		var data = DataFolder.New ();
 		Environment.SetEnvironmentVariable ("FLUXSDK_WAD", Path.Combine (AppContext.BaseDirectory, "wad"));
 		// Library.DoInit sets these before its licence check, which refuses here.
-		var gen = typeof (Library).GetMethod ("GenerateNC", BindingFlags.NonPublic | BindingFlags.Static)!;
-		Flux.Hub.GenerateNC = gen.CreateDelegate<Func<object, string, object>> ();
+		Flux.Hub.GenerateNC = CallbackTests.CallBack<Func<object, string, object>> ("GenerateNC");
 		Flux.Hub.MCBtoTXT = MCBReader.Convert;
 		Flux.BCellTech.EINWriter = EINWriter.GenerateEIN;
 		Flux.Machine.Reload (Brake);
