@@ -69,7 +69,7 @@ public class BendOp
    public Flux.BTool     UsedPunch => Q.UsedPunch;
 
    /// <summary>
-   /// Picture of the bend, turned by angle about the vertical.
+   /// Picture of the bend, as the engine draws it; angle is not handed on.
    /// </summary>
    public Flux.Figure GetImage (int width, int height, double angle = 0) => Q.GetImage (width, height);
 }

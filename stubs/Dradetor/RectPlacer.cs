@@ -1,5 +1,5 @@
 // Stands in for the planning core (host program with a database): placing a rectangle (a label, a
-// marking) on a part's flat. Compiled once Flux.API (Bound2) is in the build.
+// marking) on a part's flat.
 namespace Dradetor;
 
 /// <summary>Width and height of a rectangle</summary>
