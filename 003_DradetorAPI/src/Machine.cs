@@ -222,8 +222,8 @@ namespace Dradetor.API {
       if(upd.Length == all.Length)
         throw new APIException($"Invalid machine '{mc.ID}' for uninstallation.");
       
-      // Replaces the whole machine list with every NC machine except this one.
-      Dradetor.Praxis.SetMachines(upd);
+      // Replaces the whole machine list with every machine except this one.
+      Dradetor.Praxis.SetMachines(Dradetor.Machine.All.Where(x => x.ID != mc.ID).ToArray());
       return Machine.Get(mc.ID) == null;
     }
   }

@@ -186,7 +186,7 @@ namespace Dradetor
 			return mac;
 		}
 		/// <summary>The machines become exactly these</summary>
-		public static void SetMachines (IEnumerable<NCMachine> machines)
+		public static void SetMachines (IEnumerable<Machine> machines)
 		{
 			Machine.All.Clear ();
 			Machine.All.AddRange (machines);

@@ -75,8 +75,13 @@ public class VaultTests
 		Assert.Equal (ErrorCode.MissingCondition, status.Error);
 		Assert.True (status.IsError);
 
+		// A machine that is not an NC machine stays installed when an NC machine goes.
+		var saw = new Dradetor.Machine { ID = 9203, Name = "Saw 9203" };
+		Dradetor.Machine.Add (saw);
 		Assert.True (MCEntry.UninstallMachine (brake));
 		Assert.Null (Machine.Get (9202));
+		Assert.NotNull (Machine.Get (9203));
+		Dradetor.Machine.Remove (saw);
 		Assert.Throws<APIException> (() => MCEntry.UninstallMachine (brake));
 	}
 }
