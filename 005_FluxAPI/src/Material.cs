@@ -80,12 +80,11 @@ namespace Flux.API
         }
 
         /// <summary>
-        /// Unlike the overload with strict, this always returns a wrapper, even when the engine
-        /// finds nothing.
+        /// Returns null when nothing matches.
         /// </summary>
         public static Material Find(string name)
         {
-            return new Material(Flux.Material.Find(name, false));
+            return Wrap(Flux.Material.Find(name, false));
         }
 
         /// <summary>

@@ -35,6 +35,7 @@ public class MaterialTests
 
 		Material.Remove(found);
 		Assert.Null(Material.Find("S355", false));
+		Assert.Null(Material.Find("S355"));
 		Assert.Empty(Material.All);
 	}
 
