@@ -50,7 +50,7 @@ public class VModel {
 		public override Flux.Matrix3 GetXFM() => mVM.GetXFM()?.Q;
 
 		void Reset(bool start) {
-			Flux.Lux.NoHLR = false;
+			Flux.Lux.NoHLR = start;
 			Flux.Lux.Color = start ? Flux.Color32.Yellow : Flux.Color32.Nil;
 		}
 	}

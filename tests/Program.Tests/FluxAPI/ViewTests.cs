@@ -10,7 +10,8 @@ public class ViewTests
 	public void UISceneOfCustomModelsIsDrawnThroughItsTransforms()
 	{
 		Point3[] line = [new Point3(0, 0, 0), new Point3(10, 0, 0)];
-		var scene = new Scene(new GroupVModel(new SimpleVM(() => Lux.Draw(EDraw.Lines, line)),
+		bool noHLR = false;
+		var scene = new Scene(new GroupVModel(new SimpleVM(() => { noHLR = Flux.Lux.NoHLR; Lux.Draw(EDraw.Lines, line); }),
 			new XfmVModel(new SimpleVM(() => Lux.Draw(EDraw.Lines, line)), Matrix3.Translation(0, 0, 5))),
 			new Bound3(new Point3(0, 0, 0), new Point3(10, 0, 5))) { Viewpoint = new Viewpoint(-30, 60) };
 		Lux.UIScene = scene;
@@ -21,7 +22,7 @@ public class ViewTests
 		Assert.Equal((64, 48), (fig.Bitmap.Width, fig.Bitmap.Height));
 		Assert.Equal([0.0, 5.0], Flux.Lux.Drawn.Select(a => a.Item3[1].Z));
 		Assert.All(Flux.Lux.Drawn, a => Assert.Equal(Flux.Color32.Yellow, a.Item2));
-		Assert.Equal(Flux.Color32.Nil, Flux.Lux.Color);
+		Assert.Equal((Flux.Color32.Nil, true, false), (Flux.Lux.Color, noHLR, Flux.Lux.NoHLR));
 		Assert.Equal(scene, Lux.UIScene);
 		Assert.Equal((-30.0, 60.0, -10.0), (Lux.UIScene.Viewpoint.XRot, Lux.UIScene.Viewpoint.ZRot, Lux.UIScene.PanVector.X));
 		Assert.Equal(Viewpoint.Isometric, new Scene(new SimpleVM(() => { }), new Bound3(new Point3(0, 0, 0), new Point3(1, 1, 1))).Viewpoint);
