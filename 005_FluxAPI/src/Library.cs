@@ -279,8 +279,9 @@ public static class Library
 	/// Loads Part FX file's Metadata.
 	/// </summary>
 	/// <param name="filename">FX file.</param>
+	/// <returns>Extended meta data in a JSON-like dictionary.</returns>
 	/// <exception cref="APIException"></exception>
-	public static void LoadMetadata(string filename)
+	public static object? LoadMetadata(string filename)
 	{
 		if (!FX.IsFilenameValid(filename, true))
 			throw new APIException(EResult.BadFilename) { File = filename };
@@ -293,6 +294,7 @@ public static class Library
 
 		if (meta == null)
 			throw new APIException(EResult.InvalidFile) { File = filename };
+		return meta;
 	}
 
 	/// <summary>

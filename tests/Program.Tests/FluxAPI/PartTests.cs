@@ -38,9 +38,7 @@ public class PartTests
 		Assert.Equal((3.0, part.Info.Guid, 3), (back.Info.Thickness, back.Info.Guid, back.Dwg.Entities.Count()));
 		Assert.Equal(90, Assert.Single(back.Dwg.Entities.OfType<E2Bendline>()).Angle);
 
-		Library.LoadMetadata(copy);
-		using var meta = File.OpenRead(copy);
-		Assert.Equal("Bracket", ((Dictionary<string, object>)((Dictionary<string, object>)Library.LoadMetadata(meta))["info"])["name"]);
+		Assert.Equal("Bracket", ((Dictionary<string, object>)((Dictionary<string, object>)Library.LoadMetadata(copy))["info"])["name"]);
 	}
 
 	[Fact]
