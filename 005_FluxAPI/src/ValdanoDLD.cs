@@ -329,16 +329,16 @@ namespace Flux.API {
 					// Setting in Tandem Tooling has been made with regard to the first nanoline.
 					// Changing from full- to half-table length toggles between using nanolines 1 & 2 and nanolines 3 & 4.
 					bool laser_1 = true;
-					bool laser_2 = true;
+					bool laser_2 = false;
 					if (op.Tech.IsHalfTandem) {
 						int n = op.Tech.Machine.Q.IdN;
-						// Even machine ids use the first laser pair and odd ids use the second.
+						// Even machine ids keep the lasers in order and odd ids swap them.
 						if ((n & 1) == 0) {
 							laser_1 = true;
-							laser_2 = true;
+							laser_2 = false;
 						} else {
 							laser_1 = false;
-							laser_2 = false;
+							laser_2 = true;
 						}
 					}
 

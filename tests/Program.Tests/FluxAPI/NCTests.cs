@@ -44,10 +44,18 @@ public class NCTests
 		part.BendTech.Machine.BGSystem = "T9Axis";
 		part.BendTech.Machine.BGY1NearY2 = true;
 		part.BendTech.Ops[0].BGData = [new () { Position = new (0, 300, 0) }, new () { Position = new (0, 320, 0) }, new () { Position = new (0, 350, 0) }];
+		// Without the V2 laser system the front and back lasers are written at their own positions.
+		var op = part.BendTech.Ops[0];
+		op.Method = "LCBIdentify";
+		op.ACB = new () { System = "Laser", Measurements = 1, PrepStrategy = 1 };
+		op.ACB.Positions [(5, true)] = 10;
+		op.ACB.Positions [(5, false)] = 20;
 		try { xml = XDocument.Parse ((string) Flux.Hub.GenerateNC (part, "TrumpfDLD")); }
 		finally { Flux.Machine.Reload (BendShop.Brake); }
 		var y3 = xml.Descendants ().First (a => a.Name.LocalName == "AxisName" && (string) a.Attribute ("value") == "Y3").Parent!;
 		Assert.Equal (("Relative", "30"), ((string) y3.Elements ().First (a => a.Name.LocalName == "Positioning").Attribute ("value"), (string) y3.Elements ().First (a => a.Name.LocalName == "LinearAxisPosition").Attribute ("value")));
+		var oem = xml.Descendants ().Where (a => a.Name.LocalName == "OEMParameterName").ToDictionary (a => (string) a.Attribute ("value"), a => (double) a.ElementsAfterSelf ().First ().Attribute ("value"));
+		Assert.Equal (10, oem ["PreBnd_PosW2"] - oem ["PreBnd_PosW1"]);
 	}
 
 	[Fact]
